@@ -208,7 +208,7 @@ namespace MELSALIO.ScreenSavers.Forms
             
             // Options must be loaded before the FromOptions calls and the type lookup below, or
             // they would see defaults.
-            Common.OptionsLoad(m_oOptions);
+            Classes.Common.OptionsLoad(m_oOptions);
             
             m_oConfigClockCalendar.FromOptions(m_oOptions);
             m_oConfigClockDigitalSimple.FromOptions(m_oOptions);
@@ -270,7 +270,7 @@ namespace MELSALIO.ScreenSavers.Forms
             
             // Saving happens before base.OnFormClosing raises FormClosing, so the options are
             // written even if a handler then cancels the close.
-            Common.OptionsSave(m_oOptions);
+            Classes.Common.OptionsSave(m_oOptions);
             
             base.OnFormClosing(e);
         }

@@ -5,6 +5,7 @@ using MELSALIO.ScreenSavers.Classes;
 
 namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Classes
 {
+	using Common = MELSALIO.ScreenSavers.Classes.Common;
 	public class ColorSettings
 	{
 		public string FontName = "";

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
-using MELSALIO.Classes.EmbeddedFonts;
+using MELSALIO.Classes;
 using MELSALIO.ScreenSavers.Clocks.DigitalSimple.Classes;
 
 namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Views
