@@ -395,7 +395,7 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 				m_oParticles[n].X += m_oParticles[n].SpeedX + this.Preset.WindX / 50000.0;
 				m_oParticles[n].Y += m_oParticles[n].SpeedY + this.Preset.WindY / 20.0;
 
-				if(m_oParticles[n].X + m_oParticles[n].Size < -dParticleSizeMax || m_oParticles[n].Y + m_oParticles[n].Size < -dParticleSizeMax || m_oParticles[n].X - m_oParticles[n].Size >= this.Width + dParticleSizeMax || m_oParticles[n].Y - m_oParticles[n].Size >= this.Height + dParticleSizeMax)
+				if(m_oParticles[n].X + m_oParticles[n].Size < -dParticleSizeMax || m_oParticles[n].Y + m_oParticles[n].Size < -dParticleSizeMax || m_oParticles[n].X - m_oParticles[n].Size >= this.Width + dParticleSizeMax || m_oParticles[n].Y - m_oParticles[n].Size >= this.Height + dParticleSizeMax || m_oSnowLevel.Update(this.Width, this.Height, (int)(this.Width * m_oParticles[n].X), (int)m_oParticles[n].Y, (float)m_oParticles[n].Size))
 				{
 					// Removal shifts the next particle into slot n; the decrement makes the loop
 					// visit that slot again.
