@@ -35,11 +35,11 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope
             view.Bounds = new Rectangle(1, 1, this.Width - 2, this.Height - 2);
             view.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
-            // IconFolder loads the built-in K02 set, not a folder on disk.
-            if (view.Preset.ImagesSet == ImagesSetType.Folder) {
+            // c_nSet2 loads the built-in K02 set, not a folder on disk.
+            if (view.Preset.ImagesSet == Classes.ColorSettings.c_nCustomImages) {
                 this.CreateTexturesFromFolders();
             }
-            else if (view.Preset.ImagesSet == ImagesSetType.IconFolder) {
+            else if (view.Preset.ImagesSet == Classes.ColorSettings.c_nSet2) {
                 this.CreateTexturesFromIcons();
             }
 
