@@ -25,7 +25,7 @@ namespace MELSALIO.Tests
 			Directory.CreateDirectory(sFolder);
 			for (int i = 0; i < Colors.Length; i++)
 			{
-				using (Bitmap oBitmap = new Bitmap(64, 48))
+				using (Bitmap oBitmap = new Bitmap(160, 120))
 				{
 					using (Graphics oGraphics = Graphics.FromImage(oBitmap))
 					{
@@ -65,7 +65,7 @@ namespace MELSALIO.Tests
 		[InlineData("1", 29)]	// built-in pictures, K01
 		[InlineData("2", 12)]	// built-in icons, K02
 		[InlineData("0", 29)]	// pictures from folders with no folder: the built-in pictures
-		public void BuiltInSetsTurnInTheWindow(string sImagesSet, int nTextures)
+		public void BuiltInSetsShowInTheWindow(string sImagesSet, int nTextures)
 		{
 			KaleidoscopeForm oForm;
 			KaleidoscopeView oView = ShowForm(KaleidoscopeOptions(sImagesSet, ""), out oForm);
@@ -98,18 +98,18 @@ namespace MELSALIO.Tests
 		}
 
 		[Fact]
-		public void PanelWritesTheSetAndTheFoldersOfTheDialog()
+		public void PanelKeepsTheSetAndWritesTheFoldersOfTheDialog()
 		{
 			string sFolder = MakePictures();
 			Form oHost = new Form();
 			KaleidoscopeConfig oConfig = new KaleidoscopeConfig();
 			oHost.Controls.Add(oConfig);
-			oConfig.FromOptions(KaleidoscopeOptions("1", ""));
+			oConfig.FromOptions(KaleidoscopeOptions("0", "/old"));
 			oHost.Show();
 			Ui.Pump(100);
 
-			((ComboBox)oConfig.Controls["comboBoxImages"]).SelectedIndex = 2;	// pictures from folders
 			// The dialog is modal: a timer fills it in and closes it from inside its loop.
+			string sShown = null;
 			Timer oTimer = new Timer();
 			oTimer.Interval = 300;
 			oTimer.Tick += (s, e) =>
@@ -118,6 +118,7 @@ namespace MELSALIO.Tests
 				if (oDialog != null)
 				{
 					oTimer.Stop();
+					sShown = oDialog.Paths;
 					oDialog.Paths = sFolder;
 					oDialog.Close();
 				}
@@ -129,6 +130,7 @@ namespace MELSALIO.Tests
 			Options oOptions = new Options();
 			oConfig.ToOptions(oOptions);
 			oHost.Close();
+			Assert.Equal("/old", sShown);
 			Assert.Equal("0", oOptions.GetOptions("Kaleidoscope").GetValue("ImagesSet", ""));
 			Assert.Equal(sFolder, oOptions.GetOptions("Kaleidoscope").GetValue("PathsImages", ""));
 

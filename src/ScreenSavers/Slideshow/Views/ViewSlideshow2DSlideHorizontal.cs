@@ -14,6 +14,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 		//
 		//=====[ members ]===========================================
 		//
+		public		const	int		c_nStyleSlideHorizontal	= 1;
 		public		const	int		c_nStageNone			= 0;		
 		/// <summary>
 		/// Stage values index m_arStageLengths and wrap back to c_nStageNone.

@@ -15,6 +15,8 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
     /// </summary>
     public class ViewSlideshow3DAlbum : MELSALIO.Classes.OpenGL.Control
     {
+        public const int c_nStyle3DAlbum = 2;
+
         #region Properties
 
         /// <summary>
