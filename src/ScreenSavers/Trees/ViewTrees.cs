@@ -10,12 +10,12 @@ namespace MELSALIO.ScreenSavers.Trees
   /// Draws finished trees from a cached bitmap and grows one current tree on top of it. A strip
   /// m_nTimeHeight pixels high at the bottom holds the clock and date.
   /// </summary>
-  public class View : Control
+  public class ViewTrees : Control
   {
     /// <summary>
     /// Create view
     /// </summary>
-    public View()
+    public ViewTrees()
     {
       // Set styles
       SetStyle(ControlStyles.AllPaintingInWmPaint, true);
@@ -33,6 +33,15 @@ namespace MELSALIO.ScreenSavers.Trees
       m_oTimer.Interval = 150;
       m_oTimer.Tick += new EventHandler(Timer_Tick);
       m_oTimer.Enabled = true;
+    }
+
+    /// <summary>
+    /// Draw the clock and date in the strip below the forest
+    /// </summary>
+    public bool ShowTime
+    {
+      get { return m_bShowTime; }
+      set { m_bShowTime = value; }
     }
 
     /// <summary>
@@ -224,6 +233,8 @@ namespace MELSALIO.ScreenSavers.Trees
         oRectangle.Width, oRectangle.Height - m_oBitmapTrees.Height - 1);
 
       // Clock
+      if(m_bShowTime)
+      {
       Rectangle oRectTime = new Rectangle(oRectangle.Left + oRectangle.Width / 10,
         m_oBitmapTrees.Height + 1,
         9 * oRectangle.Width / 10, oRectangle.Bottom - m_oBitmapTrees.Height - 1);
@@ -247,6 +258,7 @@ namespace MELSALIO.ScreenSavers.Trees
       string szDate = DateTime.Now.ToString("d MMMM yyyy (dddd)");
       // Draw date
       oGraphics.DrawString(szDate, m_oFontClock, m_oBrushClock, oRectDate, oStringFormatRight);
+      }
 
       // Signature
       oGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
@@ -318,6 +330,7 @@ namespace MELSALIO.ScreenSavers.Trees
     /// Drawing parameters
     /// </summary>
     private int m_nTimeHeight = 100;
+    private bool m_bShowTime = true;
     private double m_dLeafsWidth = 6.0, m_dLeafsLength = 3.0;
 
     /// <summary>
