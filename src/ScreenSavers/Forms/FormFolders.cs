@@ -23,6 +23,21 @@ namespace MELSALIO.ScreenSavers.Forms
 			set { this.folderList.SelectedPaths = value; }
 		}
 
+		/// <summary>
+		/// Opens the dialog beside the panel's form on the given folders and returns its list,
+		/// however it is closed.
+		/// </summary>
+		public static string Edit(BaseConfig oPanel, string sPaths)
+		{
+			FormFolders formFolders = new FormFolders();
+			formFolders.StartPosition = FormStartPosition.Manual;
+			formFolders.Left = oPanel.ParentForm.Left + 32;
+			formFolders.Top = oPanel.ParentForm.Top + 32;
+			formFolders.Paths = sPaths;
+			formFolders.ShowDialog();
+			return formFolders.Paths;
+		}
+
 		private void buttonAdd_Click(object sender, EventArgs e)
 		{
 			this.folderList.Add();

@@ -84,13 +84,7 @@ namespace MELSALIO.ScreenSavers.Slideshow
 		{
 			try
 			{
-				FormFolders formFolders = new FormFolders();
-				formFolders.StartPosition = FormStartPosition.Manual;
-				formFolders.Left = this.ParentForm.Left + 32;
-				formFolders.Top = this.ParentForm.Top + 32;
-				formFolders.Paths = this.m_sPaths;
-				formFolders.ShowDialog();
-				this.m_sPaths = formFolders.Paths;
+				this.m_sPaths = FormFolders.Edit(this, this.m_sPaths);
 			}
 			catch
 			{

@@ -86,13 +86,7 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope.Config
 		{
 			try
 			{
-				FormFolders formFolders = new FormFolders();
-				formFolders.StartPosition = FormStartPosition.Manual;
-				formFolders.Left = this.ParentForm.Left + 32;
-				formFolders.Top = this.ParentForm.Top + 32;
-				formFolders.Paths = this.m_oPreset.PathsImages;
-				formFolders.ShowDialog();
-				this.m_oPreset.PathsImages = formFolders.Paths;
+				this.m_oPreset.PathsImages = FormFolders.Edit(this, this.m_oPreset.PathsImages);
 			}
 			catch
 			{
