@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -18,38 +17,7 @@ namespace MELSALIO.Tests
 		/// </summary>
 		public static Form RunMain(Type oProgram, string[] arParams, Action<Form> fOnShown)
 		{
-			List<Form> arBefore = new List<Form>();
-			foreach (Form oOpen in Application.OpenForms)
-			{
-				arBefore.Add(oOpen);
-			}
-			Form oShown = null;
-			Timer oTimer = new Timer { Interval = 500 };
-			oTimer.Tick += (s, e) =>
-			{
-				foreach (Form oOpen in Application.OpenForms)
-				{
-					if (!arBefore.Contains(oOpen) && oShown == null)
-					{
-						oShown = oOpen;
-						oTimer.Stop();
-						try
-						{
-							fOnShown(oOpen);
-						}
-						catch
-						{
-							// What the action could not read shows in the test's asserts.
-							oOpen.Close();
-						}
-						return;
-					}
-				}
-			};
-			oTimer.Start();
-			oProgram.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, new object[] { arParams });
-			oTimer.Dispose();
-			return oShown;
+			return Ui.WhenShown(() => oProgram.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, new object[] { arParams }), fOnShown);
 		}
 
 		private static Form RunApp(params string[] arParams)

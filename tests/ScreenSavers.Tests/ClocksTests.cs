@@ -85,32 +85,21 @@ namespace MELSALIO.Tests
 		{
 			Form oHost = new Form();
 			ConfigClockDigitalSimple oPanel = ShowPanel(oHost, "Black-White");
-			// The dialog is modal: this timer runs in its message loop, picks green for both back
-			// colours as a confirmed ColorDialog would, and closes it.
-			Timer oTimer = new Timer { Interval = 1000 };
-			oTimer.Tick += (s, e) =>
+			// The dialog is modal: from inside its loop, green is picked for both back colours as
+			// a confirmed ColorDialog would, and the dialog is closed.
+			Form oDialog = Ui.WhenShown(() => ((Button)oPanel.Controls["buttonAdvanced"]).PerformClick(), f =>
 			{
-				foreach (Form oOpen in Application.OpenForms)
+				foreach (string sName in new[] { "colorBack1", "colorBack2" })
 				{
-					if (oOpen is ConfigClockDigitalSimpleColors)
-					{
-						oTimer.Stop();
-						foreach (string sName in new[] { "colorBack1", "colorBack2" })
-						{
-							ColorPicker oPicker = (ColorPicker)oOpen.Controls.Find(sName, true)[0];
-							oPicker.SelectedColor = Color.FromArgb(0, 255, 0);
-							EventHandler fChanged = (EventHandler)typeof(ColorPicker)
-								.GetField("SelectedColorChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oPicker);
-							fChanged(oPicker, null);
-						}
-						((Button)oOpen.Controls["buttonClose"]).PerformClick();
-						return;
-					}
+					ColorPicker oPicker = (ColorPicker)f.Controls.Find(sName, true)[0];
+					oPicker.SelectedColor = Color.FromArgb(0, 255, 0);
+					EventHandler fChanged = (EventHandler)typeof(ColorPicker)
+						.GetField("SelectedColorChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oPicker);
+					fChanged(oPicker, null);
 				}
-			};
-			oTimer.Start();
-			((Button)oPanel.Controls["buttonAdvanced"]).PerformClick();
-			oTimer.Stop();
+				((Button)f.Controls["buttonClose"]).PerformClick();
+			});
+			Assert.IsType<ConfigClockDigitalSimpleColors>(oDialog);
 			Options oOptions = new Options();
 			oPanel.ToOptions(oOptions);
 			oHost.Close();

@@ -108,24 +108,15 @@ namespace MELSALIO.Tests
 			oHost.Show();
 			Ui.Pump(100);
 
-			// The dialog is modal: a timer fills it in and closes it from inside its loop.
+			// The dialog is modal: it is filled in and closed from inside its loop.
 			string sShown = null;
-			Timer oTimer = new Timer();
-			oTimer.Interval = 300;
-			oTimer.Tick += (s, e) =>
+			Form oDialog = Ui.WhenShown(() => ((Button)oConfig.Controls["buttonFolders"]).PerformClick(), f =>
 			{
-				FormFolders oDialog = Application.OpenForms.OfType<FormFolders>().FirstOrDefault();
-				if (oDialog != null)
-				{
-					oTimer.Stop();
-					sShown = oDialog.Paths;
-					oDialog.Paths = sFolder;
-					oDialog.Close();
-				}
-			};
-			oTimer.Start();
-			((Button)oConfig.Controls["buttonFolders"]).PerformClick();
-			oTimer.Dispose();
+				sShown = ((FormFolders)f).Paths;
+				((FormFolders)f).Paths = sFolder;
+				f.Close();
+			});
+			Assert.IsType<FormFolders>(oDialog);
 
 			Options oOptions = new Options();
 			oConfig.ToOptions(oOptions);

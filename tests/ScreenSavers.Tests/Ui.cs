@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
@@ -20,6 +21,47 @@ namespace MELSALIO.Tests
 				Application.DoEvents();
 				Thread.Sleep(10);
 			}
+		}
+
+		/// <summary>
+		/// Runs the start, which enters a message loop (Application.Run or ShowDialog); once a
+		/// form that was not open before shows, a timer in that loop hands it to the action, which
+		/// closes it. Returns that form, or null when none showed.
+		/// </summary>
+		public static Form WhenShown(Action fStart, Action<Form> fOnShown)
+		{
+			List<Form> arBefore = new List<Form>();
+			foreach (Form oOpen in Application.OpenForms)
+			{
+				arBefore.Add(oOpen);
+			}
+			Form oShown = null;
+			System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer { Interval = 500 };
+			oTimer.Tick += (s, e) =>
+			{
+				foreach (Form oOpen in Application.OpenForms)
+				{
+					if (!arBefore.Contains(oOpen) && oShown == null)
+					{
+						oShown = oOpen;
+						oTimer.Stop();
+						try
+						{
+							fOnShown(oOpen);
+						}
+						catch
+						{
+							// What the action could not read shows in the test's asserts.
+							oOpen.Close();
+						}
+						return;
+					}
+				}
+			};
+			oTimer.Start();
+			fStart();
+			oTimer.Dispose();
+			return oShown;
 		}
 
 		/// <summary>The control's pixels as they stand on the screen.</summary>
