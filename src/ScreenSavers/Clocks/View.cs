@@ -75,16 +75,20 @@ namespace MELSALIO.ScreenSavers.Clocks
         if(m_oBitmap == null) return;
 
         // Prepare graphics
-        Graphics oG = Graphics.FromImage(m_oBitmap);
-        // Each frame redraws everything, so the bitmap is cleared first.
-        oG.Clear(m_oColorBackground);
+        using(Graphics oG = Graphics.FromImage(m_oBitmap))
+        {
+          // Each frame redraws everything, so the bitmap is cleared first.
+          oG.Clear(m_oColorBackground);
 
-        // Draw
-        DrawView(oG, ClientRectangle);
+          // Draw
+          DrawView(oG, ClientRectangle);
+        }
 
-        // Update
-        if(oGraphics == null) oGraphics = CreateGraphics();
+        // Update; a Graphics created here is released once the frame is copied
+        Graphics oGraphicsControl = null;
+        if(oGraphics == null) oGraphics = oGraphicsControl = CreateGraphics();
         oGraphics.DrawImage(m_oBitmap, ClientRectangle);
+        if(oGraphicsControl != null) oGraphicsControl.Dispose();
       }
       catch
       {
@@ -137,9 +141,11 @@ namespace MELSALIO.ScreenSavers.Clocks
       }
 
       // Signature
-      oGraphics.DrawString("http://www.example-studio.example",
-        new Font(this.Font.FontFamily, 12.0f, FontStyle.Regular, GraphicsUnit.Pixel), Brushes.White,
-        2.0f, Height - 18);
+      using(Font oFontSignature = new Font(this.Font.FontFamily, 12.0f, FontStyle.Regular, GraphicsUnit.Pixel))
+      {
+        oGraphics.DrawString("http://www.example-studio.example", oFontSignature, Brushes.White,
+          2.0f, Height - 18);
+      }
     }
     private void DrawClock(Graphics oGraphics, Rectangle oRectangle)
     {
@@ -203,6 +209,7 @@ namespace MELSALIO.ScreenSavers.Clocks
       // Draw
       Pen oPenSec = new Pen(m_oBrushClock, 1.0f);
       oGraphics.DrawLine(oPenSec, fX1Sec, fY1Sec, fX2Sec, fY2Sec);
+      oPenSec.Dispose();
 
       // Calc min pos
       float fClockMin = 0.75f * fClockSize;
@@ -218,6 +225,7 @@ namespace MELSALIO.ScreenSavers.Clocks
       oPenMin.StartCap = System.Drawing.Drawing2D.LineCap.Round;
       oPenMin.EndCap = System.Drawing.Drawing2D.LineCap.Round;
       oGraphics.DrawLine(oPenMin, fX1Min, fY1Min, fX2Min, fY2Min);
+      oPenMin.Dispose();
 
       // Calc hour pos
       float fClockHour = 0.6f * fClockSize;
@@ -233,6 +241,7 @@ namespace MELSALIO.ScreenSavers.Clocks
       oPenHour.StartCap = System.Drawing.Drawing2D.LineCap.Round;
       oPenHour.EndCap = System.Drawing.Drawing2D.LineCap.Round;
       oGraphics.DrawLine(oPenHour, fX1Hour, fY1Hour, fX2Hour, fY2Hour);
+      oPenHour.Dispose();
     }
     private void DrawCalendar(Graphics oGraphics, Rectangle oRectangle)
     {
@@ -253,6 +262,7 @@ namespace MELSALIO.ScreenSavers.Clocks
       oStringFormatCenter.LineAlignment = StringAlignment.Far;
       oGraphics.DrawString(szTime, oFontCalendar, m_oBrushCalendarTime,
         oRectangle, oStringFormatCenter);
+      oStringFormatCenter.Dispose();
 
       // Calc days
       float fLeft = 0;
@@ -345,6 +355,10 @@ namespace MELSALIO.ScreenSavers.Clocks
         // Rows stop once the last day of the month has been drawn.
         if(nDay >= nMaxDay) break;
       }
+
+      // Release
+      oFontCalendar.Dispose();
+      oStringFormatRight.Dispose();
     }
 
     /// <summary>

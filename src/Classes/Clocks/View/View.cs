@@ -95,15 +95,22 @@ namespace MELSALIO.Classes.Clocks.View
 					return;
 				}
 				//draw
-				Graphics oGraphicsMem = Graphics.FromImage(m_oBitmap);
-				oGraphicsMem.Clear(m_oColorBackground);
-				DrawView(oGraphicsMem, ClientRectangle);
-				//display
+				using (Graphics oGraphicsMem = Graphics.FromImage(m_oBitmap))
+				{
+					oGraphicsMem.Clear(m_oColorBackground);
+					DrawView(oGraphicsMem, ClientRectangle);
+				}
+				//display, releasing a Graphics created here once the frame is copied
+				Graphics oGraphicsControl = null;
 				if (oGraphics == null)
 				{
-					oGraphics = CreateGraphics();
+					oGraphics = oGraphicsControl = CreateGraphics();
 				}
 				oGraphics.DrawImage(m_oBitmap, ClientRectangle);
+				if (oGraphicsControl != null)
+				{
+					oGraphicsControl.Dispose();
+				}
 			}
 			catch
 			{
@@ -155,9 +162,11 @@ namespace MELSALIO.Classes.Clocks.View
 			}
 
 			//display some details
-			oGraphics.DrawString("http://www.fractal-clock.example",
-				new Font(Font.FontFamily, 12, FontStyle.Regular, GraphicsUnit.Pixel),
-				Brushes.White, 2.0F, Height - 18);
+			using (Font oFontDetails = new Font(Font.FontFamily, 12, FontStyle.Regular, GraphicsUnit.Pixel))
+			{
+				oGraphics.DrawString("http://www.fractal-clock.example", oFontDetails,
+					Brushes.White, 2.0F, Height - 18);
+			}
 		}
 
 		#region clock rendering
@@ -220,6 +229,7 @@ namespace MELSALIO.Classes.Clocks.View
 			float fYmain = fCY +  fEllipseR * (float)Math.Sin(fAngle + fAngleS);
 			Pen oPenS = new Pen(m_oBrushClock, 1.0F);
 			oGraphics.DrawLine(oPenS, fXs, fYs, fXmain, fYmain);
+			oPenS.Dispose();
 
 			//draw minutes speedometer
 			float fEllipseM = 0.75F * fRadius;
@@ -234,6 +244,7 @@ namespace MELSALIO.Classes.Clocks.View
 			oPenM.StartCap = LineCap.Round;
 			oPenM.EndCap = LineCap.Round;
 			oGraphics.DrawLine(oPenM, fXm1, fYm1, fXm2, fYm2);
+			oPenM.Dispose();
 
 			//draw hours speedometer
 			float fEllipseH = 0.6F * fRadius;
@@ -248,6 +259,7 @@ namespace MELSALIO.Classes.Clocks.View
 			oPenH.StartCap = LineCap.Round;
 			oPenH.EndCap = LineCap.Round;
 			oGraphics.DrawLine(oPenH, fXh1, fYh1, fXh2, fYh2);
+			oPenH.Dispose();
 		}
 		#endregion
 
@@ -275,6 +287,7 @@ namespace MELSALIO.Classes.Clocks.View
 			oStringFormatTime.Alignment = StringAlignment.Far;
 			oStringFormatTime.LineAlignment = StringAlignment.Far;
 			oGraphics.DrawString(strShowTime, oFont, m_oBrushCalendarTime, oRectangle, oStringFormatTime);
+			oStringFormatTime.Dispose();
 
 			//display calendar
 			float fTop = 0;
@@ -381,6 +394,8 @@ namespace MELSALIO.Classes.Clocks.View
 				//stop if no days to show remaining
 				if (i_iFirstCalendarDay >= nMonthDays)
 				{
+					oFont.Dispose();
+					oCenter.Dispose();
 					return;
 				}
 			}

@@ -87,18 +87,27 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 					return;
 				}
 
-				Graphics oBitmapGraphics = Graphics.FromImage(m_oBitmap);
+				using (Graphics oBitmapGraphics = Graphics.FromImage(m_oBitmap))
+				{
+					oBitmapGraphics.Clear(m_oColorBackground);
 
-				oBitmapGraphics.Clear(m_oColorBackground);
+					DrawView(oBitmapGraphics, ClientRectangle);
+				}
 
-				DrawView(oBitmapGraphics, ClientRectangle);
+				// A Graphics created here for the control is released once the frame is copied.
+				Graphics oGraphicsControl = null;
 
 				if (oGraphics == null)
 				{
-					oGraphics = CreateGraphics();
+					oGraphics = oGraphicsControl = CreateGraphics();
 				}
 
 				oGraphics.DrawImage(m_oBitmap, ClientRectangle);
+
+				if (oGraphicsControl != null)
+				{
+					oGraphicsControl.Dispose();
+				}
 			}
 			catch
 			{
@@ -192,6 +201,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 
 			System.Drawing.Pen oPenSeconds = new Pen(m_oBrushClock, 1);
 			oGraphics.DrawLine(oPenSeconds, fx1Seconds, fy1Seconds, fx2Seconds, fy2Seconds);
+			oPenSeconds.Dispose();
 
 			float fScaleMinutes = 0.75f * fRadius;
 			// The minute angle counts seconds too, so the hand moves smoothly at 3600 seconds per
@@ -206,6 +216,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 			oPenMinutes.StartCap = LineCap.Round;
 			oPenMinutes.EndCap = LineCap.Round;
 			oGraphics.DrawLine(oPenMinutes, fx1Minutes, fy1Minutes, fx2Minutes, fy2Minutes);
+			oPenMinutes.Dispose();
 
 			float fScaleHours = 0.6f * fRadius;
 			// 720 minutes per turn gives a 12-hour dial. 15:30 gives 930/720, which past a full
@@ -220,6 +231,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 			oPenHours.StartCap = LineCap.Round;
 			oPenHours.EndCap = LineCap.Round;
 			oGraphics.DrawLine(oPenHours, fx1Hours, fy1Hours, fx2Hours, fy2Hours);
+			oPenHours.Dispose();
 		}
 
 		private void DrawCalendar(System.Drawing.Graphics oGraphics, System.Drawing.Rectangle oRectangle)
@@ -242,6 +254,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 			oStringFormatDate.LineAlignment = System.Drawing.StringAlignment.Far;
 
 			oGraphics.DrawString(strDateLong, oFontDate, m_oBrushCalendarTime, oRectangle, oStringFormatDate);
+			oStringFormatDate.Dispose();
 
 			float fTop = 0;
 
@@ -343,6 +356,9 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 					break;
 				}
 			}
+
+			oFontDate.Dispose();
+			oStringFormatDay.Dispose();
 		}
 	}
 }

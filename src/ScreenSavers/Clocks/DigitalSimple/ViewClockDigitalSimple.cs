@@ -111,6 +111,14 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple
 			{
 				oGraphics.DrawString(":", ho, (Brush)br, (RectangleF)rcDots, sfDots);
 			}
+
+			br.Dispose();
+			ho.Dispose();
+			dt.Dispose();
+			sfHour.Dispose();
+			sfMin.Dispose();
+			sfDate.Dispose();
+			sfDots.Dispose();
 		}
 	}
 }

@@ -122,21 +122,30 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
                     return;
                 }
 
-                Graphics oGraphicsT = Graphics.FromImage(m_oBitmap);
+                using (Graphics oGraphicsT = Graphics.FromImage(m_oBitmap))
+                {
+                    // Clearing to white first means a gradient whose colours are partly
+                    // transparent blends over white.
+                    oGraphicsT.Clear(Color.White);
+                    oGraphicsT.FillRectangle(m_oBrushBackground, m_oRectangle);
 
-                // Clearing to white first means a gradient whose colours are partly transparent
-                // blends over white.
-                oGraphicsT.Clear(Color.White);
-                oGraphicsT.FillRectangle(m_oBrushBackground, m_oRectangle);
+                    DrawView(oGraphicsT, m_oRectangle);
+                }
 
-                DrawView(oGraphicsT, m_oRectangle);
+                // A Graphics created here for the control is released once the frame is copied.
+                Graphics oGraphicsControl = null;
 
                 if (oGraphics == null)
                 {
-                    oGraphics = CreateGraphics();
+                    oGraphics = oGraphicsControl = CreateGraphics();
                 }
 
                 oGraphics.DrawImage(m_oBitmap, m_oRectangle);
+
+                if (oGraphicsControl != null)
+                {
+                    oGraphicsControl.Dispose();
+                }
             }
             catch
             {
@@ -248,6 +257,9 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
                 }
             }
 
+            oFont.Dispose();
+            oStringFormat.Dispose();
+
             DateTime dtNow = DateTime.Now;
 
 
@@ -265,6 +277,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
             Pen oPenSecond = new Pen(m_oBrushClockArrowSecond, 1);
 
             oGraphics.DrawLine(oPenSecond, x1, y1, x2, y2);
+            oPenSecond.Dispose();
 
             float fRadiusHandMinutes = 0.75f * fRadius;
             // The minute angle uses seconds out of 3600, so the minute hand moves smoothly. For
@@ -283,6 +296,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
             oPenMinutes.EndCap = LineCap.Round;
 
             oGraphics.DrawLine(oPenMinutes, x3, y3, x4, y4);
+            oPenMinutes.Dispose();
 
             float fRadiusHandHours = 0.6f * fRadius;
             // The hour angle uses minutes out of 720, where Hour runs 0 to 23. For example, 15:30
@@ -302,6 +316,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
             oPenHours.EndCap = LineCap.Round;
 
             oGraphics.DrawLine(oPenHours, x5, y5, x6, y6);
+            oPenHours.Dispose();
         }
 
         private void DrawCalendar(Graphics oGraphics, Rectangle oRectangle)
@@ -366,6 +381,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
 
             int nDaysInMonth = DateTime.DaysInMonth(dtNow.Year, dtNow.Month);
 
+            oStringFormat.Dispose();
             oStringFormat = new StringFormat();
 
             oStringFormat.Alignment = StringAlignment.Far;
@@ -432,11 +448,23 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
                     break;
                 }
             }
+
+            oFont.Dispose();
+            oStringFormat.Dispose();
         }
 
         private void PrepareBrushes()
         {
             m_oRectangle = ClientRectangle;
+
+            // The brushes of the previous frame are released before they are replaced.
+            foreach (Brush oBrush in new Brush[] { m_oBrushBackground, m_oBrushClockTicks, m_oBrushClockDigits, m_oBrushClockArrowHour, m_oBrushClockArrowMinute, m_oBrushClockArrowSecond, m_oBrushDateTime, m_oBrushCalendarDays, m_oBrushCalendarNumbers, m_oBrushCalendarCurrent })
+            {
+                if (oBrush != null)
+                {
+                    oBrush.Dispose();
+                }
+            }
 
             // The background gradient spans the full client area, not just the inner squares.
             m_oBrushBackground = new LinearGradientBrush(m_oRectangle, m_oPreset.ColorBack1, m_oPreset.ColorBack2, m_oPreset.BackMode);

@@ -111,7 +111,8 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Views
             else
                 oGraphics.Clear(BackColor);
 
-            oGraphics.FillRectangle(new LinearGradientBrush(ClientRectangle, Preset.BackColor1, Preset.BackColor2, Preset.BackMode), ClientRectangle);
+            using (Brush oBrush = new LinearGradientBrush(ClientRectangle, Preset.BackColor1, Preset.BackColor2, Preset.BackMode))
+                oGraphics.FillRectangle(oBrush, ClientRectangle);
         }
 
         private void RenderText(Graphics oGraphics, DateTime oDateTime, int nOffsetX, int nOffsetY, Color oColor1, Color oColor2, LinearGradientMode eMode)
@@ -165,6 +166,14 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Views
             // The colon shows on even seconds only, so it blinks with a 2-second period.
             if (oDateTime.Second % 2 == 0)
                 oGraphics.DrawString(":", oTimeFont, b, rectSecond, oFormatSecond);
+
+            b.Dispose();
+            oTimeFont.Dispose();
+            oDateFont.Dispose();
+            oFormatDateLeft.Dispose();
+            oFormatHourRight.Dispose();
+            oFormatDateCenter.Dispose();
+            oFormatSecond.Dispose();
         }
 
         private void TakeBackImage()
