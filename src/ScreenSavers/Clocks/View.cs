@@ -31,6 +31,12 @@ namespace MELSALIO.ScreenSavers.Clocks
       m_oTimer.Tick += new EventHandler(Timer_Tick);
       m_oTimer.Enabled = true;
     }
+    protected override void Dispose(bool disposing)
+    {
+      // Stop the timer, which would otherwise keep drawing for the disposed control
+      if(disposing) m_oTimer.Dispose();
+      base.Dispose(disposing);
+    }
     /// <summary>
     /// Draws directly through CreateGraphics rather than invalidating, so timer updates do not wait
     /// for a paint message.

@@ -43,6 +43,18 @@ namespace MELSALIO.Classes.Clocks.View
 			m_oTimer.Enabled = true;
 			#endregion
 		}
+
+		/// <summary>
+		/// Stops the timer, which would otherwise keep drawing for the disposed control.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				m_oTimer.Dispose();
+			}
+			base.Dispose(disposing);
+		}
 		#endregion
 
 		#region events

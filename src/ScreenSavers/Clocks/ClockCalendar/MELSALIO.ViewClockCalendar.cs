@@ -46,6 +46,16 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 			m_oTimer.Enabled = true;
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			// The timer would otherwise keep drawing for the disposed control.
+			if (disposing)
+			{
+				m_oTimer.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		private void Timer_Tick(object sender, System.EventArgs e)
 		{
 			// Passing null makes DrawScreen paint through a Graphics it creates itself.

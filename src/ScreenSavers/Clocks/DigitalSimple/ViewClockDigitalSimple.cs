@@ -24,6 +24,16 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple
 
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			// The timer would otherwise keep ticking for the disposed control.
+			if(disposing)
+			{
+				m_oTimer.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		/// <summary>
 		/// Left empty because Render paints the whole client area itself, with the background image
 		/// or BackColor. Erasing separately first would only add flicker.

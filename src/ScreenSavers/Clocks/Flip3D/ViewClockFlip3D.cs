@@ -62,6 +62,19 @@ namespace MELSALIO.ScreenSavers.Clocks.Flip3D
         }
 
         /// <summary>
+        /// Stops the timer, which would otherwise keep ticking for the disposed control.
+        /// </summary>
+        /// <param name="disposing"><c>true</c> when called from Dispose.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_oTimer.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// Handles the timer tick.
         /// </summary>
         /// <param name="sender">The sender.</param>

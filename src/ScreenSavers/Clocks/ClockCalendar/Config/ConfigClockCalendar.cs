@@ -121,6 +121,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Config
 				// dialog's preset however it was closed.
 				configClockCalendarColors.ShowDialog();
 				(this.comboBoxPreset.Items[0] as ConfigClockCalendar.ComboBoxItem).Preset.FromSettings(configClockCalendarColors.Preset);
+				configClockCalendarColors.Dispose();
 				// Reselects slot 0 so the edited colours are what ToOptions writes.
 				this.comboBoxPreset.SelectedIndex = 0;
 			}

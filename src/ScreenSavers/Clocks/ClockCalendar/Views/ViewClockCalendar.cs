@@ -65,6 +65,16 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
             m_oTimer.Tick += new EventHandler(Timer_Tick);
             m_oTimer.Enabled = true;
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The timer would otherwise keep drawing for the disposed control.
+            if (disposing)
+            {
+                m_oTimer.Dispose();
+            }
+            base.Dispose(disposing);
+        }
         #endregion
 
 

@@ -46,6 +46,15 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Views
             m_oTimer.Enabled = true;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            // The timer would otherwise keep ticking for the disposed control.
+            if (disposing)
+                m_oTimer.Dispose();
+
+            base.Dispose(disposing);
+        }
+
         // Mehods
         protected override void OnHandleCreated(EventArgs e)
         {
