@@ -139,8 +139,9 @@ namespace MELSALIO.ScreenSavers.Clocks.Flip3D
             // Set x-axis animation time levels.
             DateTime oDateTimeDigit1    = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, nHour1 * 10 + 0, 0, 0);
             // Each oDateTimeDigitN is the moment digit N next changes, and its flip ends then. At
-            // 14:37 the ten-hour block starts at 10:00, and adding 10 hours gives 20:00.
-            oDateTimeDigit1            = oDateTimeDigit1.AddHours(10);
+            // 14:37 the ten-hour block starts at 10:00, and adding 10 hours gives 20:00. The block
+            // from 20:00 lasts 4 hours, so at 23:59 the change is at midnight.
+            oDateTimeDigit1            = oDateTimeDigit1.AddHours(nRange1);
 
             DateTime oDateTimeDigit2    = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, 0, 0);
             // AddHours rolls over into the next day, so at 23:xx this is 00:00 tomorrow.
