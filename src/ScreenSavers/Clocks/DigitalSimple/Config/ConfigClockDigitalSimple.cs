@@ -229,6 +229,7 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Config {
 
 				// Overwrite old element [0] (set info as sample)
 				(this.comboBoxPreset.Items[0] as ConfigClockDigitalSimple.ComboBoxItem).Preset.FromSettings(oForm.Preset);
+				oForm.Dispose();
 				// Selecting item 0 makes the edited values the ones ToOptions saves.
 				this.comboBoxPreset.SelectedIndex = 0;
 			} catch {
