@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using MELSALIO.Classes;
 using MELSALIO.ScreenSavers.Forms;
@@ -77,6 +78,23 @@ namespace MELSALIO.Tests
 				int nWhite = Ui.Count(oShot, c => c.GetBrightness() > 0.9f);
 				Assert.True(nWhite > nAll / 2, "pictures drawn: " + nWhite + " of " + nAll);
 			}
+			oForm.Close();
+		}
+
+		[Theory]
+		[InlineData(typeof(KaleidoscopeView))]
+		[InlineData(typeof(MELSALIO.ScreenSavers.Kaleidoscope.ViewKaleidoscope))]
+		public void ViewWithoutPicturesGoesOnWhenThePictureChangeIsDue(Type oViewType)
+		{
+			Form oForm = new Form();
+			Control oView = (Control)Activator.CreateInstance(oViewType);
+			oView.Dock = DockStyle.Fill;
+			oForm.Controls.Add(oView);
+			oForm.Show();
+			Ui.Pump(300);
+			// The change interval of 60 s has passed.
+			oViewType.GetField("m_oTextureChangeTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oView, DateTime.Now.AddSeconds(-61));
+			Ui.Pump(300);
 			oForm.Close();
 		}
 

@@ -130,9 +130,9 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope
 					m_oTextureChangeTime = System.DateTime.Now;
 					// The incoming texture has just reached full weight, so promoting it and
 					// restarting the clock keeps the image from jumping. The random pick may equal
-					// the current index.
+					// the current index. With no textures it is 0.
 					m_nCurrentTexture = m_nCurrentTextureNext;
-					m_nCurrentTextureNext = (m_oRandom.Next() % m_oTextureManager.Count);
+					m_nCurrentTextureNext = m_oRandom.Next(m_oTextureManager.Count);
 				}
 			}
 

@@ -101,8 +101,9 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope.Views
                 {
                     m_oTextureChangeTime = DateTime.Now;
                     m_nCurrentTexture     = m_nCurrentTextureNext;
-                    // The next index is random and may repeat the current one.
-                    m_nCurrentTextureNext = m_oRandom.Next()%m_oTextureManager.Count;
+                    // The next index is random and may repeat the current one; with no
+                    // textures it is 0.
+                    m_nCurrentTextureNext = m_oRandom.Next(m_oTextureManager.Count);
                 }
             }
             this.Invalidate();   
