@@ -184,12 +184,13 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
                         continue;
                     }
 
-                    LinearGradientBrush oBrush = new LinearGradientBrush(
+                    using (LinearGradientBrush oBrush = new LinearGradientBrush(
                         oFallBounds, Color.Transparent,
                             Color.FromArgb(nAlpha, 0, 0, 0),
-                            LinearGradientMode.Vertical);
+                            LinearGradientMode.Vertical)) {
 
-                    oGraphics.FillRectangle(oBrush, oFallBounds);
+                        oGraphics.FillRectangle(oBrush, oFallBounds);
+                    }
                 }
 
                 oGraphics.DrawLine(oPenBlack, nLeft, 0, nLeft, ClientSize.Height);
@@ -200,13 +201,14 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
                     nLeft + 3 * nTileWidth / 4, 0,
                     nTileWidth / 4, Height);
 
-                LinearGradientBrush oEdgeBrush = new LinearGradientBrush(
+                using (LinearGradientBrush oEdgeBrush = new LinearGradientBrush(
                     oEdgeBounds, Color.Transparent,
                         Color.FromArgb(32, 0, 0, 0),
-                        LinearGradientMode.Horizontal);
-                oEdgeBrush.WrapMode = WrapMode.TileFlipX;
+                        LinearGradientMode.Horizontal)) {
+                    oEdgeBrush.WrapMode = WrapMode.TileFlipX;
 
-                oGraphics.FillRectangle(oEdgeBrush, oEdgeBounds);
+                    oGraphics.FillRectangle(oEdgeBrush, oEdgeBounds);
+                }
             }
 
             // Reached when every visible tile has fallen or there are no tiles yet. It restarts
