@@ -1,10 +1,12 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using MELSALIO.Classes;
 using Xunit;
 using ConfigSnowflakes = MELSALIO.ScreenSavers.Snowflakes.Config.ConfigSnowflakes;
 using SnowflakesForm = MELSALIO.ScreenSavers.Snowflakes.FormMain;
+using SnowflakesView = MELSALIO.ScreenSavers.Snowflakes.Views.View;
 
 namespace MELSALIO.Tests
 {
@@ -67,6 +69,15 @@ namespace MELSALIO.Tests
 			Assert.Equal("-65536", oWritten.GetValue("ColorBack1", ""));
 			Assert.Equal("0", oWritten.GetValue("BackAutomatic", ""));
 			Assert.Equal("5", oWritten.GetValue("ParticleCount", ""));
+		}
+
+		[Fact]
+		public void DaysLeftTo29FebruaryCountInAnyYear()
+		{
+			// The countdown to a preset date, as the date line shows it.
+			MethodInfo oDaysLeft = typeof(SnowflakesView).GetNestedType("DateSorter", BindingFlags.NonPublic).GetMethod("GetDaysLeft");
+			int nDays = (int)oDaysLeft.Invoke(null, new object[] { new DateTime(2024, 2, 29) });
+			Assert.InRange(nDays, 0, 365);
 		}
 
 		[Fact]

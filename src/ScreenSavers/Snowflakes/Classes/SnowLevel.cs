@@ -28,8 +28,8 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Classes
             if (nX < 0) {
                 return false;
             }
-            if (nX > m_nPoints) {
-                nX = m_nPoints;
+            if (nX > m_nPoints - 1) {
+                nX = m_nPoints - 1;
             }
 
             // The flake lands only when its bottom reaches the surface. The surface then rises by
@@ -52,9 +52,10 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Classes
             CreateLevel(m_nWidth, m_nHeight);
 
             if (m_arrPoints != null) {
-                SolidBrush oBrush = new SolidBrush(
-                    Color.FromArgb(192, 255, 255, 255));
-                oGraphics.FillClosedCurve(oBrush, m_arrPoints);
+                using (SolidBrush oBrush = new SolidBrush(
+                    Color.FromArgb(192, 255, 255, 255))) {
+                    oGraphics.FillClosedCurve(oBrush, m_arrPoints);
+                }
             }
         }
 

@@ -72,13 +72,13 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 				// the cast loses nothing.
 				oTimeNow = new DateTime(oTimeNow.Year, oTimeNow.Month, oTimeNow.Day);
 
-				// get next date, set to follow today date
-				oTimeBirthday = new DateTime(oTimeNow.Year, oTime.Month, oTime.Day);
+				// get next date, set to follow today date (29 February is the 28th in other years)
+				oTimeBirthday = oTime.Date.AddYears(oTimeNow.Year - oTime.Year);
 				// "<=" makes a date falling today count as 0 days rather than a year away.
 				if(oTimeNow <= oTimeBirthday)
 					return (int)new TimeSpan(oTimeBirthday.Ticks - oTimeNow.Ticks).TotalDays;
 
-				oTimeBirthday = oTimeBirthday.AddYears(1);
+				oTimeBirthday = oTime.Date.AddYears(oTimeNow.Year + 1 - oTime.Year);
 				return (int)new TimeSpan(oTimeBirthday.Ticks - oTimeNow.Ticks).TotalDays;
 			}
 		}
@@ -149,6 +149,7 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 					oColor2 = oColorRange.Colors[1];
 					oBrush = new LinearGradientBrush(ClientRectangle, oColorRange.Colors[0], oColorRange.Colors[1], LinearGradientMode.Vertical);
 					oGraphics.FillRectangle(oBrush, ClientRectangle);
+					oBrush.Dispose();
 				}
 			}
 			else
@@ -156,6 +157,7 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 				oColor2 = Preset.ColorBack2;
 				LinearGradientBrush oBrush = new LinearGradientBrush(ClientRectangle, Preset.ColorBack1, Preset.ColorBack2, Preset.BackMode);
 				oGraphics.FillRectangle(oBrush, ClientRectangle);
+				oBrush.Dispose();
 			}
 
 			// --- draw text
@@ -302,6 +304,10 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 
 			// Resets the hint that was switched to AntiAlias for the text.
 			oGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+
+			oFont.Dispose();
+			oBrush.Dispose();
+			oFormat.Dispose();
 		}
 
 		// ******************************************************************
