@@ -149,10 +149,12 @@ namespace MELSALIO.ScreenSavers.Trees
 			double dEndX = m_dX + dL * Math.Cos(m_dAngle);
 			double dEndY = m_dY + dL * Math.Sin(m_dAngle);
 
-			Pen oPen1 = new Pen(m_oTwigsColorCurrent, (float) dW);
-			oPen1.StartCap = LineCap.Round;
-			oPen1.EndCap = LineCap.Round;
-			oGraphics.DrawLine(oPen1, (float) m_dX, (float) m_dY, (float) dEndX, (float) dEndY);
+			using (Pen oPen1 = new Pen(m_oTwigsColorCurrent, (float) dW))
+			{
+				oPen1.StartCap = LineCap.Round;
+				oPen1.EndCap = LineCap.Round;
+				oGraphics.DrawLine(oPen1, (float) m_dX, (float) m_dY, (float) dEndX, (float) dEndY);
+			}
 
 			if (m_oTwigs.Count < 1) 
 			{
@@ -165,8 +167,10 @@ namespace MELSALIO.ScreenSavers.Trees
 				double dDirX = dLeafsLength * (dEndX - m_dX) / dL;
 				double dDirY = dLeafsLength * (dEndY - m_dY) / dL;
 
-				Pen oPen2 = new Pen(m_oLeafsColorCurrent, (float) dLeafsWidth);
-				oGraphics.DrawLine(oPen2, (float) (dEndX - dDirY), (float) (dEndY + dDirX), (float) (dEndX + dDirY), (float) (dEndY - dDirX));
+				using (Pen oPen2 = new Pen(m_oLeafsColorCurrent, (float) dLeafsWidth))
+				{
+					oGraphics.DrawLine(oPen2, (float) (dEndX - dDirY), (float) (dEndY + dDirX), (float) (dEndX + dDirY), (float) (dEndY - dDirX));
+				}
 			}
 
 			if (bDrawTwigs) 
@@ -279,8 +283,8 @@ namespace MELSALIO.ScreenSavers.Trees
 		public void SetDrawSettings(Color oTwigsColor, Color oLeafsColor, double dLeafsWidth, double dLeafsLength)
 		{
 			// Leaf sizes become 50 to 100 percent of the given values; children get the unscaled
-			// values.
-			Random oRandom = new Random();
+			// values. One generator for all twigs, so each draws its own sizes.
+			Random oRandom = m_oRandom;
 
 			m_dLeafsWidth  = dLeafsWidth  * (0.5 + 0.5 * oRandom.NextDouble());
 			m_dLeafsLength = dLeafsLength * (0.5 + 0.5 * oRandom.NextDouble());
@@ -349,5 +353,7 @@ namespace MELSALIO.ScreenSavers.Trees
 
 		private Color  m_oTwigsColorCurrent = Color.Black;
 		private Color  m_oLeafsColorCurrent = Color.Transparent;
+
+		private static Random m_oRandom = new Random();
 	}
 }

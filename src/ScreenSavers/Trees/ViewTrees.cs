@@ -147,6 +147,7 @@ namespace MELSALIO.ScreenSavers.Trees
         // Cached trees are drawn fully grown (1.0), standing on the bitmap's bottom edge.
         m_oTrees[nI].Draw(oG, m_oTrees[nI].X, m_oBitmapTrees.Height, true, 1.0);
       }
+      oG.Dispose();
     }
     /// <summary>
     /// Redraw main view and/or clocks only
@@ -224,13 +225,15 @@ namespace MELSALIO.ScreenSavers.Trees
       }
 
       // Draw line under forest
-      oGraphics.DrawLine(new Pen(m_oColorTree, 3.0f), oRectangle.Left, m_oBitmapTrees.Height,
-        oRectangle.Right, m_oBitmapTrees.Height);
+      using(Pen oPenLine = new Pen(m_oColorTree, 3.0f))
+        oGraphics.DrawLine(oPenLine, oRectangle.Left, m_oBitmapTrees.Height,
+          oRectangle.Right, m_oBitmapTrees.Height);
 
       // Draw background
-      oGraphics.FillRectangle(new SolidBrush(m_oColorBackground),
-        oRectangle.Left, m_oBitmapTrees.Height + 1,
-        oRectangle.Width, oRectangle.Height - m_oBitmapTrees.Height - 1);
+      using(SolidBrush oBrushBackground = new SolidBrush(m_oColorBackground))
+        oGraphics.FillRectangle(oBrushBackground,
+          oRectangle.Left, m_oBitmapTrees.Height + 1,
+          oRectangle.Width, oRectangle.Height - m_oBitmapTrees.Height - 1);
 
       // Clock
       if(m_bShowTime)
@@ -247,6 +250,7 @@ namespace MELSALIO.ScreenSavers.Trees
       string szText = DateTime.Now.ToString("HH:mm:ss");
       // Draw clock
       oGraphics.DrawString(szText, m_oFontClock, m_oBrushClock, oRectTime, oStringFormatLeft);
+      oStringFormatLeft.Dispose();
 
       // Date
       Rectangle oRectDate = new Rectangle(oRectangle.Left,
@@ -258,13 +262,15 @@ namespace MELSALIO.ScreenSavers.Trees
       string szDate = DateTime.Now.ToString("d MMMM yyyy (dddd)");
       // Draw date
       oGraphics.DrawString(szDate, m_oFontClock, m_oBrushClock, oRectDate, oStringFormatRight);
+      oStringFormatRight.Dispose();
       }
 
       // Signature
       oGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-      oGraphics.DrawString("http://www.example-studio.example",
-        new Font(this.Font.FontFamily, 12.0f, FontStyle.Regular, GraphicsUnit.Pixel), Brushes.White,
-        2.0f, Height - 18);
+      using(Font oFontSignature = new Font(this.Font.FontFamily, 12.0f, FontStyle.Regular, GraphicsUnit.Pixel))
+        oGraphics.DrawString("http://www.example-studio.example",
+          oFontSignature, Brushes.White,
+          2.0f, Height - 18);
     }
 
     /// <summary>
