@@ -34,6 +34,7 @@ namespace MELSALIO.ScreenSavers.Puzzle.Classes
             // Drawing the source at the negative offset puts its point (nImageLeft, nImageTop) at
             // the bitmap origin, unscaled.
             oGraphics.DrawImageUnscaled(oImageSource, -nImageLeft, -nImageTop);
+            oGraphics.Dispose();
         }
 
         public void Destroy()

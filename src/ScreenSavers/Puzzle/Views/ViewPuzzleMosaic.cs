@@ -159,15 +159,20 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
                                 RectangleF oRect = new RectangleF((float)oTile.Bounds.Left, (float)oTile.Bounds.Top, (float)oTile.Bounds.Width, (float)oTile.Bounds.Height);
                                 int nOpacity = Math.Max(0, (int)(255 - (255 * dOpacity)));
                                 oGraphics.DrawImage(oTile.Image, oRect);
-                                oGraphics.FillRectangle(new SolidBrush(Color.FromArgb(nOpacity, Color.Black)), oRect);
+                                using (SolidBrush oFadeBrush = new SolidBrush(Color.FromArgb(nOpacity, Color.Black)))
+                                {
+                                    oGraphics.FillRectangle(oFadeBrush, oRect);
+                                }
 
                                 // A fixed alpha of 32 darkens each fading tile from transparent at
                                 // top-left to its bottom-right.
                                 int nEdge = Math.Max(0, 32);
                                 if (nEdge > 0)
                                 {
-                                    LinearGradientBrush oLGB = new LinearGradientBrush(oRect, Color.Transparent, Color.FromArgb(nEdge, Color.Black), LinearGradientMode.ForwardDiagonal);
-                                    oGraphics.FillRectangle(oLGB, oRect);
+                                    using (LinearGradientBrush oLGB = new LinearGradientBrush(oRect, Color.Transparent, Color.FromArgb(nEdge, Color.Black), LinearGradientMode.ForwardDiagonal))
+                                    {
+                                        oGraphics.FillRectangle(oLGB, oRect);
+                                    }
                                 }
                             }
                         }
