@@ -116,7 +116,8 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.png"));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.gif"));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.tif"));
-                        alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.tiff"));
+                        // Windows matches "*.tif" to ".tiff" as well, so files already listed are skipped.
+                        alFiles.AddRange(System.Array.FindAll(System.IO.Directory.GetFiles(alImages[i], "*.tiff"), sFile => !alFiles.Contains(sFile)));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.bmp"));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.jpg"));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.jpeg"));

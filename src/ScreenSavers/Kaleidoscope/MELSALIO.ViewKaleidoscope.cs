@@ -115,6 +115,15 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope
 			m_bDoubleSurfaces = true;
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				m_oTimer.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		private void Timer_Tick(object sender, System.EventArgs e)
 		{
 			if (!IsValid)

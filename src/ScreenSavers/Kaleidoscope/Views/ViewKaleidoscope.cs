@@ -88,6 +88,13 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope.Views
             m_oTimer.Enabled = true;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if(disposing)
+                m_oTimer.Dispose();
+            base.Dispose(disposing);
+        }
+
         private void Timer_Tick(object sender, EventArgs e)
         {
             // Nothing is animated until the control reports it is valid.
