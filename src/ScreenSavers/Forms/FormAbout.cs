@@ -329,6 +329,23 @@ namespace MELSALIO.ScreenSavers.Forms
                 components.Dispose();
             }
             
+            // The panels not shown at the time and the items' preview copies are not children
+            // of the form, so they are released here.
+            if (disposing)
+            {
+                foreach (ListBoxItem oItem in listBoxTypes.Items)
+                {
+                    if (oItem.Config != null)
+                    {
+                        oItem.Config.Dispose();
+                    }
+                    if (oItem.Image != null)
+                    {
+                        oItem.Image.Dispose();
+                    }
+                }
+            }
+            
             base.Dispose(disposing);
         }
 

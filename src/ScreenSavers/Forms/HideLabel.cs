@@ -25,6 +25,13 @@ namespace MELSALIO.ScreenSavers.Forms
             m_oTimer.Enabled = true;
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				m_oTimer.Dispose();
+			base.Dispose(disposing);
+		}
+
 		private void timer_Tick(object sender, System.EventArgs e)
 		{
             bool bVisible = Visible;
