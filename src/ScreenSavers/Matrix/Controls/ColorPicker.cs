@@ -58,20 +58,22 @@ namespace MELSALIO.ScreenSavers.Matrix.Controls
         {
             base.OnClick (e);
 
-            ColorDialog oDialog = new ColorDialog();
-            oDialog.Color = SelectedColor;
+            using(ColorDialog oDialog = new ColorDialog())
+            {
+                oDialog.Color = SelectedColor;
 
-            if(oDialog.ShowDialog() != DialogResult.OK)
-                return;
+                if(oDialog.ShowDialog() != DialogResult.OK)
+                    return;
 
-            // Selected and SelectedColorChanged change only after the user confirms the dialog,
-            // never when SelectedColor is set in code.
-            SelectedColor = oDialog.Color;
+                // Selected and SelectedColorChanged change only after the user confirms the dialog,
+                // never when SelectedColor is set in code.
+                SelectedColor = oDialog.Color;
 
-            m_bSelected = true;
-            // The event is raised with null arguments.
-            if(SelectedColorChanged != null)
-                SelectedColorChanged(this, null);
+                m_bSelected = true;
+                // The event is raised with null arguments.
+                if(SelectedColorChanged != null)
+                    SelectedColorChanged(this, null);
+            }
         }
     }
 }
