@@ -88,6 +88,13 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope.Views
             m_oTimer.Enabled = true;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if(disposing)
+                m_oTimer.Dispose();
+            base.Dispose(disposing);
+        }
+
         private void Timer_Tick(object sender, EventArgs e)
         {
             // Nothing is animated until the control reports it is valid.
@@ -101,8 +108,9 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope.Views
                 {
                     m_oTextureChangeTime = DateTime.Now;
                     m_nCurrentTexture     = m_nCurrentTextureNext;
-                    // The next index is random and may repeat the current one.
-                    m_nCurrentTextureNext = m_oRandom.Next()%m_oTextureManager.Count;
+                    // The next index is random and may repeat the current one; with no
+                    // textures it is 0.
+                    m_nCurrentTextureNext = m_oRandom.Next(m_oTextureManager.Count);
                 }
             }
             this.Invalidate();   
