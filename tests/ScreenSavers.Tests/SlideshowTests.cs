@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -8,6 +9,7 @@ using MELSALIO.Classes;
 using MELSALIO.ScreenSavers.Forms;
 using MELSALIO.ScreenSavers.Slideshow.Classes;
 using MELSALIO.ScreenSavers.Slideshow.Views;
+using Slideshow2DView = MELSALIO.ScreenSavers.Slideshow2D.ViewSlideshow2D;
 using Xunit;
 using SlideshowConfig = MELSALIO.ScreenSavers.Slideshow.ConfigSlideshow;
 using SlideshowForm = MELSALIO.ScreenSavers.Slideshow.FormMain;
@@ -23,6 +25,17 @@ namespace MELSALIO.Tests
 			oOptions.SetValue("Slideshow-Style", sStyle);
 			oOptions.SetValue("Slideshow-Paths", sPaths);
 			return oOptions;
+		}
+
+		/// <summary>The pictures of MakePictures and as many copies of the first.</summary>
+		private static string MakeCopies(int nCopies)
+		{
+			string sFolder = KaleidoscopeTests.MakePictures();
+			for (int i = 0; i < nCopies; i++)
+			{
+				File.Copy(Path.Combine(sFolder, "picture0.png"), Path.Combine(sFolder, "copy" + i + ".png"));
+			}
+			return sFolder;
 		}
 
 		private static ImageManager ImagesOf(Control oView)
@@ -56,6 +69,63 @@ namespace MELSALIO.Tests
 			Thread oLoader = (Thread)typeof(ImageManager).GetField("m_oThread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ImagesOf(oView));
 			oForm.Close();
 			Assert.True(oLoader.Join(1000), "the image loader ends when the form closes");
+			Directory.Delete(sFolder, true);
+		}
+
+		[Theory]
+		[InlineData(typeof(ImageManager))]
+		[InlineData(typeof(MELSALIO.ScreenSavers.Slideshow2D.Classes.ImageManager))]
+		[InlineData(typeof(MELSALIO.ScreenSavers.Slideshow2D.ImageManager))]
+		public void EachPictureLoadsOnceWhileTheStripTakesAndGivesBackImages(Type oManagerType)
+		{
+			string sFolder = MakeCopies(40);
+			string[] arFiles = Directory.GetFiles(sFolder).OrderBy(s => s).ToArray();
+			dynamic oImages = Activator.CreateInstance(oManagerType);
+			oImages.MaxLoadedImages = 1000;
+			oImages.AddFromFolder(sFolder);
+
+			// Like the strip, the UI thread takes the first image out and gives it back at the end
+			// while the loader thread adds what it loads.
+			DateTime oEnd = DateTime.Now.AddSeconds(10);
+			while (oImages.ImagesCount < arFiles.Length && DateTime.Now < oEnd)
+			{
+				if (oImages.ImagesCount > 0)
+				{
+					dynamic oFirst = oImages[0];
+					oImages.RemoveAt(0);
+					oImages.AddImage(oFirst);
+				}
+			}
+			oImages.Stop();
+			string[] arLoaded = new string[oImages.ImagesCount];
+			for (int i = 0; i < arLoaded.Length; i++)
+			{
+				arLoaded[i] = oImages[i] == null ? null : oImages[i].Path;
+			}
+			Assert.Equal(arFiles, arLoaded.OrderBy(s => s));
+			Directory.Delete(sFolder, true);
+		}
+
+		[Fact]
+		public void Slideshow2DViewDrawsAWholeCycleWhileTheLoaderAddsImages()
+		{
+			string sFolder = MakeCopies(20);
+			Slideshow2DView oView = new Slideshow2DView();
+			oView.Size = new Size(776, 480);
+			oView.Images.AddFromFolder(sFolder);
+
+			// The loader thread adds the pictures while the frames are drawn. After 610 frames the
+			// shown picture goes back to the strip.
+			using (Bitmap oFrame = new Bitmap(776, 480))
+			using (Graphics oGraphics = Graphics.FromImage(oFrame))
+			{
+				for (int i = 0; i < 700; i++)
+				{
+					oView.Render(oGraphics);
+				}
+			}
+			oView.Images.Stop();
+			oView.Dispose();
 			Directory.Delete(sFolder, true);
 		}
 

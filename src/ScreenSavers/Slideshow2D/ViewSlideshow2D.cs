@@ -411,6 +411,13 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 			//updating all thumbs
 			for(int nIndex = m_oImages.ImagesCount - 1; nIndex >= 0; nIndex--)
 			{
+				// An image added since UpdateImages, by the loader or given back this frame, has no
+				// position yet; it is placed on the next frame.
+				if(m_oImages[nIndex].Tag == null)
+				{
+					continue;
+				}
+
 				// Tag holds the left edge of the thumbnail in pixels. Thumbs are walked from the
 				// last (leftmost) to the first, so RemoveAt below only shifts indices that were
 				// already visited.
@@ -491,8 +498,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 			{
 				nBase %= m_oImages.ImagesCount;
 
-				//if the end of visible area, leave
-				if((int)m_oImages[nBase].Tag + m_oImages[nBase].Thumb.Width < 0)
+				//if the end of visible area, leave; images without a position yet come last
+				if(m_oImages[nBase].Tag == null || (int)m_oImages[nBase].Tag + m_oImages[nBase].Thumb.Width < 0)
 				{
 					return;
 				}
@@ -946,7 +953,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		/// <param name="oImage"></param>
 		public void AddImage(ImageFile oImage)
 		{
-			m_arImages.Add(oImage);
+			lock(this)
+			{
+				m_arImages.Add(oImage);
+			}
 		}
 
 		/// <summary>
@@ -955,12 +965,15 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		/// <param name="nIndex"></param>
 		public void RemoveAt(int nIndex)
 		{
-			if(nIndex < 0 || nIndex >= m_arImages.Count)
+			lock(this)
 			{
-				return;
-			}
+				if(nIndex < 0 || nIndex >= m_arImages.Count)
+				{
+					return;
+				}
 
-			m_arImages.RemoveAt(nIndex);
+				m_arImages.RemoveAt(nIndex);
+			}
 		}
 
 		/// <summary>
@@ -970,7 +983,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		/// <param name="nCount"></param>
 		public void RemoveRange(int nIndex, int nCount)
 		{
-			m_arImages.RemoveRange(nIndex, nCount);
+			lock(this)
+			{
+				m_arImages.RemoveRange(nIndex, nCount);
+			}
 		}
 
 		/// <summary>
@@ -1026,11 +1042,18 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 			while(m_bProcess)
 			{
 				//if need something to process and finish early
-				if(m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
+				string sPath = null;
+				lock(this)
 				{
-					string sPath = (string)m_arPaths[m_arPaths.Count-1];
-					m_arPaths.RemoveAt(m_arPaths.Count-1);
+					if(m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
+					{
+						sPath = (string)m_arPaths[m_arPaths.Count-1];
+						m_arPaths.RemoveAt(m_arPaths.Count-1);
+					}
+				}
 
+				if(sPath != null)
+				{
 					LoadImage(sPath);
 				}
 

@@ -182,21 +182,30 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 
 		public void AddImage(ImageFile oImage)
 		{
-			m_arImages.Add(oImage);
+			lock (this)
+			{
+				m_arImages.Add(oImage);
+			}
 		}
 
 		public void RemoveAt(int nIndex)
 		{
-			if (nIndex < 0 || nIndex >= m_arImages.Count)
+			lock (this)
 			{
-				return;
+				if (nIndex < 0 || nIndex >= m_arImages.Count)
+				{
+					return;
+				}
+				m_arImages.RemoveAt(nIndex);
 			}
-			m_arImages.RemoveAt(nIndex);
 		}
 
 		public void RemoveRange(int nIndex, int nCount)
 		{
-			m_arImages.RemoveRange(nIndex, nCount);
+			lock (this)
+			{
+				m_arImages.RemoveRange(nIndex, nCount);
+			}
 		}
 
 		public void Stop()
@@ -247,11 +256,18 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 		{
 			while (m_bProcess)
 			{
-				if (m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
+				string sPath	= null;
+				lock (this)
 				{
-					// Taken from the end, so the last added folder loads first.
-					string sPath	= (string)m_arPaths[m_arPaths.Count-1];
-					m_arPaths.RemoveAt(m_arPaths.Count-1);
+					if (m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
+					{
+						// Taken from the end, so the last added folder loads first.
+						sPath	= (string)m_arPaths[m_arPaths.Count-1];
+						m_arPaths.RemoveAt(m_arPaths.Count-1);
+					}
+				}
+				if (sPath != null)
+				{
 					LoadImage(sPath);
 				}
 				System.Threading.Thread.Sleep(10);

@@ -189,7 +189,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 		{
 			// Added directly, so the load limit does not apply, but the image still counts toward
 			// it.
-			m_arImages.Add( oImage );
+			lock( this )
+			{
+				m_arImages.Add( oImage );
+			}
 		}
 
 
@@ -198,10 +201,13 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 		/// </summary>
 		public void RemoveAt( int nIndex ) 
 		{
-			if ( nIndex < 0 || nIndex >= m_arImages.Count )
-				return;
+			lock( this )
+			{
+				if ( nIndex < 0 || nIndex >= m_arImages.Count )
+					return;
 
-			m_arImages.RemoveAt( nIndex );
+				m_arImages.RemoveAt( nIndex );
+			}
 		}
 
 
@@ -212,7 +218,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 		{
 			// Unlike RemoveAt, this has no bounds check; bad arguments reach List.RemoveRange,
 			// which throws.
-			m_arImages.RemoveRange( nIndex, nCount );
+			lock( this )
+			{
+				m_arImages.RemoveRange( nIndex, nCount );
+			}
 		}
 
 
@@ -274,16 +283,21 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 			while ( m_bProcess )
 			{
 				// check for images
-				if ( m_arPaths.Count > 0 &&
-					 m_arImages.Count < m_nMaxLoadedImages )
+				string sPath = null;
+				lock( this )
 				{
-					// Paths are taken from the end, so the most recently queued path loads first
-					// and no list entries shift.
-					string sPath = m_arPaths[ m_arPaths.Count - 1 ];
-					m_arPaths.RemoveAt( m_arPaths.Count - 1 );
-
-					LoadImage( sPath );
+					if ( m_arPaths.Count > 0 &&
+						 m_arImages.Count < m_nMaxLoadedImages )
+					{
+						// Paths are taken from the end, so the most recently queued path loads first
+						// and no list entries shift.
+						sPath = m_arPaths[ m_arPaths.Count - 1 ];
+						m_arPaths.RemoveAt( m_arPaths.Count - 1 );
+					}
 				}
+
+				if ( sPath != null )
+					LoadImage( sPath );
 
 				Thread.Sleep( 10 );
 			}
