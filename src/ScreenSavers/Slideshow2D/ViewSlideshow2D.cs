@@ -148,6 +148,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			base.OnSizeChanged (e);
+			m_oClientSize = this.ClientSize;
+			m_oClientSize.Height -= 20;
 			for(int nIndex = 0; nIndex < m_oImages.ImagesCount; nIndex++)
 			{
 				UpdateImagePosition(nIndex);
@@ -207,7 +209,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 					// Alpha rises from 0 to 255 across the stage. Only the area above the strip is
 					// darkened. Example: 0.2 s into a 0.4 s stage gives 127.
 					int nBlack = (int)(255 * m_dStageAnimation / m_arStageLengths[m_nStageIndex]);
-					oGraphics.FillRectangle(new SolidBrush(Color.FromArgb(nBlack,0,0,0)), 0, 0 ,m_oClientSize.Width, m_oClientSize.Height - nMaxThumbSize);
+					using(SolidBrush oBrush = new SolidBrush(Color.FromArgb(nBlack,0,0,0)))
+					{
+						oGraphics.FillRectangle(oBrush, 0, 0 ,m_oClientSize.Width, m_oClientSize.Height - nMaxThumbSize);
+					}
 				}
 			}
 
@@ -529,31 +534,37 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		private void DrawHilight(Graphics oGraphics, int nLeft, int nTop, int nRight, int nBottom)
 		{
 			// Three one-pixel rings, each darker further out. The outer two have cut corners.
-			Pen oPen1 = new Pen(Color.FromArgb(0x4C, 0x4C, 0x4C), 1.0f);
-			oGraphics.DrawLine(oPen1, nLeft + 1, nTop, nRight - 1, nTop);
-			oGraphics.DrawLine(oPen1, nLeft, nTop + 1, nLeft, nBottom - 1);
-			oGraphics.DrawLine(oPen1, nRight - 1, nBottom, nLeft + 1, nBottom);
-			oGraphics.DrawLine(oPen1, nRight, nBottom - 1, nRight, nTop + 1);
+			using(Pen oPen1 = new Pen(Color.FromArgb(0x4C, 0x4C, 0x4C), 1.0f))
+			{
+				oGraphics.DrawLine(oPen1, nLeft + 1, nTop, nRight - 1, nTop);
+				oGraphics.DrawLine(oPen1, nLeft, nTop + 1, nLeft, nBottom - 1);
+				oGraphics.DrawLine(oPen1, nRight - 1, nBottom, nLeft + 1, nBottom);
+				oGraphics.DrawLine(oPen1, nRight, nBottom - 1, nRight, nTop + 1);
+			}
 
-			Pen oPen2 = new Pen(Color.FromArgb(38, 38, 38), 1.0f);
-			oGraphics.DrawLine(oPen2, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
-			oGraphics.DrawLine(oPen2, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
-			oGraphics.DrawLine(oPen2, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
-			oGraphics.DrawLine(oPen2, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
-			oGraphics.DrawLine(oPen2, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
-			oGraphics.DrawLine(oPen2, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
-			oGraphics.DrawLine(oPen2, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
-			oGraphics.DrawLine(oPen2, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
+			using(Pen oPen2 = new Pen(Color.FromArgb(38, 38, 38), 1.0f))
+			{
+				oGraphics.DrawLine(oPen2, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
+				oGraphics.DrawLine(oPen2, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
+				oGraphics.DrawLine(oPen2, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
+				oGraphics.DrawLine(oPen2, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
+				oGraphics.DrawLine(oPen2, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
+				oGraphics.DrawLine(oPen2, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
+				oGraphics.DrawLine(oPen2, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
+				oGraphics.DrawLine(oPen2, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
+			}
 
-			Pen oPen3 = new Pen(Color.FromArgb(19, 19, 19), 1.0f);
-			oGraphics.DrawLine(oPen3, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
-			oGraphics.DrawLine(oPen3, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
-			oGraphics.DrawLine(oPen3, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
-			oGraphics.DrawLine(oPen3, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
-			oGraphics.DrawLine(oPen3, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
-			oGraphics.DrawLine(oPen3, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
-			oGraphics.DrawLine(oPen3, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
-			oGraphics.DrawLine(oPen3, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
+			using(Pen oPen3 = new Pen(Color.FromArgb(19, 19, 19), 1.0f))
+			{
+				oGraphics.DrawLine(oPen3, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
+				oGraphics.DrawLine(oPen3, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
+				oGraphics.DrawLine(oPen3, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
+				oGraphics.DrawLine(oPen3, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
+				oGraphics.DrawLine(oPen3, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
+				oGraphics.DrawLine(oPen3, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
+				oGraphics.DrawLine(oPen3, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
+				oGraphics.DrawLine(oPen3, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
+			}
 		}
 
 		#endregion
@@ -650,17 +661,19 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 
 				//resize
 				Image = Resize(oImage, oMaxImageSize);
-				// Resize returns null only on an exception. The partial result is released and the
-				// load fails.
+				// Resize returns null only on an exception. The partial result and the source are
+				// released and the load fails.
 				if(Image == null)
 				{
 					Clear();
+					oImage.Dispose();
 					return false;
 				}
 				Thumb = Resize(oImage, oMaxThumbSize);
 				if(Thumb == null)
 				{
 					Clear();
+					oImage.Dispose();
 					return false;
 				}
 
@@ -698,8 +711,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 						(double)oImage.Width, (double)oMaxImageSize.Height/
 						(double)oImage.Height);
 
-					int nWidth = (int)(oImage.Width * dScale);
-					int nHeight = (int)(oImage.Height * dScale);
+					int nWidth = Math.Max(1, (int)(oImage.Width * dScale));
+					int nHeight = Math.Max(1, (int)(oImage.Height * dScale));
 
 					Image oRetVal = null;
 					// Targets smaller than 200 in either dimension use GetThumbnailImage. Larger
@@ -711,8 +724,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 					else
 					{
 						oRetVal = new Bitmap(nWidth, nHeight);
-						Graphics g = Graphics.FromImage(oRetVal);
-						g.DrawImage(oImage, 0, 0, nWidth, nHeight);
+						using(Graphics g = Graphics.FromImage(oRetVal))
+						{
+							g.DrawImage(oImage, 0, 0, nWidth, nHeight);
+						}
 					}
 					if(oRetVal == null)
 					{
@@ -916,7 +931,9 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 					// earlier calls.
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.png"));
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.gif"));
-					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.tif"));
+					// A three-letter pattern also matches longer extensions on Windows, so "*.tif"
+					// keeps only .tif here and "*.tiff" lists the rest.
+					m_arPaths.AddRange(Array.FindAll(Directory.GetFiles(sPath, "*.tif"), s => s.EndsWith(".tif", StringComparison.OrdinalIgnoreCase)));
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.tiff"));
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.bmp"));
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.jpg"));

@@ -86,6 +86,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 				if (Image == null)
 				{
 					Clear();
+					oSrcImage.Dispose();
 					return false;
 				}
 
@@ -94,6 +95,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 				if (Thumb == null)
 				{
 					Clear();
+					oSrcImage.Dispose();
 					return false;
 				}
 
@@ -137,6 +139,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 				if (Image == null)
 				{
 					Clear();
+					oSrcImage.Dispose();
 					return false;
 				}
 
@@ -169,8 +172,8 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 					// 1600x1200 into 800x600: factor 0.5 gives 800x600; into 160x110: min(0.1,
 					// 0.0917) gives 146x110.
 					double dup			= Math.Min((double)oMaxImageSize.Width / oImage.Width, (double)oMaxImageSize.Height / oImage.Height);
-					int nWidth			= (int)(oImage.Width  * dup);
-					int nHeight			= (int)(oImage.Height * dup);
+					int nWidth			= Math.Max(1, (int)(oImage.Width  * dup));
+					int nHeight			= Math.Max(1, (int)(oImage.Height * dup));
 
 					Image oNewImage		= null;
 
@@ -183,8 +186,10 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 					else
 					{	// create a scaled image
 						oNewImage			= new Bitmap(nWidth, nHeight);
-						Graphics oGraphics	= Graphics.FromImage(oNewImage);
-						oGraphics.DrawImage(oImage, 0,0,nWidth, nHeight);
+						using (Graphics oGraphics	= Graphics.FromImage(oNewImage))
+						{
+							oGraphics.DrawImage(oImage, 0,0,nWidth, nHeight);
+						}
 					}
 
 					if (oNewImage == null)

@@ -149,7 +149,9 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 							// Only the top folder is searched, not subfolders.
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.png"));
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.gif"));
-							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.tif"));
+							// A three-letter pattern also matches longer extensions on Windows, so
+							// "*.tif" keeps only .tif here and "*.tiff" lists the rest.
+							m_arPaths.AddRange(Array.FindAll(Directory.GetFiles(arrPath[j], "*.tif"), s => s.EndsWith(".tif", StringComparison.OrdinalIgnoreCase)));
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.tiff"));
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.bmp"));
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.jpg"));

@@ -72,11 +72,12 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 
 		private void RenderClear(Graphics oGraphics)
 		{
-			SolidBrush oBrush;
-			oBrush = new SolidBrush(Color.FromArgb(25, Color.Black));
-			oGraphics.CompositingMode    = CompositingMode.SourceOver;
-			oGraphics.CompositingQuality = CompositingQuality.AssumeLinear;
-			oGraphics.FillRectangle(oBrush, ClientRectangle);
+			using (SolidBrush oBrush = new SolidBrush(Color.FromArgb(25, Color.Black)))
+			{
+				oGraphics.CompositingMode    = CompositingMode.SourceOver;
+				oGraphics.CompositingQuality = CompositingQuality.AssumeLinear;
+				oGraphics.FillRectangle(oBrush, ClientRectangle);
+			}
 		}
 
 		private void RenderNextImage(Graphics oGraphics)
@@ -120,14 +121,20 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 				int sx = 10;
 				int sy = 10;
 				Rectangle rectS = new Rectangle(-w/2-m+sx, -h/2-m+sy, w+2*m, h+2*m);
-				GraphicsPath pathS = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rectS, R); 
-				oGraphics.FillPath(new SolidBrush(Color.FromArgb(96, 0, 0, 0)), pathS);
+				using (GraphicsPath pathS = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rectS, R))
+				using (SolidBrush oBrushS = new SolidBrush(Color.FromArgb(96, 0, 0, 0)))
+				{
+					oGraphics.FillPath(oBrushS, pathS);
+				}
 
 				Rectangle rect = new Rectangle(-w/2-m, -h/2-m, w+2*m, h+2*m);
-				GraphicsPath path = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rect, R); 
-				oGraphics.FillPath(new SolidBrush(Color.FromArgb(96, 255, 255, 255)), path);
-
-				oGraphics.DrawPath(new Pen(Color.White, 3.0f), path);		
+				using (GraphicsPath path = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rect, R))
+				using (SolidBrush oBrush = new SolidBrush(Color.FromArgb(96, 255, 255, 255)))
+				using (Pen oPen = new Pen(Color.White, 3.0f))
+				{
+					oGraphics.FillPath(oBrush, path);
+					oGraphics.DrawPath(oPen, path);
+				}
 
 				oGraphics.DrawImage(oImage, -w/2, -h/2, w, h);
 				oGraphics.ResetTransform();

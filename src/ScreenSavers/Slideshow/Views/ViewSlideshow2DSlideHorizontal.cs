@@ -74,6 +74,8 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 			// Re-lays every thumbnail from the right edge, replacing scrolled offsets.
 			base.OnSizeChanged(e);
 
+			m_oClientSize		= this.ClientSize;
+			m_oClientSize.Height-= 20;
 			for (int i=0; i<Images.ImagesCount; ++i)
 			{
 				UpdateImagePosition(i);
@@ -114,9 +116,10 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 					// The stage switches once the time exceeds its length, so the ratio stays
 					// within 0..1 and alpha within 0..255, e.g. 0.2 of 0.4 gives 127.
 					int nAlpha		= (int)( 255 * m_dStageAnimation / m_arStageLengths[m_nStageIndex]);
-					Brush oBrush	= new SolidBrush(Color.FromArgb(nAlpha,0,0,0));
-
-					oGraphics.FillRectangle(oBrush, 0, 0, m_oClientSize.Width, m_oClientSize.Height - nFilled);
+					using (Brush oBrush	= new SolidBrush(Color.FromArgb(nAlpha,0,0,0)))
+					{
+						oGraphics.FillRectangle(oBrush, 0, 0, m_oClientSize.Width, m_oClientSize.Height - nFilled);
+					}
 				}
 			}
 
@@ -397,31 +400,37 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 		/// </summary>
 		private void DrawHilight(Graphics oGraphics, int nLeft, int nTop, int nRight, int nBottom)
 		{
-			Pen oPenLight	= new Pen(Color.FromArgb(76,76,76),1);
-			oGraphics.DrawLine(oPenLight, nLeft+1	, nTop		, nRight-1	, nTop);
-			oGraphics.DrawLine(oPenLight, nLeft	, nTop+1	, nLeft		, nBottom-1);			
-			oGraphics.DrawLine(oPenLight, nRight-1, nBottom	, nLeft  +1	, nBottom);
-			oGraphics.DrawLine(oPenLight, nRight	, nBottom-1	, nRight  	, nTop +1);
+			using (Pen oPenLight	= new Pen(Color.FromArgb(76,76,76),1))
+			{
+				oGraphics.DrawLine(oPenLight, nLeft+1	, nTop		, nRight-1	, nTop);
+				oGraphics.DrawLine(oPenLight, nLeft	, nTop+1	, nLeft		, nBottom-1);			
+				oGraphics.DrawLine(oPenLight, nRight-1, nBottom	, nLeft  +1	, nBottom);
+				oGraphics.DrawLine(oPenLight, nRight	, nBottom-1	, nRight  	, nTop +1);
+			}
 
-			Pen oPenMiddle	= new Pen(Color.FromArgb(38,38,38),1);
-			oGraphics.DrawLine(oPenMiddle, nLeft+1	, nTop	-1	, nRight-1	, nTop-1);
-			oGraphics.DrawLine(oPenMiddle, nRight-1, nTop	-1	, nRight +1	, nTop +1);
-			oGraphics.DrawLine(oPenMiddle, nRight+1, nTop	+1	, nRight +1	, nBottom-1);
-			oGraphics.DrawLine(oPenMiddle, nRight+1, nBottom-1	, nRight -1	, nBottom+1);
-			oGraphics.DrawLine(oPenMiddle, nRight-1, nBottom+1	, nLeft  +1	, nBottom+1);
-			oGraphics.DrawLine(oPenMiddle, nLeft +1, nBottom+1	, nLeft  -1	, nBottom-1);
-			oGraphics.DrawLine(oPenMiddle, nLeft -1, nBottom-1	, nLeft  -1	, nTop	+1);
-			oGraphics.DrawLine(oPenMiddle, nLeft -1, nTop	+1	, nLeft  +1	, nTop-1);
+			using (Pen oPenMiddle	= new Pen(Color.FromArgb(38,38,38),1))
+			{
+				oGraphics.DrawLine(oPenMiddle, nLeft+1	, nTop	-1	, nRight-1	, nTop-1);
+				oGraphics.DrawLine(oPenMiddle, nRight-1, nTop	-1	, nRight +1	, nTop +1);
+				oGraphics.DrawLine(oPenMiddle, nRight+1, nTop	+1	, nRight +1	, nBottom-1);
+				oGraphics.DrawLine(oPenMiddle, nRight+1, nBottom-1	, nRight -1	, nBottom+1);
+				oGraphics.DrawLine(oPenMiddle, nRight-1, nBottom+1	, nLeft  +1	, nBottom+1);
+				oGraphics.DrawLine(oPenMiddle, nLeft +1, nBottom+1	, nLeft  -1	, nBottom-1);
+				oGraphics.DrawLine(oPenMiddle, nLeft -1, nBottom-1	, nLeft  -1	, nTop	+1);
+				oGraphics.DrawLine(oPenMiddle, nLeft -1, nTop	+1	, nLeft  +1	, nTop-1);
+			}
 
-			Pen oPenDark	= new Pen(Color.FromArgb(19,19,19),1);
-			oGraphics.DrawLine(oPenDark, nLeft+1	, nTop	-2	, nRight-1	, nTop-2);
-			oGraphics.DrawLine(oPenDark, nRight-1, nTop	-2	, nRight +2	, nTop +1);
-			oGraphics.DrawLine(oPenDark, nRight+2, nTop	+1	, nRight +2	, nBottom-1);
-			oGraphics.DrawLine(oPenDark, nRight+2, nBottom-1	, nRight -1	, nBottom+2);
-			oGraphics.DrawLine(oPenDark, nRight-1, nBottom+2	, nLeft  +1	, nBottom+2);
-			oGraphics.DrawLine(oPenDark, nLeft +1, nBottom+2	, nLeft  -2	, nBottom-1);
-			oGraphics.DrawLine(oPenDark, nLeft -2, nBottom-1	, nLeft  -2	, nTop	+1);
-			oGraphics.DrawLine(oPenDark, nLeft -2, nTop	+1	, nLeft  +1	, nTop-2);
+			using (Pen oPenDark	= new Pen(Color.FromArgb(19,19,19),1))
+			{
+				oGraphics.DrawLine(oPenDark, nLeft+1	, nTop	-2	, nRight-1	, nTop-2);
+				oGraphics.DrawLine(oPenDark, nRight-1, nTop	-2	, nRight +2	, nTop +1);
+				oGraphics.DrawLine(oPenDark, nRight+2, nTop	+1	, nRight +2	, nBottom-1);
+				oGraphics.DrawLine(oPenDark, nRight+2, nBottom-1	, nRight -1	, nBottom+2);
+				oGraphics.DrawLine(oPenDark, nRight-1, nBottom+2	, nLeft  +1	, nBottom+2);
+				oGraphics.DrawLine(oPenDark, nLeft +1, nBottom+2	, nLeft  -2	, nBottom-1);
+				oGraphics.DrawLine(oPenDark, nLeft -2, nBottom-1	, nLeft  -2	, nTop	+1);
+				oGraphics.DrawLine(oPenDark, nLeft -2, nTop	+1	, nLeft  +1	, nTop-2);
+			}
 		}
 	}
 }

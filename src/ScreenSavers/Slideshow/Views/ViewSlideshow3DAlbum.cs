@@ -420,6 +420,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
         private int TexturesUpdateCreate()
         {
             Bitmap bmpTexture = null;
+            Graphics oGraphics = null;
             try
             {
                 // With no image paths nothing is added, so the count never reaches four and the
@@ -431,15 +432,17 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 
                 // Create texture.
                 bmpTexture = new Bitmap(m_nAlbumPagePixels, m_nAlbumPagePixels);
-                Graphics oGraphics = Graphics.FromImage(bmpTexture);
+                oGraphics = Graphics.FromImage(bmpTexture);
                 oGraphics.Clear(Color.White);
 
                 // Backlight.
                 Rectangle rectBacklight = new Rectangle(0, 0, bmpTexture.Width, bmpTexture.Height);
-                LinearGradientBrush brBacklight = new LinearGradientBrush(rectBacklight,
+                using (LinearGradientBrush brBacklight = new LinearGradientBrush(rectBacklight,
                     Color.FromArgb(192, 192, 192), Color.White,
-                    LinearGradientMode.BackwardDiagonal);
-                oGraphics.FillRectangle(brBacklight, rectBacklight);
+                    LinearGradientMode.BackwardDiagonal))
+                {
+                    oGraphics.FillRectangle(brBacklight, rectBacklight);
+                }
 
                 // Pictures.
                 int nTypesPicturesCount = 1 + m_oRandom.Next() %
@@ -486,6 +489,10 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
             {
                 // The bitmap is disposed on every path, including success. The texture manager
                 // must therefore have taken what it needs by the time Add returns.
+                if (oGraphics != null)
+                {
+                    oGraphics.Dispose();
+                }
                 DestroyImage(bmpTexture);
                 GC.Collect();
             }
@@ -520,13 +527,14 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
         private void TexturesUpdateCreate2(Graphics oGraphics, int nLeft,
             int nTop, int nWidth, int nHeight)
         {
+            Image oImg1 = null, oImg2 = null;
             try
             {
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg1 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg1 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg2 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg2 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 // Layouts: 0 side by side, 1 stacked, 2 top-left and bottom-right, 3 top-right and
                 // bottom-left.
@@ -584,22 +592,25 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
             }
             catch
             {
+                DestroyImage(oImg1);
+                DestroyImage(oImg2);
             }
         }
 
         private void TexturesUpdateCreate3(Graphics oGraphics, int nLeft,
             int nTop, int nWidth, int nHeight)
         {
+            Image oImg1 = null, oImg2 = null, oImg3 = null;
             try
             {
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg1 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg1 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg2 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg2 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg3 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg3 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 int nTypeDivision = m_oRandom.Next() % 4;
                 double dDivisionKoef = 0.3 + 0.4 * m_oRandom.NextDouble();
@@ -692,25 +703,29 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
             }
             catch
             {
+                DestroyImage(oImg1);
+                DestroyImage(oImg2);
+                DestroyImage(oImg3);
             }
         }
 
         private void TexturesUpdateCreate4(Graphics oGraphics, int nLeft,
             int nTop, int nWidth, int nHeight)
         {
+            Image oImg1 = null, oImg2 = null, oImg3 = null, oImg4 = null;
             try
             {
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg1 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg1 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg2 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg2 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg3 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg3 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 m_nImageIndex = (m_nImageIndex + 1) % Images.PathsCount;
-                Image oImg4 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
+                oImg4 = Image.FromFile(Images.GetPathAt(m_nImageIndex));
 
                 // Two rows split by one ratio, each row with its own column ratio, so the columns
                 // usually do not line up.
@@ -753,6 +768,10 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
             }
             catch
             {
+                DestroyImage(oImg1);
+                DestroyImage(oImg2);
+                DestroyImage(oImg3);
+                DestroyImage(oImg4);
             }
         }
 
@@ -797,15 +816,22 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
                     nShadowOffsetX + nDrawTop - nBorder,
                     nDrawWidth + 2 * nBorder + nShadowOffsetY,
                     nDrawHeight + 2 * nBorder + nShadowOffsetY);
-                GraphicsPath oPathShadow = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rectShadow, nCornerRounding);
-                oGraphics.FillPath(new SolidBrush(Color.FromArgb(10, 0, 0, 0)), oPathShadow);
+                using (GraphicsPath oPathShadow = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rectShadow, nCornerRounding))
+                using (SolidBrush brShadow = new SolidBrush(Color.FromArgb(10, 0, 0, 0)))
+                {
+                    oGraphics.FillPath(brShadow, oPathShadow);
+                }
 
                 // Border.
                 Rectangle rectBorder = new Rectangle(nDrawLeft - nBorder, nDrawTop - nBorder,
                     nDrawWidth + 2 * nBorder, nDrawHeight + 2 * nBorder);
-                GraphicsPath oPathBorder = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rectBorder, nCornerRounding);
-                oGraphics.FillPath(new SolidBrush(Color.FromArgb(96, 255, 255, 255)), oPathBorder);
-                oGraphics.DrawPath(new Pen(Color.White, 3), oPathBorder);
+                using (GraphicsPath oPathBorder = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rectBorder, nCornerRounding))
+                using (SolidBrush brBorder = new SolidBrush(Color.FromArgb(96, 255, 255, 255)))
+                using (Pen penBorder = new Pen(Color.White, 3))
+                {
+                    oGraphics.FillPath(brBorder, oPathBorder);
+                    oGraphics.DrawPath(penBorder, oPathBorder);
+                }
 
                 // Picture.
                 oGraphics.DrawImage(oImage, nDrawLeft, nDrawTop, nDrawWidth, nDrawHeight);

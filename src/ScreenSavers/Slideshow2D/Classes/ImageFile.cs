@@ -81,6 +81,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 	      if ( Image == null )
 	      {
 	        Clear();
+	        oImage.Dispose();
 	        return false;
 	      }
 
@@ -90,6 +91,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 				if ( Thumb == null )
 				{
 					Clear();
+					oImage.Dispose();
 					return false;
 				}
 				
@@ -136,6 +138,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 	      if ( Image == null )
 	      {
 	        Clear();
+	        oImage.Dispose();
 	        return false;
 	      }
 
@@ -172,8 +175,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 					double d = Math.Min( (double)oMaxImageSize.Width / (double)oImage.Width, (double)oMaxImageSize.Height / (double)oImage.Height );
 					
 					// compute new width and height
-					int w = (int)( oImage.Width * d );
-					int h = (int)( oImage.Height * d );
+					int w = Math.Max( 1, (int)( oImage.Width * d ) );
+					int h = Math.Max( 1, (int)( oImage.Height * d ) );
 					
 					// create new image
 					Image oNewImage = null;
@@ -185,8 +188,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 					else
 					{
 						oNewImage = new Bitmap( w, h );
-		      	Graphics oGraph = Graphics.FromImage( oNewImage );
-		      	oGraph.DrawImage( oImage, 0, 0, w, h );
+		      	using ( Graphics oGraph = Graphics.FromImage( oNewImage ) )
+		      		oGraph.DrawImage( oImage, 0, 0, w, h );
 					}
 
 					if ( oNewImage == null )

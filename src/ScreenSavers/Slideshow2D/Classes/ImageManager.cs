@@ -151,7 +151,9 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Classes
 		    {
 					m_arPaths.AddRange( Directory.GetFiles( sPath, @"*.png" ) );
 					m_arPaths.AddRange( Directory.GetFiles( sPath, @"*.gif" ) );
-					m_arPaths.AddRange( Directory.GetFiles( sPath, @"*.tif" ) );
+					// A three-letter pattern also matches longer extensions on Windows, so "*.tif"
+					// keeps only .tif here and "*.tiff" lists the rest.
+					m_arPaths.AddRange( Array.FindAll( Directory.GetFiles( sPath, @"*.tif" ), s => s.EndsWith( ".tif", StringComparison.OrdinalIgnoreCase ) ) );
 					m_arPaths.AddRange( Directory.GetFiles( sPath, @"*.tiff" ) );
 					m_arPaths.AddRange( Directory.GetFiles( sPath, @"*.bmp" ) );
 					m_arPaths.AddRange( Directory.GetFiles( sPath, @"*.jpg" ) );

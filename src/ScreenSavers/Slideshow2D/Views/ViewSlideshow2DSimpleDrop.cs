@@ -34,10 +34,12 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 		{
 			// Black at alpha 25 over the previous content darkens earlier photos a little each
 			// render instead of erasing them.
-			SolidBrush brClear = new SolidBrush(Color.FromArgb(25, 0, 0, 0));
-			oGraphics.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
-			oGraphics.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.AssumeLinear;
-			oGraphics.FillRectangle(brClear, this.ClientRectangle);
+			using(SolidBrush brClear = new SolidBrush(Color.FromArgb(25, 0, 0, 0)))
+			{
+				oGraphics.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
+				oGraphics.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.AssumeLinear;
+				oGraphics.FillRectangle(brClear, this.ClientRectangle);
+			}
 		}
 
 		private void RenderNextImage(Graphics oGraphics)
@@ -85,14 +87,21 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 				// frame shifted 10 px right and down, and it is filled first so the frame covers
 				// it. The frame extends nBorder beyond the photo on every side.
 				Rectangle rcShadow = new Rectangle(-nWidth / 2 - nBorder + nShadowX, -nHeight / 2 - nBorder + nShadowY, nWidth + 2 * nBorder, nHeight + 2 * nBorder);
-				GraphicsPath pathShadow = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rcShadow, nCornerRadius);
-				oGraphics.FillPath(new SolidBrush(Color.FromArgb(96, 0, 0, 0)), pathShadow);
+				using(GraphicsPath pathShadow = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rcShadow, nCornerRadius))
+				using(SolidBrush brShadow = new SolidBrush(Color.FromArgb(96, 0, 0, 0)))
+				{
+					oGraphics.FillPath(brShadow, pathShadow);
+				}
             
 				Rectangle rcWhite = new Rectangle(-nWidth / 2 - nBorder, -nHeight / 2 - nBorder, nWidth + 2 * nBorder, nHeight + 2 * nBorder);
-				GraphicsPath pathWhite = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rcWhite, nCornerRadius);
-				oGraphics.FillPath(new SolidBrush(Color.FromArgb(0x60, 255, 255, 255)), pathWhite);
-			
-				oGraphics.DrawPath(new Pen(Color.White, 3), pathWhite);
+				using(GraphicsPath pathWhite = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rcWhite, nCornerRadius))
+				using(SolidBrush brWhite = new SolidBrush(Color.FromArgb(0x60, 255, 255, 255)))
+				using(Pen penWhite = new Pen(Color.White, 3))
+				{
+					oGraphics.FillPath(brWhite, pathWhite);
+					oGraphics.DrawPath(penWhite, pathWhite);
+				}
+
 				oGraphics.DrawImage(imageTest, -nWidth / 2, -nHeight / 2, nWidth, nHeight);
 
 				// Reset so the text line and the next clear are drawn unrotated.

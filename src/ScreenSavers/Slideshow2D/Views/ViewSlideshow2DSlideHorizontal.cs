@@ -54,6 +54,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			base.OnSizeChanged(e);
+			m_oClientSize = this.ClientSize;
+			m_oClientSize.Height -= 20;
 			for(int i = 0; i < Images.ImagesCount; i++)
 			{
 				UpdateImagePosition(i);
@@ -88,7 +90,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 					int nBottomMenu = 2 * m_nThumbOffset + Images.MaxThumbSize.Height;
 
 					int nAlpha = (int)(255.0 * m_dStageAnimation / m_arStageLengths[m_nStageIndex]);
-					oGraphics.FillRectangle(new SolidBrush(Color.FromArgb(nAlpha, 0, 0, 0)), 0, 0, m_oClientSize.Width, m_oClientSize.Height - nBottomMenu);
+					using(SolidBrush brFade = new SolidBrush(Color.FromArgb(nAlpha, 0, 0, 0)))
+					{
+						oGraphics.FillRectangle(brFade, 0, 0, m_oClientSize.Width, m_oClientSize.Height - nBottomMenu);
+					}
 				}
 			}
 			oGraphics.DrawString("http://www.vendor-site.example", this.Font, Brushes.White, 2.0f, this.Height - 18);
@@ -352,31 +357,37 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 		/// </summary>
 		private void DrawHilight(Graphics oGraphics, int nLeft, int nTop, int nRight, int nBottom)
 		{
-			Pen p0 = new Pen(Color.FromArgb(0x4c, 0x4c, 0x4c), 1.0f);
-			oGraphics.DrawLine(p0, nLeft + 1, nTop, nRight - 1, nTop);
-			oGraphics.DrawLine(p0, nLeft, nTop + 1, nLeft, nBottom - 1);
-			oGraphics.DrawLine(p0, nRight - 1, nBottom, nLeft + 1, nBottom);
-			oGraphics.DrawLine(p0, nRight, nBottom - 1, nRight, nTop + 1);
+			using(Pen p0 = new Pen(Color.FromArgb(0x4c, 0x4c, 0x4c), 1.0f))
+			{
+				oGraphics.DrawLine(p0, nLeft + 1, nTop, nRight - 1, nTop);
+				oGraphics.DrawLine(p0, nLeft, nTop + 1, nLeft, nBottom - 1);
+				oGraphics.DrawLine(p0, nRight - 1, nBottom, nLeft + 1, nBottom);
+				oGraphics.DrawLine(p0, nRight, nBottom - 1, nRight, nTop + 1);
+			}
 
-			Pen p1 = new Pen(Color.FromArgb(0x26, 0x26, 0x26), 1.0f);
-			oGraphics.DrawLine(p1, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
-			oGraphics.DrawLine(p1, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
-			oGraphics.DrawLine(p1, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
-			oGraphics.DrawLine(p1, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
-			oGraphics.DrawLine(p1, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
-			oGraphics.DrawLine(p1, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
-			oGraphics.DrawLine(p1, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
-			oGraphics.DrawLine(p1, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
+			using(Pen p1 = new Pen(Color.FromArgb(0x26, 0x26, 0x26), 1.0f))
+			{
+				oGraphics.DrawLine(p1, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
+				oGraphics.DrawLine(p1, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
+				oGraphics.DrawLine(p1, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
+				oGraphics.DrawLine(p1, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
+				oGraphics.DrawLine(p1, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
+				oGraphics.DrawLine(p1, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
+				oGraphics.DrawLine(p1, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
+				oGraphics.DrawLine(p1, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
+			}
 
-			Pen p2 = new Pen(Color.FromArgb(0x13, 0x13, 0x13), 1.0f);
-			oGraphics.DrawLine(p2, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
-			oGraphics.DrawLine(p2, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
-			oGraphics.DrawLine(p2, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
-			oGraphics.DrawLine(p2, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
-			oGraphics.DrawLine(p2, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
-			oGraphics.DrawLine(p2, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
-			oGraphics.DrawLine(p2, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
-			oGraphics.DrawLine(p2, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
+			using(Pen p2 = new Pen(Color.FromArgb(0x13, 0x13, 0x13), 1.0f))
+			{
+				oGraphics.DrawLine(p2, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
+				oGraphics.DrawLine(p2, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
+				oGraphics.DrawLine(p2, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
+				oGraphics.DrawLine(p2, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
+				oGraphics.DrawLine(p2, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
+				oGraphics.DrawLine(p2, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
+				oGraphics.DrawLine(p2, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
+				oGraphics.DrawLine(p2, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
+			}
 		}
 
 	}
