@@ -148,6 +148,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			base.OnSizeChanged (e);
+			m_oClientSize = this.ClientSize;
+			m_oClientSize.Height -= 20;
 			for(int nIndex = 0; nIndex < m_oImages.ImagesCount; nIndex++)
 			{
 				UpdateImagePosition(nIndex);
@@ -207,7 +209,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 					// Alpha rises from 0 to 255 across the stage. Only the area above the strip is
 					// darkened. Example: 0.2 s into a 0.4 s stage gives 127.
 					int nBlack = (int)(255 * m_dStageAnimation / m_arStageLengths[m_nStageIndex]);
-					oGraphics.FillRectangle(new SolidBrush(Color.FromArgb(nBlack,0,0,0)), 0, 0 ,m_oClientSize.Width, m_oClientSize.Height - nMaxThumbSize);
+					using(SolidBrush oBrush = new SolidBrush(Color.FromArgb(nBlack,0,0,0)))
+					{
+						oGraphics.FillRectangle(oBrush, 0, 0 ,m_oClientSize.Width, m_oClientSize.Height - nMaxThumbSize);
+					}
 				}
 			}
 
@@ -411,6 +416,13 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 			//updating all thumbs
 			for(int nIndex = m_oImages.ImagesCount - 1; nIndex >= 0; nIndex--)
 			{
+				// An image added since UpdateImages, by the loader or given back this frame, has no
+				// position yet; it is placed on the next frame.
+				if(m_oImages[nIndex].Tag == null)
+				{
+					continue;
+				}
+
 				// Tag holds the left edge of the thumbnail in pixels. Thumbs are walked from the
 				// last (leftmost) to the first, so RemoveAt below only shifts indices that were
 				// already visited.
@@ -491,8 +503,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 			{
 				nBase %= m_oImages.ImagesCount;
 
-				//if the end of visible area, leave
-				if((int)m_oImages[nBase].Tag + m_oImages[nBase].Thumb.Width < 0)
+				//if the end of visible area, leave; images without a position yet come last
+				if(m_oImages[nBase].Tag == null || (int)m_oImages[nBase].Tag + m_oImages[nBase].Thumb.Width < 0)
 				{
 					return;
 				}
@@ -522,31 +534,37 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		private void DrawHilight(Graphics oGraphics, int nLeft, int nTop, int nRight, int nBottom)
 		{
 			// Three one-pixel rings, each darker further out. The outer two have cut corners.
-			Pen oPen1 = new Pen(Color.FromArgb(0x4C, 0x4C, 0x4C), 1.0f);
-			oGraphics.DrawLine(oPen1, nLeft + 1, nTop, nRight - 1, nTop);
-			oGraphics.DrawLine(oPen1, nLeft, nTop + 1, nLeft, nBottom - 1);
-			oGraphics.DrawLine(oPen1, nRight - 1, nBottom, nLeft + 1, nBottom);
-			oGraphics.DrawLine(oPen1, nRight, nBottom - 1, nRight, nTop + 1);
+			using(Pen oPen1 = new Pen(Color.FromArgb(0x4C, 0x4C, 0x4C), 1.0f))
+			{
+				oGraphics.DrawLine(oPen1, nLeft + 1, nTop, nRight - 1, nTop);
+				oGraphics.DrawLine(oPen1, nLeft, nTop + 1, nLeft, nBottom - 1);
+				oGraphics.DrawLine(oPen1, nRight - 1, nBottom, nLeft + 1, nBottom);
+				oGraphics.DrawLine(oPen1, nRight, nBottom - 1, nRight, nTop + 1);
+			}
 
-			Pen oPen2 = new Pen(Color.FromArgb(38, 38, 38), 1.0f);
-			oGraphics.DrawLine(oPen2, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
-			oGraphics.DrawLine(oPen2, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
-			oGraphics.DrawLine(oPen2, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
-			oGraphics.DrawLine(oPen2, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
-			oGraphics.DrawLine(oPen2, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
-			oGraphics.DrawLine(oPen2, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
-			oGraphics.DrawLine(oPen2, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
-			oGraphics.DrawLine(oPen2, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
+			using(Pen oPen2 = new Pen(Color.FromArgb(38, 38, 38), 1.0f))
+			{
+				oGraphics.DrawLine(oPen2, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
+				oGraphics.DrawLine(oPen2, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
+				oGraphics.DrawLine(oPen2, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
+				oGraphics.DrawLine(oPen2, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
+				oGraphics.DrawLine(oPen2, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
+				oGraphics.DrawLine(oPen2, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
+				oGraphics.DrawLine(oPen2, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
+				oGraphics.DrawLine(oPen2, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
+			}
 
-			Pen oPen3 = new Pen(Color.FromArgb(19, 19, 19), 1.0f);
-			oGraphics.DrawLine(oPen3, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
-			oGraphics.DrawLine(oPen3, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
-			oGraphics.DrawLine(oPen3, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
-			oGraphics.DrawLine(oPen3, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
-			oGraphics.DrawLine(oPen3, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
-			oGraphics.DrawLine(oPen3, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
-			oGraphics.DrawLine(oPen3, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
-			oGraphics.DrawLine(oPen3, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
+			using(Pen oPen3 = new Pen(Color.FromArgb(19, 19, 19), 1.0f))
+			{
+				oGraphics.DrawLine(oPen3, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
+				oGraphics.DrawLine(oPen3, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
+				oGraphics.DrawLine(oPen3, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
+				oGraphics.DrawLine(oPen3, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
+				oGraphics.DrawLine(oPen3, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
+				oGraphics.DrawLine(oPen3, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
+				oGraphics.DrawLine(oPen3, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
+				oGraphics.DrawLine(oPen3, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
+			}
 		}
 
 		#endregion
@@ -643,17 +661,19 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 
 				//resize
 				Image = Resize(oImage, oMaxImageSize);
-				// Resize returns null only on an exception. The partial result is released and the
-				// load fails.
+				// Resize returns null only on an exception. The partial result and the source are
+				// released and the load fails.
 				if(Image == null)
 				{
 					Clear();
+					oImage.Dispose();
 					return false;
 				}
 				Thumb = Resize(oImage, oMaxThumbSize);
 				if(Thumb == null)
 				{
 					Clear();
+					oImage.Dispose();
 					return false;
 				}
 
@@ -691,8 +711,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 						(double)oImage.Width, (double)oMaxImageSize.Height/
 						(double)oImage.Height);
 
-					int nWidth = (int)(oImage.Width * dScale);
-					int nHeight = (int)(oImage.Height * dScale);
+					int nWidth = Math.Max(1, (int)(oImage.Width * dScale));
+					int nHeight = Math.Max(1, (int)(oImage.Height * dScale));
 
 					Image oRetVal = null;
 					// Targets smaller than 200 in either dimension use GetThumbnailImage. Larger
@@ -704,8 +724,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 					else
 					{
 						oRetVal = new Bitmap(nWidth, nHeight);
-						Graphics g = Graphics.FromImage(oRetVal);
-						g.DrawImage(oImage, 0, 0, nWidth, nHeight);
+						using(Graphics g = Graphics.FromImage(oRetVal))
+						{
+							g.DrawImage(oImage, 0, 0, nWidth, nHeight);
+						}
 					}
 					if(oRetVal == null)
 					{
@@ -909,7 +931,9 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 					// earlier calls.
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.png"));
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.gif"));
-					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.tif"));
+					// A three-letter pattern also matches longer extensions on Windows, so "*.tif"
+					// keeps only .tif here and "*.tiff" lists the rest.
+					m_arPaths.AddRange(Array.FindAll(Directory.GetFiles(sPath, "*.tif"), s => s.EndsWith(".tif", StringComparison.OrdinalIgnoreCase)));
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.tiff"));
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.bmp"));
 					m_arPaths.AddRange(Directory.GetFiles(sPath, "*.jpg"));
@@ -946,7 +970,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		/// <param name="oImage"></param>
 		public void AddImage(ImageFile oImage)
 		{
-			m_arImages.Add(oImage);
+			lock(this)
+			{
+				m_arImages.Add(oImage);
+			}
 		}
 
 		/// <summary>
@@ -955,12 +982,15 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		/// <param name="nIndex"></param>
 		public void RemoveAt(int nIndex)
 		{
-			if(nIndex < 0 || nIndex >= m_arImages.Count)
+			lock(this)
 			{
-				return;
-			}
+				if(nIndex < 0 || nIndex >= m_arImages.Count)
+				{
+					return;
+				}
 
-			m_arImages.RemoveAt(nIndex);
+				m_arImages.RemoveAt(nIndex);
+			}
 		}
 
 		/// <summary>
@@ -970,7 +1000,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		/// <param name="nCount"></param>
 		public void RemoveRange(int nIndex, int nCount)
 		{
-			m_arImages.RemoveRange(nIndex, nCount);
+			lock(this)
+			{
+				m_arImages.RemoveRange(nIndex, nCount);
+			}
 		}
 
 		/// <summary>
@@ -1026,11 +1059,18 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 			while(m_bProcess)
 			{
 				//if need something to process and finish early
-				if(m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
+				string sPath = null;
+				lock(this)
 				{
-					string sPath = (string)m_arPaths[m_arPaths.Count-1];
-					m_arPaths.RemoveAt(m_arPaths.Count-1);
+					if(m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
+					{
+						sPath = (string)m_arPaths[m_arPaths.Count-1];
+						m_arPaths.RemoveAt(m_arPaths.Count-1);
+					}
+				}
 
+				if(sPath != null)
+				{
 					LoadImage(sPath);
 				}
 

@@ -149,7 +149,9 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 							// Only the top folder is searched, not subfolders.
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.png"));
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.gif"));
-							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.tif"));
+							// A three-letter pattern also matches longer extensions on Windows, so
+							// "*.tif" keeps only .tif here and "*.tiff" lists the rest.
+							m_arPaths.AddRange(Array.FindAll(Directory.GetFiles(arrPath[j], "*.tif"), s => s.EndsWith(".tif", StringComparison.OrdinalIgnoreCase)));
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.tiff"));
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.bmp"));
 							m_arPaths.AddRange(Directory.GetFiles(arrPath[j], "*.jpg"));
@@ -182,21 +184,30 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 
 		public void AddImage(ImageFile oImage)
 		{
-			m_arImages.Add(oImage);
+			lock (this)
+			{
+				m_arImages.Add(oImage);
+			}
 		}
 
 		public void RemoveAt(int nIndex)
 		{
-			if (nIndex < 0 || nIndex >= m_arImages.Count)
+			lock (this)
 			{
-				return;
+				if (nIndex < 0 || nIndex >= m_arImages.Count)
+				{
+					return;
+				}
+				m_arImages.RemoveAt(nIndex);
 			}
-			m_arImages.RemoveAt(nIndex);
 		}
 
 		public void RemoveRange(int nIndex, int nCount)
 		{
-			m_arImages.RemoveRange(nIndex, nCount);
+			lock (this)
+			{
+				m_arImages.RemoveRange(nIndex, nCount);
+			}
 		}
 
 		public void Stop()
@@ -247,11 +258,18 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 		{
 			while (m_bProcess)
 			{
-				if (m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
+				string sPath	= null;
+				lock (this)
 				{
-					// Taken from the end, so the last added folder loads first.
-					string sPath	= (string)m_arPaths[m_arPaths.Count-1];
-					m_arPaths.RemoveAt(m_arPaths.Count-1);
+					if (m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
+					{
+						// Taken from the end, so the last added folder loads first.
+						sPath	= (string)m_arPaths[m_arPaths.Count-1];
+						m_arPaths.RemoveAt(m_arPaths.Count-1);
+					}
+				}
+				if (sPath != null)
+				{
 					LoadImage(sPath);
 				}
 				System.Threading.Thread.Sleep(10);
