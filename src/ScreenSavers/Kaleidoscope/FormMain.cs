@@ -115,9 +115,10 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope
                     {
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.png"));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.gif"));
-                        alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.tif"));
-                        // Windows matches "*.tif" to ".tiff" as well, so files already listed are skipped.
-                        alFiles.AddRange(System.Array.FindAll(System.IO.Directory.GetFiles(alImages[i], "*.tiff"), sFile => !alFiles.Contains(sFile)));
+                        // A three-letter pattern also matches longer extensions on Windows, so
+                        // "*.tif" keeps only .tif here and "*.tiff" lists the rest.
+                        alFiles.AddRange(System.Array.FindAll(System.IO.Directory.GetFiles(alImages[i], "*.tif"), sFile => sFile.EndsWith(".tif", StringComparison.OrdinalIgnoreCase)));
+                        alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.tiff"));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.bmp"));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.jpg"));
                         alFiles.AddRange(System.IO.Directory.GetFiles(alImages[i], "*.jpeg"));
