@@ -11,10 +11,12 @@ namespace MELSALIO.Classes
     /// Bundled fonts are held in one private collection for the life of the instance. Use the
     /// shared Main instance so the fonts load only once.
     /// </summary>
-    public class EmbeddedFonts
+    public class EmbeddedFonts : IDisposable
     {
         public static EmbeddedFonts Main = new EmbeddedFonts();
         private PrivateFontCollection m_oFontCollection = new PrivateFontCollection();
+        // The collection reads the fonts from this memory, so it is freed only with the collection.
+        private List<IntPtr> m_arFontData = new List<IntPtr>();
 
         /// <summary>
         /// A font that fails to load is skipped without error, so the collection may hold fewer
@@ -45,7 +47,7 @@ namespace MELSALIO.Classes
 
                 m_oFontCollection.AddMemoryFont(pFontData, arFontData.Length);
 
-                Marshal.FreeCoTaskMem(pFontData);
+                m_arFontData.Add(pFontData);
             }
             catch { }
         }
@@ -60,9 +62,15 @@ namespace MELSALIO.Classes
                 Marshal.Copy(arResourceData, 0, pFontData, arResourceData.Length);
                 m_oFontCollection.AddMemoryFont(pFontData, arResourceData.Length);
 
-                Marshal.FreeCoTaskMem(pFontData);
+                m_arFontData.Add(pFontData);
             }
             catch { }
+        }
+        public void Dispose()
+        {
+            m_oFontCollection.Dispose();
+            foreach (IntPtr pFontData in m_arFontData) Marshal.FreeCoTaskMem(pFontData);
+            m_arFontData.Clear();
         }
 
         public Font GetFont(String sName, float fSize, FontStyle eStyle, GraphicsUnit eUnits)
