@@ -204,7 +204,9 @@ namespace MELSALIO.Classes.Fractals.Async
     static bool ThreadMethod_Build(ThreadInfo oInfo, AsyncStop oEventStop)
     {
       if (oEventStop.IsSignaled()) return false;
-      ZoomImage oImageSource = oInfo.Images[oInfo.Images.Count - 1];
+      ZoomImage oImageSource = null;
+      // The list is locked, as the consumer takes frames from it on its own thread.
+      lock (oInfo.Images) oImageSource = oInfo.Images[oInfo.Images.Count - 1];
       int nWidth = oImageSource.DataImage.Width;
       if (null == oImageSource.DataImage || !oImageSource.DataImage.IsValid) return false;
       Core.Position oImagePosition = oImageSource.DataPosition;
@@ -228,7 +230,7 @@ namespace MELSALIO.Classes.Fractals.Async
       Bitmap oBitmap = null;
       if (!oImage.ToBitmap(ref oBitmap)) return false;
       oImageResult.Bitmap = oBitmap;
-      oInfo.Images.Add(oImageResult);
+      lock (oInfo.Images) oInfo.Images.Add(oImageResult);
       
       return true;
     }
@@ -252,11 +254,11 @@ namespace MELSALIO.Classes.Fractals.Async
         {
           try
           {
-            // A failed build ends the loop. An exception is swallowed and the same build is tried
-            // again.
+            // A failed build ends the loop, and so does one that throws: tried again, it would
+            // only fail again.
             if (!ThreadMethod_Build(oInfo, oEventStop)) break;
           }
-          catch { }
+          catch { break; }
         }
       }
     }
@@ -282,6 +284,7 @@ namespace MELSALIO.Classes.Fractals.Async
     }
 
     private ThreadInfo m_oInfo = new ThreadInfo();
+    private AsyncStop m_oEventStop = new AsyncStop();
 
     /// <summary>
     /// Stops any earlier worker before switching to the new info, so two workers never feed the
@@ -293,6 +296,10 @@ namespace MELSALIO.Classes.Fractals.Async
 
       m_oInfo = oInfo;
       m_oInfo.ThreadStop = false;
+      // Each run gets a new event, made before the worker starts: a Stop right after Start then
+      // finds it, and the signal of an earlier run with the same info does not end this one.
+      m_oInfo.EventName = System.Guid.NewGuid().ToString();
+      m_oEventStop.Create(m_oInfo.EventName);
 
       System.Threading.Thread oThread = new Thread(new ParameterizedThreadStart(ThreadMethod));
       oThread.Start(m_oInfo);
@@ -302,8 +309,7 @@ namespace MELSALIO.Classes.Fractals.Async
       if (null == m_oInfo || m_oInfo.ThreadStop) return;
      
       AsyncStop oEventStop = new AsyncStop();
-      // Open, not Create: when no event exists by that name, no worker is listening, so nothing
-      // needs to be signalled.
+      // Start made the event of the run, so Open finds it.
       if (oEventStop.Open(m_oInfo.EventName))
       {
         oEventStop.Signal();

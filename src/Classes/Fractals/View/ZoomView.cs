@@ -116,8 +116,8 @@ namespace MELSALIO.Classes.Fractals.View
 				m_oImages[m_nImageIndex].Clear();
 				ZoomImage oImage = m_oImages[m_nImageIndex];
 				// m_nImageIndex is only ever 0 in this class, so removing index 0 moves the next
-				// image into the displayed slot.
-				m_oImages.RemoveAt(0);
+				// image into the displayed slot. The render thread adds to the list under its lock.
+				lock (m_oImages) m_oImages.RemoveAt(0);
 				GC.SuppressFinalize(oImage);
 				//recompute zoom value
 				m_dZoom /= 2.0F;

@@ -199,6 +199,7 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
         }
 
         private ThreadInfo m_oInfo = new ThreadInfo(); // Данные потока
+        private AsyncStop m_oEventStop = new AsyncStop(); // Событие останова текущего потока
 
         /// <summary>
         /// Builds the next image at twice the zoom. Each source pixel from the central quarter
@@ -319,7 +320,9 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
             }
 
             // Создаём уменьшенную картинку на базе имеющейся
-            ZoomImage oImageSource = oInfo.Images[oInfo.Images.Count - 1];
+            ZoomImage oImageSource = null;
+            // The list is locked, as the consumer takes images from it on its own thread.
+            lock (oInfo.Images) oImageSource = oInfo.Images[oInfo.Images.Count - 1];
 
             int nSize = oImageSource.DataImage.Width;
             
@@ -368,15 +371,15 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
             // Добавляем
             oZoomImage.Bitmap = oDataBitmap;
             // Appended last, only when complete and with its Bitmap set.
-            oInfo.Images.Add(oZoomImage);
+            lock (oInfo.Images) oInfo.Images.Add(oZoomImage);
 
             // Успех
             return true;
         }
 
         /// <summary>
-        /// Runs until the stop event is set or Build returns false. Exceptions from Build are
-        /// swallowed and the loop tries again.
+        /// Runs until the stop event is set, Build returns false or Build throws: tried again, it
+        /// would only fail again.
         /// </summary>
         private static void ThreadMethod_Work(ThreadInfo oInfo)
         {
@@ -407,6 +410,7 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
                     }
                 }
                 catch {
+                    break;
                 }
             }
         }
@@ -455,6 +459,10 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
             m_oInfo = oInfo;
             // Cleared before the thread starts, so Stop treats this run as active.
             m_oInfo.ThreadStop = false;
+            // Each run gets a new event, made before the worker starts: a Stop right after Start
+            // then finds it, and the signal of an earlier run with the same info does not end this.
+            m_oInfo.EventName = System.Guid.NewGuid().ToString();
+            m_oEventStop.Create(m_oInfo.EventName);
             // The thread is not marked as background, so it keeps the process alive until its loop
             // ends.
             Thread worker = new Thread(new ParameterizedThreadStart(ThreadMethod));
@@ -474,7 +482,7 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
 
             // Пробуем найти событие
             AsyncStop oEventStop = new AsyncStop();
-            // Only opens the event. If the worker has not created it yet, nothing is signaled.
+            // Start made the event of the run, so Open finds it.
             if (oEventStop.Open(m_oInfo.EventName)) {
                 oEventStop.Signal();
             }

@@ -87,8 +87,9 @@ namespace MELSALIO.ScreenSavers.Fractals.Core
 				{
 					for(nX=0; nX<oBitmap.Width; nX++)
 					{
-						// Each value is reduced modulo 256 to fit one palette index.
-						pBitmap[nPixelsIndex] = (byte)(m_arrPixels[nPixelsIndex] % 256);
+						// Each value is reduced modulo 256 to fit one palette index. Rows lie Stride
+						// bytes apart, which may be more than Width.
+						pBitmap[nY * oBitmapData.Stride + nX] = (byte)(m_arrPixels[nPixelsIndex] % 256);
 						nPixelsIndex ++;
 					}
 				}
