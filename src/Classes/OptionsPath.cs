@@ -78,9 +78,8 @@ namespace MELSALIO.Classes
 		/// <returns>String with file path</returns>
 		public static string Get()
 		{
-			// The product name alone is the file name here, without the extension and ".Options"
-			// suffix that Get(bool) adds.
-			return Get(Application.ProductName, false);
+			// The same file as Get(bool) for writing: the product name, the extension and ".Options".
+			return Get(false);
 		}
 
 		/// <summary>Get path for .Options file.</summary>

@@ -170,13 +170,15 @@ namespace MELSALIO.Classes
 
 		public static void DrawRoundedRectangle(Graphics oGraphics, Pen oPen, Rectangle rect, int cornerRadius)
 		{
-			GraphicsPath Path = CreateRoundedRectanglePath(rect, cornerRadius);
-			// The caller's smoothing mode is saved and put back so its Graphics state is
-			// unchanged.
-			SmoothingMode mode = oGraphics.SmoothingMode;
-			oGraphics.SmoothingMode = SmoothingMode.AntiAlias;
-			oGraphics.DrawPath(oPen, Path);
-			oGraphics.SmoothingMode = mode;
+			using (GraphicsPath Path = CreateRoundedRectanglePath(rect, cornerRadius))
+			{
+				// The caller's smoothing mode is saved and put back so its Graphics state is
+				// unchanged.
+				SmoothingMode mode = oGraphics.SmoothingMode;
+				oGraphics.SmoothingMode = SmoothingMode.AntiAlias;
+				oGraphics.DrawPath(oPen, Path);
+				oGraphics.SmoothingMode = mode;
+			}
 		}
 
 		public static void DrawRoundedRectangle(Graphics oGraphics, Pen oPen, int nLeft, int nTop, int nWidth, int nHeight, int cornerRadius)

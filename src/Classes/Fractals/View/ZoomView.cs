@@ -64,6 +64,21 @@ namespace MELSALIO.Classes.Fractals.View
 			m_oTimer.Enabled = false;
 			#endregion
 		}
+
+		/// <summary>
+		/// See base for details
+		/// </summary>
+		protected override void Dispose(bool bDisposing)
+		{
+			if (bDisposing)
+			{
+				Stop();
+				m_oTimer.Dispose();
+				if (m_oOffscreenGraphics != null) m_oOffscreenGraphics.Dispose();
+				if (m_oOffscreenBitmap != null) m_oOffscreenBitmap.Dispose();
+			}
+			base.Dispose(bDisposing);
+		}
 		#endregion
 
 		#region events

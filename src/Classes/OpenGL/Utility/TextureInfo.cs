@@ -57,8 +57,9 @@ namespace MELSALIO.Classes.OpenGL.Utility
             // Пробуем всё сделать
             try
             {
-                // Освобождаем связанные с битмапом данные (если они были)
-                if (m_arrBitmapDataPixels != null)
+                // Освобождаем связанные с битмапом данные (если они были). Pixels not yet uploaded
+                // are kept unless the ID goes too, as the texture is still to be made from them.
+                if (m_arrBitmapDataPixels != null && (bClearID || m_bTextureCreated))
                 {
                     GC.SuppressFinalize(m_arrBitmapDataPixels);
                     // Dropping the reference frees the pixel copy. CreateTexture treats null as
@@ -123,8 +124,14 @@ namespace MELSALIO.Classes.OpenGL.Utility
                 m_arrBitmapDataPixels = new int[m_nBitmapWidth * m_nBitmapHeight];
 
                 // Копируем данные в OpenGL
-                Marshal.Copy(pScan0, m_arrBitmapDataPixels, 0, m_nBitmapWidth * m_nBitmapHeight);
-                oBitmap.UnlockBits(oLockData);
+                try
+                {
+                    Marshal.Copy(pScan0, m_arrBitmapDataPixels, 0, m_nBitmapWidth * m_nBitmapHeight);
+                }
+                finally
+                {
+                    oBitmap.UnlockBits(oLockData);
+                }
 
                 // Создаём, если надо
                 if (bCreate) CreateTexture();
@@ -192,11 +199,11 @@ namespace MELSALIO.Classes.OpenGL.Utility
                                           Imports.GL_UNSIGNED_BYTE,
                                           m_arrBitmapDataPixels);
                 
-                // Больше не нуждаемся в данных
-                Clear(false);
-
                 // Флаг
                 m_bTextureCreated = true;
+
+                // Больше не нуждаемся в данных
+                Clear(false);
             }
             catch
             {

@@ -60,8 +60,9 @@ namespace MELSALIO.Classes.OpenGL.Utility
             // Освобождаем всю графику
             for (int nIndex = 0; nIndex < m_arrTextures.Count; nIndex++)
             {
-                // With false, only the pixel copies are released and the textures stay in the
-                // list. With true, they are deleted in OpenGL and the list is emptied.
+                // With false, only the pixel copies of uploaded textures are released and the
+                // textures stay in the list. With true, they are deleted in OpenGL and the list is
+                // emptied.
                 m_arrTextures[nIndex].Clear(bClearID);
             }
 
