@@ -534,37 +534,34 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 		private void DrawHilight(Graphics oGraphics, int nLeft, int nTop, int nRight, int nBottom)
 		{
 			// Three one-pixel rings, each darker further out. The outer two have cut corners.
-			using(Pen oPen1 = new Pen(Color.FromArgb(0x4C, 0x4C, 0x4C), 1.0f))
-			{
-				oGraphics.DrawLine(oPen1, nLeft + 1, nTop, nRight - 1, nTop);
-				oGraphics.DrawLine(oPen1, nLeft, nTop + 1, nLeft, nBottom - 1);
-				oGraphics.DrawLine(oPen1, nRight - 1, nBottom, nLeft + 1, nBottom);
-				oGraphics.DrawLine(oPen1, nRight, nBottom - 1, nRight, nTop + 1);
-			}
+			Pen oPen1 = new Pen(Color.FromArgb(0x4C, 0x4C, 0x4C), 1.0f);
+			oGraphics.DrawLine(oPen1, nLeft + 1, nTop, nRight - 1, nTop);
+			oGraphics.DrawLine(oPen1, nLeft, nTop + 1, nLeft, nBottom - 1);
+			oGraphics.DrawLine(oPen1, nRight - 1, nBottom, nLeft + 1, nBottom);
+			oGraphics.DrawLine(oPen1, nRight, nBottom - 1, nRight, nTop + 1);
+			oPen1.Dispose();
 
-			using(Pen oPen2 = new Pen(Color.FromArgb(38, 38, 38), 1.0f))
-			{
-				oGraphics.DrawLine(oPen2, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
-				oGraphics.DrawLine(oPen2, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
-				oGraphics.DrawLine(oPen2, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
-				oGraphics.DrawLine(oPen2, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
-				oGraphics.DrawLine(oPen2, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
-				oGraphics.DrawLine(oPen2, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
-				oGraphics.DrawLine(oPen2, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
-				oGraphics.DrawLine(oPen2, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
-			}
+			Pen oPen2 = new Pen(Color.FromArgb(38, 38, 38), 1.0f);
+			oGraphics.DrawLine(oPen2, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
+			oGraphics.DrawLine(oPen2, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
+			oGraphics.DrawLine(oPen2, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
+			oGraphics.DrawLine(oPen2, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
+			oGraphics.DrawLine(oPen2, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
+			oGraphics.DrawLine(oPen2, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
+			oGraphics.DrawLine(oPen2, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
+			oGraphics.DrawLine(oPen2, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
+			oPen2.Dispose();
 
-			using(Pen oPen3 = new Pen(Color.FromArgb(19, 19, 19), 1.0f))
-			{
-				oGraphics.DrawLine(oPen3, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
-				oGraphics.DrawLine(oPen3, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
-				oGraphics.DrawLine(oPen3, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
-				oGraphics.DrawLine(oPen3, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
-				oGraphics.DrawLine(oPen3, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
-				oGraphics.DrawLine(oPen3, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
-				oGraphics.DrawLine(oPen3, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
-				oGraphics.DrawLine(oPen3, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
-			}
+			Pen oPen3 = new Pen(Color.FromArgb(19, 19, 19), 1.0f);
+			oGraphics.DrawLine(oPen3, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
+			oGraphics.DrawLine(oPen3, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
+			oGraphics.DrawLine(oPen3, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
+			oGraphics.DrawLine(oPen3, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
+			oGraphics.DrawLine(oPen3, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
+			oGraphics.DrawLine(oPen3, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
+			oGraphics.DrawLine(oPen3, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
+			oGraphics.DrawLine(oPen3, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
+			oPen3.Dispose();
 		}
 
 		#endregion

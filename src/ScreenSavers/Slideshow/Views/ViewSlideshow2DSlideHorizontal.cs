@@ -400,37 +400,34 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 		/// </summary>
 		private void DrawHilight(Graphics oGraphics, int nLeft, int nTop, int nRight, int nBottom)
 		{
-			using (Pen oPenLight	= new Pen(Color.FromArgb(76,76,76),1))
-			{
-				oGraphics.DrawLine(oPenLight, nLeft+1	, nTop		, nRight-1	, nTop);
-				oGraphics.DrawLine(oPenLight, nLeft	, nTop+1	, nLeft		, nBottom-1);			
-				oGraphics.DrawLine(oPenLight, nRight-1, nBottom	, nLeft  +1	, nBottom);
-				oGraphics.DrawLine(oPenLight, nRight	, nBottom-1	, nRight  	, nTop +1);
-			}
+			Pen oPenLight	= new Pen(Color.FromArgb(76,76,76),1);
+			oGraphics.DrawLine(oPenLight, nLeft+1	, nTop		, nRight-1	, nTop);
+			oGraphics.DrawLine(oPenLight, nLeft	, nTop+1	, nLeft		, nBottom-1);			
+			oGraphics.DrawLine(oPenLight, nRight-1, nBottom	, nLeft  +1	, nBottom);
+			oGraphics.DrawLine(oPenLight, nRight	, nBottom-1	, nRight  	, nTop +1);
+			oPenLight.Dispose();
 
-			using (Pen oPenMiddle	= new Pen(Color.FromArgb(38,38,38),1))
-			{
-				oGraphics.DrawLine(oPenMiddle, nLeft+1	, nTop	-1	, nRight-1	, nTop-1);
-				oGraphics.DrawLine(oPenMiddle, nRight-1, nTop	-1	, nRight +1	, nTop +1);
-				oGraphics.DrawLine(oPenMiddle, nRight+1, nTop	+1	, nRight +1	, nBottom-1);
-				oGraphics.DrawLine(oPenMiddle, nRight+1, nBottom-1	, nRight -1	, nBottom+1);
-				oGraphics.DrawLine(oPenMiddle, nRight-1, nBottom+1	, nLeft  +1	, nBottom+1);
-				oGraphics.DrawLine(oPenMiddle, nLeft +1, nBottom+1	, nLeft  -1	, nBottom-1);
-				oGraphics.DrawLine(oPenMiddle, nLeft -1, nBottom-1	, nLeft  -1	, nTop	+1);
-				oGraphics.DrawLine(oPenMiddle, nLeft -1, nTop	+1	, nLeft  +1	, nTop-1);
-			}
+			Pen oPenMiddle	= new Pen(Color.FromArgb(38,38,38),1);
+			oGraphics.DrawLine(oPenMiddle, nLeft+1	, nTop	-1	, nRight-1	, nTop-1);
+			oGraphics.DrawLine(oPenMiddle, nRight-1, nTop	-1	, nRight +1	, nTop +1);
+			oGraphics.DrawLine(oPenMiddle, nRight+1, nTop	+1	, nRight +1	, nBottom-1);
+			oGraphics.DrawLine(oPenMiddle, nRight+1, nBottom-1	, nRight -1	, nBottom+1);
+			oGraphics.DrawLine(oPenMiddle, nRight-1, nBottom+1	, nLeft  +1	, nBottom+1);
+			oGraphics.DrawLine(oPenMiddle, nLeft +1, nBottom+1	, nLeft  -1	, nBottom-1);
+			oGraphics.DrawLine(oPenMiddle, nLeft -1, nBottom-1	, nLeft  -1	, nTop	+1);
+			oGraphics.DrawLine(oPenMiddle, nLeft -1, nTop	+1	, nLeft  +1	, nTop-1);
+			oPenMiddle.Dispose();
 
-			using (Pen oPenDark	= new Pen(Color.FromArgb(19,19,19),1))
-			{
-				oGraphics.DrawLine(oPenDark, nLeft+1	, nTop	-2	, nRight-1	, nTop-2);
-				oGraphics.DrawLine(oPenDark, nRight-1, nTop	-2	, nRight +2	, nTop +1);
-				oGraphics.DrawLine(oPenDark, nRight+2, nTop	+1	, nRight +2	, nBottom-1);
-				oGraphics.DrawLine(oPenDark, nRight+2, nBottom-1	, nRight -1	, nBottom+2);
-				oGraphics.DrawLine(oPenDark, nRight-1, nBottom+2	, nLeft  +1	, nBottom+2);
-				oGraphics.DrawLine(oPenDark, nLeft +1, nBottom+2	, nLeft  -2	, nBottom-1);
-				oGraphics.DrawLine(oPenDark, nLeft -2, nBottom-1	, nLeft  -2	, nTop	+1);
-				oGraphics.DrawLine(oPenDark, nLeft -2, nTop	+1	, nLeft  +1	, nTop-2);
-			}
+			Pen oPenDark	= new Pen(Color.FromArgb(19,19,19),1);
+			oGraphics.DrawLine(oPenDark, nLeft+1	, nTop	-2	, nRight-1	, nTop-2);
+			oGraphics.DrawLine(oPenDark, nRight-1, nTop	-2	, nRight +2	, nTop +1);
+			oGraphics.DrawLine(oPenDark, nRight+2, nTop	+1	, nRight +2	, nBottom-1);
+			oGraphics.DrawLine(oPenDark, nRight+2, nBottom-1	, nRight -1	, nBottom+2);
+			oGraphics.DrawLine(oPenDark, nRight-1, nBottom+2	, nLeft  +1	, nBottom+2);
+			oGraphics.DrawLine(oPenDark, nLeft +1, nBottom+2	, nLeft  -2	, nBottom-1);
+			oGraphics.DrawLine(oPenDark, nLeft -2, nBottom-1	, nLeft  -2	, nTop	+1);
+			oGraphics.DrawLine(oPenDark, nLeft -2, nTop	+1	, nLeft  +1	, nTop-2);
+			oPenDark.Dispose();
 		}
 	}
 }

@@ -357,37 +357,34 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 		/// </summary>
 		private void DrawHilight(Graphics oGraphics, int nLeft, int nTop, int nRight, int nBottom)
 		{
-			using(Pen p0 = new Pen(Color.FromArgb(0x4c, 0x4c, 0x4c), 1.0f))
-			{
-				oGraphics.DrawLine(p0, nLeft + 1, nTop, nRight - 1, nTop);
-				oGraphics.DrawLine(p0, nLeft, nTop + 1, nLeft, nBottom - 1);
-				oGraphics.DrawLine(p0, nRight - 1, nBottom, nLeft + 1, nBottom);
-				oGraphics.DrawLine(p0, nRight, nBottom - 1, nRight, nTop + 1);
-			}
+			Pen p0 = new Pen(Color.FromArgb(0x4c, 0x4c, 0x4c), 1.0f);
+			oGraphics.DrawLine(p0, nLeft + 1, nTop, nRight - 1, nTop);
+			oGraphics.DrawLine(p0, nLeft, nTop + 1, nLeft, nBottom - 1);
+			oGraphics.DrawLine(p0, nRight - 1, nBottom, nLeft + 1, nBottom);
+			oGraphics.DrawLine(p0, nRight, nBottom - 1, nRight, nTop + 1);
+			p0.Dispose();
 
-			using(Pen p1 = new Pen(Color.FromArgb(0x26, 0x26, 0x26), 1.0f))
-			{
-				oGraphics.DrawLine(p1, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
-				oGraphics.DrawLine(p1, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
-				oGraphics.DrawLine(p1, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
-				oGraphics.DrawLine(p1, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
-				oGraphics.DrawLine(p1, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
-				oGraphics.DrawLine(p1, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
-				oGraphics.DrawLine(p1, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
-				oGraphics.DrawLine(p1, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
-			}
+			Pen p1 = new Pen(Color.FromArgb(0x26, 0x26, 0x26), 1.0f);
+			oGraphics.DrawLine(p1, nLeft + 1, nTop - 1, nRight - 1, nTop - 1);
+			oGraphics.DrawLine(p1, nRight - 1, nTop - 1, nRight + 1, nTop + 1);
+			oGraphics.DrawLine(p1, nRight + 1, nTop + 1, nRight + 1, nBottom - 1);
+			oGraphics.DrawLine(p1, nRight + 1, nBottom - 1, nRight - 1, nBottom + 1);
+			oGraphics.DrawLine(p1, nRight - 1, nBottom + 1, nLeft + 1, nBottom + 1);
+			oGraphics.DrawLine(p1, nLeft + 1, nBottom + 1, nLeft - 1, nBottom - 1);
+			oGraphics.DrawLine(p1, nLeft - 1, nBottom - 1, nLeft - 1, nTop + 1);
+			oGraphics.DrawLine(p1, nLeft - 1, nTop + 1, nLeft + 1, nTop - 1);
+			p1.Dispose();
 
-			using(Pen p2 = new Pen(Color.FromArgb(0x13, 0x13, 0x13), 1.0f))
-			{
-				oGraphics.DrawLine(p2, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
-				oGraphics.DrawLine(p2, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
-				oGraphics.DrawLine(p2, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
-				oGraphics.DrawLine(p2, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
-				oGraphics.DrawLine(p2, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
-				oGraphics.DrawLine(p2, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
-				oGraphics.DrawLine(p2, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
-				oGraphics.DrawLine(p2, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
-			}
+			Pen p2 = new Pen(Color.FromArgb(0x13, 0x13, 0x13), 1.0f);
+			oGraphics.DrawLine(p2, nLeft + 1, nTop - 2, nRight - 1, nTop - 2);
+			oGraphics.DrawLine(p2, nRight - 1, nTop - 2, nRight + 2, nTop + 1);
+			oGraphics.DrawLine(p2, nRight + 2, nTop + 1, nRight + 2, nBottom - 1);
+			oGraphics.DrawLine(p2, nRight + 2, nBottom - 1, nRight - 1, nBottom + 2);
+			oGraphics.DrawLine(p2, nRight - 1, nBottom + 2, nLeft + 1, nBottom + 2);
+			oGraphics.DrawLine(p2, nLeft + 1, nBottom + 2, nLeft - 2, nBottom - 1);
+			oGraphics.DrawLine(p2, nLeft - 2, nBottom - 1, nLeft - 2, nTop + 1);
+			oGraphics.DrawLine(p2, nLeft - 2, nTop + 1, nLeft + 1, nTop - 2);
+			p2.Dispose();
 		}
 
 	}
