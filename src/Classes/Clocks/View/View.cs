@@ -306,46 +306,46 @@ namespace MELSALIO.Classes.Clocks.View
 			float fWidthInc = (float)oRectangle.Width / 7;
 			float fHeightInc = fRowHeight;
 			#region prepare data for rendering
-			// i_iFirstCalendarDay starts at minus the days since Monday, so weeks start on Monday.
+			// nDay starts at minus the days since Monday, so weeks start on Monday.
 			// A month starting on a Wednesday gives -2 and two blank cells.
 			DateTime oTheMonthBegin = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-			DateTime oTheFirstDay = DateTime.Now;
-			int i_iFirstCalendarDay = 0;
+			DateTime oNow = DateTime.Now;
+			int nDay = 0;
 			if (oTheMonthBegin.DayOfWeek == DayOfWeek.Monday)
 			{
-				i_iFirstCalendarDay = 0;
+				nDay = 0;
 			}
 			else if (oTheMonthBegin.DayOfWeek == DayOfWeek.Tuesday)
 			{
-				i_iFirstCalendarDay = -1;
+				nDay = -1;
 			}
 			else if (oTheMonthBegin.DayOfWeek == DayOfWeek.Wednesday)
 			{
-				i_iFirstCalendarDay = -2;
+				nDay = -2;
 			}
 			else if (oTheMonthBegin.DayOfWeek == DayOfWeek.Thursday)
 			{
-				i_iFirstCalendarDay = -3;
+				nDay = -3;
 			}
 			else if (oTheMonthBegin.DayOfWeek == DayOfWeek.Friday)
 			{
-				i_iFirstCalendarDay = -4;
+				nDay = -4;
 			}
 			else if (oTheMonthBegin.DayOfWeek == DayOfWeek.Saturday)
 			{
-				i_iFirstCalendarDay = -5;
+				nDay = -5;
 			}
 			else if (oTheMonthBegin.DayOfWeek == DayOfWeek.Sunday)
 			{
-				i_iFirstCalendarDay = -6;
+				nDay = -6;
 			}
-			int nMonthDays = DateTime.DaysInMonth(oTheFirstDay.Year, oTheFirstDay.Month);
+			int nMonthDays = DateTime.DaysInMonth(oNow.Year, oNow.Month);
 			#endregion
 
 			#region render days of week above calendar
-			StringFormat oCenter = new StringFormat();
-			oCenter.Alignment = StringAlignment.Far;
-			oCenter.LineAlignment = StringAlignment.Center;
+			StringFormat oStringFormatRight = new StringFormat();
+			oStringFormatRight.Alignment = StringAlignment.Far;
+			oStringFormatRight.LineAlignment = StringAlignment.Center;
 			for (int nColumnIndex = 0; nColumnIndex < 7; nColumnIndex++)
 			{
 				// 1 January of year 1 was a Monday, so columns 0..6 show Monday..Sunday,
@@ -358,13 +358,13 @@ namespace MELSALIO.Classes.Clocks.View
 				{
 					oGraphics.DrawRectangle(Pens.Turquoise, oDayRectangle);
 				}
-				oGraphics.DrawString(strDay, oFont, m_oBrushCalendarDays, oDayRectangle, oCenter);
+				oGraphics.DrawString(strDay, oFont, m_oBrushCalendarDays, oDayRectangle, oStringFormatRight);
 			}
 			#endregion
 
 			#region render calendar rows
 			//display all days that starts from 1st of month (all days before,
-			//i_iFirstCalendarDay, that does not belong to the past month
+			//nDay, that does not belong to the past month
 			//are not displayed). all days beyond current month, nMonthDays,
 			//that does not belong to the next month are not displayed.
 			for (int nRowIndex = 0; nRowIndex < 6; nRowIndex++)
@@ -374,15 +374,15 @@ namespace MELSALIO.Classes.Clocks.View
 				for (int nColumnIndex = 0; nColumnIndex < 7; nColumnIndex++)
 				{
 					//display day
-					if (i_iFirstCalendarDay >= 0)
+					if (nDay >= 0)
 					{
 						// Ends the row after the month's last day; the check below then returns.
-						if (i_iFirstCalendarDay >= nMonthDays)
+						if (nDay >= nMonthDays)
 						{
 							break;
 						}
 						// Day numbers use invariant digits whatever the culture.
-						string strDay = (i_iFirstCalendarDay + 1).ToString((System.IFormatProvider)System.Globalization.NumberFormatInfo.InvariantInfo);
+						string strDay = (nDay + 1).ToString((System.IFormatProvider)System.Globalization.NumberFormatInfo.InvariantInfo);
 						Rectangle oDayRectangle = new Rectangle(
 							(int)(oRectangle.Left + nColumnIndex * fWidthInc),
 							(int)(oRectangle.Top + fTop + (1 + nRowIndex) * fHeightInc),
@@ -392,22 +392,22 @@ namespace MELSALIO.Classes.Clocks.View
 							oGraphics.DrawRectangle(Pens.Magenta, oDayRectangle);
 						}
 						// Today uses the brighter brush (alpha 128); other days use alpha 32.
-						if (i_iFirstCalendarDay + 1 != oTheFirstDay.Day)
+						if (nDay + 1 != oNow.Day)
 						{
-							oGraphics.DrawString(strDay, oFont, m_oBrushCalendarNumbers, oDayRectangle, oCenter);
+							oGraphics.DrawString(strDay, oFont, m_oBrushCalendarNumbers, oDayRectangle, oStringFormatRight);
 						}
 						else
 						{
-							oGraphics.DrawString(strDay, oFont, m_oBrushCalendarDays, oDayRectangle, oCenter);
+							oGraphics.DrawString(strDay, oFont, m_oBrushCalendarDays, oDayRectangle, oStringFormatRight);
 						}
 					}
-					i_iFirstCalendarDay++;
+					nDay++;
 				}
 				//stop if no days to show remaining
-				if (i_iFirstCalendarDay >= nMonthDays)
+				if (nDay >= nMonthDays)
 				{
 					oFont.Dispose();
-					oCenter.Dispose();
+					oStringFormatRight.Dispose();
 					return;
 				}
 			}
