@@ -382,7 +382,7 @@ namespace MELSALIO.Classes.Clocks.View
 							break;
 						}
 						// Day numbers use invariant digits whatever the culture.
-						string strDay = (nDay + 1).ToString((System.IFormatProvider)System.Globalization.NumberFormatInfo.InvariantInfo);
+						string strDay = (nDay + 1).ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
 						Rectangle oDayRectangle = new Rectangle(
 							(int)(oRectangle.Left + nColumnIndex * fWidthInc),
 							(int)(oRectangle.Top + fTop + (1 + nRowIndex) * fHeightInc),
