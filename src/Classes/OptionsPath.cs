@@ -91,14 +91,14 @@ namespace MELSALIO.Classes
 		}
 
        /// <summary>Get path without path of file name.</summary>
-        /// <param name="sProuductName">Product name.</param>
+        /// <param name="sProductName">Product name.</param>
         /// <param name="sExtension">File extension (format ".SomeExtension" ).</param>
 		/// <param name="bReadOnly">True if file will be read only, false if will be use for writing.</param>
 		/// <returns>File name string</returns>
-		public static string Get(	string sProuductName, string sExtension, bool bReadOnly)
+		public static string Get(	string sProductName, string sExtension, bool bReadOnly)
 		{
             // now is all sames as is the most common
-			return Get(sProuductName + sExtension, bReadOnly);
+			return Get(sProductName + sExtension, bReadOnly);
 		}
 
         /// <summary>Get a .ini or whatever file path by file name.</summary>
@@ -155,10 +155,10 @@ namespace MELSALIO.Classes
                         Directory.CreateDirectory(sDir);
 
                     // try create file or file not exists for reading
-                    FileAccess oFilter = bReadOnly ? FileAccess.Read : FileAccess.ReadWrite;
+                    FileAccess eAccess = bReadOnly ? FileAccess.Read : FileAccess.ReadWrite;
 
                     // for sure every time
-                    FileStream oStream = File.Open(sPath, FileMode.OpenOrCreate, oFilter);
+                    FileStream oStream = File.Open(sPath, FileMode.OpenOrCreate, eAccess);
 
                     // file is accesible and was created or was not (existed)
                     if (oStream != null)
