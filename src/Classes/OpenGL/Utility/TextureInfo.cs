@@ -71,9 +71,8 @@ namespace MELSALIO.Classes.OpenGL.Utility
                 if (bClearID && (m_nID >= 0))
                 {
                     // Сбрасываем ID текстуры
-                    const int GO_TO = 1;
                     uint[] arrTextures = { (uint)m_nID };
-                    Imports.glDeleteTextures(GO_TO, arrTextures);
+                    Imports.glDeleteTextures(1, arrTextures);
                     // Reset so that a second Clear(true) does not delete the same name again.
                     m_nID = -1;
                 }
