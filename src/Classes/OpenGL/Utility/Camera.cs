@@ -84,10 +84,10 @@ namespace MELSALIO.Classes.OpenGL.Utility
 			// before each call.
 			if(m_bRefresh)
 			{
-				Imports.glMatrixMode(GL_PROJECTION);
+				Imports.glMatrixMode(Imports.GL_PROJECTION);
 				Imports.glLoadIdentity();
 				Imports.gluPerspective(m_dFov, m_dAspect, m_dNear, m_dFar);
-				Imports.glMatrixMode(GL_MODELVIEW);
+				Imports.glMatrixMode(Imports.GL_MODELVIEW);
 				m_bRefresh = false;
 			}
 			Imports.gluLookAt(m_oEye.X, m_oEye.Y, m_oEye.Z,
@@ -105,9 +105,6 @@ namespace MELSALIO.Classes.OpenGL.Utility
 			m_bRefresh = true;
 		}
 		
-		private const uint GL_MODELVIEW = 0x1700;
-		private const uint GL_PROJECTION = 0x1701;
-
 		private Vertex m_oEye = new Vertex(0.0f, 0.0f, 0.0f);
 		private Vertex m_oCenter = new Vertex(0.0f, 0.0f, -1.0f);
 		private Vertex m_oNormal = new Vertex(0.0f, 1.0f, 0.0f);
