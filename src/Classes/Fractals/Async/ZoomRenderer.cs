@@ -142,11 +142,11 @@ namespace MELSALIO.Classes.Fractals.Async
       double dPixelSize = oImageResult.DataRectangle.Height / nWidth;
       double dPixel2Size = 2 * dPixelSize;
 
-      int nI1 = nWidth / 4, nI2, nI3, i;
+      int nI1 = nWidth / 4, nI2, i;
       int j = 0;
       int nS;
       int nV;
-      double rI, rJ1, rJ2, rJ3;
+      double rI, rJ1;
       rI = oImageResult.DataRectangle.Top;
       while (j < nWidth)
       {

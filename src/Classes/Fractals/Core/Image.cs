@@ -260,7 +260,6 @@ namespace MELSALIO.Classes.Fractals.Core
       }
       else
       {
-        float hf = ((float)h) / 100;
         float sf = ((float)s) / 100;
         float vf = ((float)v) / 100;
 
