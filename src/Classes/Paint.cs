@@ -31,7 +31,7 @@ namespace MELSALIO.Classes
 		{
 			try
 			{
-				for (int i=1; i<=174; ++i)
+				for (int i=(int)KnownColor.ActiveBorder; i<=(int)KnownColor.MenuHighlight; ++i)
 				{
 					Color color	= Color.FromKnownColor((KnownColor)i);
 					int nArgb	= color.ToArgb();
