@@ -228,9 +228,9 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
             int nSourceIndexStep = nSize / 4 * nSize + nSize / 4;
             int nX, nY, nTargetIndex;
             double fX, fY = oImageResult.DataRectangle.Top;
-            // The outer counter nX walks result rows and steps fY. The inner counter nY walks
+            // The outer counter nY walks result rows and steps fY. The inner counter nX walks
             // columns and steps fX.
-            for (nX = 0; nX < nSize;) {
+            for (nY = 0; nY < nSize;) {
 
                 // Проверка, что надо остановить
                 if (oEventStop.IsSignaled()) {
@@ -241,19 +241,19 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
 
                 // Обходим строку
                 nSourceIndex = nSourceIndexStep;
-                nTargetIndex = nX * nSize;
+                nTargetIndex = nY * nSize;
                 fX = oImageResult.DataRectangle.Left;
                 // Only blocks in the middle half of the result are checked, and the outer ring is
                 // always filled with copies. A block is recomputed only when its source pixel
                 // differs from one of its four neighbours. Neighbour reads stay inside the array
                 // because source pixels come from the central quarter.
-                for (nY = 0; nY < nSize;) {
+                for (nX = 0; nX < nSize;) {
 
                     // Данные в центре
                     int nSource = oImageSource.DataImage[nSourceIndex];
 
                     // Внутри центральной области сверяем точку с соседями
-                    if ((nY >= nSize / 4) && (nX >= nSize / 4) && (nY <= 3 * nSize / 4) && (nX <= 3 * nSize / 4)) {
+                    if ((nX >= nSize / 4) && (nY >= nSize / 4) && (nX <= 3 * nSize / 4) && (nY <= 3 * nSize / 4)) {
                         
                         // Проверяем центр с достаточной точностью
                         if ((nSource != oImageSource.DataImage[nSourceIndex - 1]) ||
@@ -289,7 +289,7 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
                     }
 
                     // Шаг
-                    nY += 2;
+                    nX += 2;
                     fX += fStepStep;
                     // The source moves one pixel for every two result pixels.
                     nSourceIndex++;
@@ -300,7 +300,7 @@ namespace MELSALIO.ScreenSavers.Fractals.Async
                 nSourceIndexStep += nSize;
                 // Across a result row nSourceIndex advanced only nSize/2, so the start of the next
                 // source row is tracked separately in nSourceIndexStep.
-                nX += 2;
+                nY += 2;
                 fY += fStepStep;
             }
 
