@@ -172,7 +172,7 @@ namespace MELSALIO.Tests
 			oAmoeba.Star.Update(oAmoeba);
 			for (int i = 0; i < 64; i++)
 			{
-				oAmoeba.Sparks[i].Mystery = 1800.0 * (i + 1) / 13.0;
+				oAmoeba.Sparks[i].Phase = 1800.0 * (i + 1) / 13.0;
 				oAmoeba.Sparks[i].Update(oAmoeba);
 			}
 			foreach (ParticleGroup oGroup in oAmoeba.Smoke.arParticles)

@@ -11,7 +11,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
         public const int c_nSparksCount = 64;
         public const int c_nAnglesCount = 16384;
 
-        public const double c_dMisteryMaximum = 30 * 60;
+        public const double c_dPhaseMaximum = 30 * 60;
 
         public const float c_fGravity = 1500000;
         public const float c_fIncohesion = 0.07f;

@@ -92,7 +92,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
             // that count must not exceed the Sparks array.
             for (int i = 0; i < 64; i++)
             {
-                oAmoeba.Sparks[i].Mystery = (1800.0 * (i + 1) / 13.0);
+                oAmoeba.Sparks[i].Phase = (1800.0 * (i + 1) / 13.0);
                 oAmoeba.Sparks[i].Update(oAmoeba);
             }
 

@@ -9,7 +9,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 	{
 		//	Start Fields
 		public float[] fPosition = new float[3];
-		double m_dMystery;
+		double m_dPhase;
 		float m_fRotationSpeed;
 		//	End Fields
 
@@ -36,7 +36,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 			}
 			m_fRotationSpeed = Common.RandomFloat(0.4f, 0.9f);
 			// Fixed per-star phase in [0, 10); 2π * 10 / 1800 is about 0.035 radians.
-			m_dMystery = Common.RandomFloat(0, 10);
+			m_dPhase = Common.RandomFloat(0, 10);
 		}
 
 		public void Update(Amoeba oAmoeba)
@@ -50,15 +50,15 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 			fJitter /= 6;
 			fJitter += (float)(0.75);
 
-			double dSoSoSoMysterious = (2 * Math.PI * m_dMystery) / 1800;
+			double dPhase = (2 * Math.PI * m_dPhase) / 1800;
 
 			// Positions are rebuilt from time alone, so the random start values are overwritten
 			// here.
-			fPosition[0] = 250 * fJitter * (float)Math.Cos(11 * (dSoSoSoMysterious + 3 * dTime));
-			fPosition[1] = 250 * fJitter * (float)Math.Sin(12 * (dSoSoSoMysterious + 4 * dTime));
-			fPosition[2] = 250 * (float)Math.Cos(23 * (dSoSoSoMysterious + 12 * dTime));
+			fPosition[0] = 250 * fJitter * (float)Math.Cos(11 * (dPhase + 3 * dTime));
+			fPosition[1] = 250 * fJitter * (float)Math.Sin(12 * (dPhase + 4 * dTime));
+			fPosition[2] = 250 * (float)Math.Cos(23 * (dPhase + 12 * dTime));
 
-			double fRotate = dTime * 0.501 + 5.01 * m_dMystery / 1800;
+			double fRotate = dTime * 0.501 + 5.01 * m_dPhase / 1800;
 
 			double fCosRot = Math.Cos(fRotate);
 			double fSinRot = Math.Sin(fRotate);
@@ -76,7 +76,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 			double dZ2 = dZ1 * fCosRot + dY * fSinRot + 2000;
 
 			// A second, faster turn about Z.
-			fRotate = dTime * 2.501 + 85.01 * m_dMystery / (1800 / 1);
+			fRotate = dTime * 2.501 + 85.01 * m_dPhase / (1800 / 1);
 
 			fCosRot = Math.Cos(fRotate);
 			fSinRot = Math.Sin(fRotate);

@@ -10,7 +10,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Views.High
 
 	/// <summary>
 	/// One end of an amoeba's stream. It wanders around the star on a path given by the amoeba's
-	/// time and its own phase (Mystery), and takes a colour from the amoeba's ColorMode. Smoke
+	/// time and its own Phase, and takes a colour from the amoeba's ColorMode. Smoke
 	/// emits particles from it.
 	/// </summary>
 	public class Spark
@@ -19,23 +19,23 @@ namespace MELSALIO.ScreenSavers.Amoeba.Views.High
 		public float[] fPosition = new float[3];
 		/// <summary>RGBA. Scene resets it to white before each Update.</summary>
 		public float[] fColor = new float[4];
-		private double m_dMystery;
+		private double m_dPhase;
 		//	End Fields
 
 		//	Start Properties
 		/// <summary>
-		/// The spark's phase on the field, kept in [0, Common.c_dMisteryMaximum): a larger value
+		/// The spark's phase on the field, kept in [0, Common.c_dPhaseMaximum): a larger value
 		/// wraps around.
 		/// </summary>
-		public double Mystery
+		public double Phase
 		{
 			get
 			{
-				return m_dMystery;
+				return m_dPhase;
 			}
 			set
 			{
-				m_dMystery = value % Common.c_dMisteryMaximum;
+				m_dPhase = value % Common.c_dPhaseMaximum;
 			}
 		}
 		//	End Properties
@@ -52,9 +52,9 @@ namespace MELSALIO.ScreenSavers.Amoeba.Views.High
 		public void Update(Amoeba oAmoeba)
 		{
 			// The phase as an angle; with a field coherence of 1 all sparks would share one path.
-			double dPhase = (2 * Math.PI * m_dMystery * (1 - Common.c_fFieldCoherence)) / Common.c_dMisteryMaximum;
-			// The field turns once every c_dMisteryMaximum / c_fFieldSpeed seconds (150 s).
-			double dAngle = (2 * Math.PI * oAmoeba.dTimeCurrent * Common.c_fFieldSpeed) / Common.c_dMisteryMaximum;
+			double dPhase = (2 * Math.PI * m_dPhase * (1 - Common.c_fFieldCoherence)) / Common.c_dPhaseMaximum;
+			// The field turns once every c_dPhaseMaximum / c_fFieldSpeed seconds (150 s).
+			double dAngle = (2 * Math.PI * oAmoeba.dTimeCurrent * Common.c_fFieldSpeed) / Common.c_dPhaseMaximum;
 
 			// A knot of cosines within c_fFieldRange of the star, flatter in depth.
 			float[] fStar = oAmoeba.Star.fPosition;
@@ -65,8 +65,8 @@ namespace MELSALIO.ScreenSavers.Amoeba.Views.High
 			// Hues count in sixths of the colour wheel: 0 red, 1 yellow, 2 green, 3 cyan, 4 blue,
 			// 5 magenta. Each spark strays from the mode's hue by up to c_fColorIncoherence.
 			double dStray = Common.c_fColorIncoherence * Math.Sin(dPhase);
-			double dCycle = 6 * oAmoeba.dTimeCurrent * Common.c_fFieldSpeed / Common.c_dMisteryMaximum;
-			double dSpread = 6 * m_dMystery / Common.c_dMisteryMaximum;
+			double dCycle = 6 * oAmoeba.dTimeCurrent * Common.c_fFieldSpeed / Common.c_dPhaseMaximum;
+			double dSpread = 6 * m_dPhase / Common.c_dPhaseMaximum;
 
 			switch (oAmoeba.ColorMode)
 			{
