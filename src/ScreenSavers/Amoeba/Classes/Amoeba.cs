@@ -7,7 +7,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 	{
 		public float  fStreamWidth;
 		public int    nSparksCount;
-		public double dRandomSeed;
+		public double dTimeOffset;
 		public double dTimeCurrent;
 		public double dTimePrev;
 		public double dTimeDelta;

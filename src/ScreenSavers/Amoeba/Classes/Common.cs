@@ -24,7 +24,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
         public const float c_fSeraphDistance = 2000;
         public const float c_fStreamSize = 25000;
         public const float c_fFieldRange = 1000;
-        public const float c_dStreamBias = 7;
+        public const float c_fStreamBias = 7;
 
 
 

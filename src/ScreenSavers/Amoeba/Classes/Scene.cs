@@ -68,7 +68,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
             }
         }
 
-        private Amoeba CreateAmoeba(double dCurrentTime, int nSparks, ColorModes eColorMode, float fTickness, float fSpeed, double dBriteFactor)
+        private Amoeba CreateAmoeba(double dCurrentTime, int nSparks, ColorModes eColorMode, float fThickness, float fSpeed, double dBriteFactor)
         {
             Amoeba oAmoeba = new Amoeba();
             if (oAmoeba == null)
@@ -76,13 +76,13 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 
             // A random offset of 0 to 300 is added to time, so amoebas built in the same call
             // start at different points.
-            oAmoeba.dRandomSeed = Common.RandomFloat(0.0f, 300.0f);
+            oAmoeba.dTimeOffset = Common.RandomFloat(0.0f, 300.0f);
             oAmoeba.nCurrentFrame = 0;
             oAmoeba.dTimePrev = 0.0;
-            oAmoeba.dTimeCurrent = dCurrentTime + oAmoeba.dRandomSeed;
+            oAmoeba.dTimeCurrent = dCurrentTime + oAmoeba.dTimeOffset;
             oAmoeba.dTimeDelta = oAmoeba.dTimeCurrent - oAmoeba.dTimePrev;
             oAmoeba.nSparksCount = nSparks;
-            oAmoeba.fStreamWidth = fTickness;
+            oAmoeba.fStreamWidth = fThickness;
             oAmoeba.ColorMode = eColorMode;
             oAmoeba.dBriteFactor = dBriteFactor;
 
@@ -110,13 +110,13 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
                 RenderAmoeba(dCurrentTime, m_arObjects[i], dCorrectBrightness * m_arObjects[i].dBriteFactor);
         }
 
-        private void RenderAmoeba(double dCurrentTime, Amoeba oAmoeba, double dBrithness)
+        private void RenderAmoeba(double dCurrentTime, Amoeba oAmoeba, double dBrightness)
         {
             oAmoeba.nCurrentFrame++;
             // The previous time must be saved before the current one is overwritten, because the
             // delta depends on it.
             oAmoeba.dTimePrev = oAmoeba.dTimeCurrent;
-            oAmoeba.dTimeCurrent = dCurrentTime + oAmoeba.dRandomSeed;
+            oAmoeba.dTimeCurrent = dCurrentTime + oAmoeba.dTimeOffset;
 
             oAmoeba.dTimeDelta = oAmoeba.dTimeCurrent - oAmoeba.dTimePrev;
             // Decay is scaled by elapsed time: a delta of 1 gives 0.9965^85, about 0.74.
@@ -146,7 +146,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
             Imports.glEnable(c_nTexture2D);
             Imports.glBlendFunc(c_nSrcAlphaMode, c_nOneMode);
 
-            oAmoeba.Smoke.Draw(m_fScreenWidth, m_fScreenHeight, oAmoeba, (float)dBrithness);
+            oAmoeba.Smoke.Draw(m_fScreenWidth, m_fScreenHeight, oAmoeba, (float)dBrightness);
 
             Imports.glDisable(c_nTexture2D);
             Imports.glDisable(c_nBlend);

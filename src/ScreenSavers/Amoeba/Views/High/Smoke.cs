@@ -123,7 +123,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Views.High
 
 		/// <summary>
 		/// Starts a particle at a spark, streaming towards the star, or, once in 1 +
-		/// c_dStreamBias times, at the star, thrown out in any direction. Either way it takes the
+		/// c_fStreamBias times, at the star, thrown out in any direction. Either way it takes the
 		/// colour of a spark and a random width of stream (fStreamWidth times the incohesion).
 		/// </summary>
 		private void Emit(Amoeba oAmoeba, ParticleGroup oGroup, int j)
@@ -138,7 +138,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Views.High
 			{
 				Spark oSpark = oAmoeba.Sparks[Common.RandomInt() % oAmoeba.nSparksCount];
 				fColor = oSpark.fColor;
-				if (Common.RandomFloat(0, 1 + Common.c_dStreamBias) < Common.c_dStreamBias)
+				if (Common.RandomFloat(0, 1 + Common.c_fStreamBias) < Common.c_fStreamBias)
 				{
 					fSource = oSpark.fPosition;
 					float fLength = 0;
