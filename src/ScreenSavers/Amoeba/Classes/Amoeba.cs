@@ -17,7 +17,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 
 		public ColorModes ColorMode = ColorModes.White;
 
-		public Spark[] Sparks=new Spark[64];
+		public Spark[] Sparks=new Spark[Common.c_nSparksCount];
 		public Smoke   Smoke = new Smoke();
 		public Star    Star  = new Star();
 
@@ -25,7 +25,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 		{
 			// Every slot of Sparks is filled here, so all 64 entries are non-null after
 			// construction.
-			for(int i=0; i<64; i++)
+			for(int i=0; i<Common.c_nSparksCount; i++)
 			{
 				Sparks[i] = new Spark();
 			}

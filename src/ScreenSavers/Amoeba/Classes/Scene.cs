@@ -18,9 +18,9 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
         /// These are OpenGL enum values. Source alpha with ONE gives additive blending, so
         /// overlapping amoebas brighten instead of covering each other.
         /// </summary>
-        private const uint c_nBlend = 3042;
-        private const uint c_nTexture2D = 3553;
-        private const uint c_nSrcAlphaMode = 770;
+        private const uint c_nBlend = Imports.GL_BLEND;
+        private const uint c_nTexture2D = Imports.GL_TEXTURE_2D;
+        private const uint c_nSrcAlphaMode = Imports.GL_SRC_ALPHA;
         private const uint c_nOneMode = 1;
 
         // Properties
@@ -90,9 +90,9 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 
             // All 64 sparks are initialised, but Render updates only the first nSparksCount, so
             // that count must not exceed the Sparks array.
-            for (int i = 0; i < 64; i++)
+            for (int i = 0; i < Common.c_nSparksCount; i++)
             {
-                oAmoeba.Sparks[i].Phase = (1800.0 * (i + 1) / 13.0);
+                oAmoeba.Sparks[i].Phase = (Common.c_dPhaseMaximum * (i + 1) / 13.0);
                 oAmoeba.Sparks[i].Update(oAmoeba);
             }
 
@@ -120,7 +120,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 
             oAmoeba.dTimeDelta = oAmoeba.dTimeCurrent - oAmoeba.dTimePrev;
             // Decay is scaled by elapsed time: a delta of 1 gives 0.9965^85, about 0.74.
-            oAmoeba.fSlowParticles = (float)Math.Pow((double)0.9965, oAmoeba.dTimeDelta * 85);
+            oAmoeba.fSlowParticles = (float)Math.Pow(0.9965, oAmoeba.dTimeDelta * 85);
 
             oAmoeba.Star.Update(oAmoeba);
 

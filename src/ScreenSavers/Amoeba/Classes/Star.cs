@@ -50,7 +50,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 			fJitter /= 6;
 			fJitter += (float)(0.75);
 
-			double dPhase = (2 * Math.PI * m_dPhase) / 1800;
+			double dPhase = (2 * Math.PI * m_dPhase) / Common.c_dPhaseMaximum;
 
 			// Positions are rebuilt from time alone, so the random start values are overwritten
 			// here.
@@ -58,13 +58,13 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 			fPosition[1] = 250 * fJitter * (float)Math.Sin(12 * (dPhase + 4 * dTime));
 			fPosition[2] = 250 * (float)Math.Cos(23 * (dPhase + 12 * dTime));
 
-			double fRotate = dTime * 0.501 + 5.01 * m_dPhase / 1800;
+			double fRotate = dTime * 0.501 + 5.01 * m_dPhase / Common.c_dPhaseMaximum;
 
 			double fCosRot = Math.Cos(fRotate);
 			double fSinRot = Math.Sin(fRotate);
 
-			// Rotates about Z, then Y, then X by one angle. The 2000 offset moves the path away
-			// from the origin along Z.
+			// Rotates about Z, then Y, then X by one angle. The c_fSeraphDistance offset moves the
+			// path away from the origin along Z.
 			double dX = fPosition[0] * fCosRot - fPosition[1] * fSinRot;
 			double dY1 = fPosition[1] * fCosRot + fPosition[0] * fSinRot;
 			double dZ = fPosition[2];
@@ -73,10 +73,10 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 			double dZ1 = dZ * fCosRot + dX * fSinRot;
 			double dX2 = dX1;
 			double dY2 = dY * fCosRot - dZ1 * fSinRot;
-			double dZ2 = dZ1 * fCosRot + dY * fSinRot + 2000;
+			double dZ2 = dZ1 * fCosRot + dY * fSinRot + Common.c_fSeraphDistance;
 
 			// A second, faster turn about Z.
-			fRotate = dTime * 2.501 + 85.01 * m_dPhase / (1800 / 1);
+			fRotate = dTime * 2.501 + 85.01 * m_dPhase / Common.c_dPhaseMaximum;
 
 			fCosRot = Math.Cos(fRotate);
 			fSinRot = Math.Sin(fRotate);

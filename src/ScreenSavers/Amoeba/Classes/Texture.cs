@@ -188,7 +188,7 @@ namespace MELSALIO.ScreenSavers.Amoeba.Classes
 			MELSALIO.Classes.OpenGL.Imports.glTexParameteri(MELSALIO.Classes.OpenGL.Constants.GL_TEXTURE_2D, MELSALIO.Classes.OpenGL.Constants.GL_TEXTURE_MAG_FILTER, MELSALIO.Classes.OpenGL.Constants.GL_LINEAR);
 			MELSALIO.Classes.OpenGL.Imports.glTexParameteri(MELSALIO.Classes.OpenGL.Constants.GL_TEXTURE_2D, MELSALIO.Classes.OpenGL.Constants.GL_TEXTURE_MIN_FILTER, MELSALIO.Classes.OpenGL.Constants.GL_LINEAR_MIPMAP_NEAREST);
 			// Two components per texel, matching the luminance and alpha layout.
-			MELSALIO.Classes.OpenGL.Imports.gluBuild2DMipmaps((int)MELSALIO.Classes.OpenGL.Constants.GL_TEXTURE_2D,
+			MELSALIO.Classes.OpenGL.Imports.gluBuild2DMipmaps(MELSALIO.Classes.OpenGL.Constants.GL_TEXTURE_2D,
 											 2,
 											 256,
 											 256,
