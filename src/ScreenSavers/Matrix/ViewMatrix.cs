@@ -353,7 +353,6 @@ namespace MELSALIO.ScreenSavers.Matrix
 
 			if (m_ePreset == Presets.Surface)
 			{
-				double dAngle = Math.PI * (10 * m_fAnimation) / 180;
 				Camera.Center.Set(0, 0, 0);
 				Camera.Fov = 60;
 			}
@@ -401,8 +400,7 @@ namespace MELSALIO.ScreenSavers.Matrix
 
 		void UpdateRain()
 		{
-			float fZ = Camera.Eye.Z;
-			float fZLast = fZ;
+			float fZLast = Camera.Eye.Z;
 			int nStripsCountMissing = m_nStripsCount - m_arStrips.Count;
 			if (m_arStrips.Count > 0)
 				fZLast = m_arStrips[m_arStrips.Count - 1].Z;
@@ -414,7 +412,6 @@ namespace MELSALIO.ScreenSavers.Matrix
 
 			while (nStripsCountMissing > 0)
 			{
-				double dDummy = m_oRandom.NextDouble();
 				Strip oStrip = new Strip();
 				oStrip.ItemsVisible = (int)(m_nStripSizeMin + (m_nStripSizeMax - m_nStripSizeMin) * m_oRandom.NextDouble());
 				oStrip.ItemCurrent = 0;
@@ -445,8 +442,7 @@ namespace MELSALIO.ScreenSavers.Matrix
 
 		void UpdateSurface()
 		{
-			float fZ = Camera.Eye.Z;
-			float fZLast = fZ;
+			float fZLast = Camera.Eye.Z;
 			int nStripsCountMissing = m_nStripsCount - m_arStrips.Count;
 			if (m_arStrips.Count > 0)
 				fZLast = m_arStrips[m_arStrips.Count - 1].Z;
@@ -572,7 +568,7 @@ namespace MELSALIO.ScreenSavers.Matrix
 						if (nItem == (int)m_arStrips[nIndex].ItemHilight)
 							fBrightness = 3;
 
-						float fBrightnessOpacity = (float)nItem / (float)oStrip.Count;
+						float fBrightnessOpacity = (float)nItem / oStrip.Count;
 						RenderRainQuad(oStrip[nItem], fX, fY, oStrip.Z, fBrightness, fAlpha * fBrightnessOpacity);
 					}
 					fY -= m_fParticleSize;
@@ -621,11 +617,10 @@ namespace MELSALIO.ScreenSavers.Matrix
 			Imports.glFogf(GL.GL_FOG_END, 1000f);
 			Imports.glFogf(GL.GL_FOG_MODE, GL.GL_LINEAR);
 			float[] fogColor = new float[4];
-			int fog = GL.GL_FOG_COLOR;
 
 			// The fog colour is black with alpha 1; the other array entries stay 0.
 			fogColor[3] = 1;
-			Imports.glFogfv((uint)fog, fogColor);
+			Imports.glFogfv(GL.GL_FOG_COLOR, fogColor);
 			Imports.glEnable(GL.GL_FOG);
 
 			Imports.glColor4f(m_oColorSurface.R, m_oColorSurface.G, m_oColorSurface.B, m_oColorSurface.A);
@@ -684,8 +679,7 @@ namespace MELSALIO.ScreenSavers.Matrix
 				// Only the top is offset by the drift, which slants the streaks.
 				Imports.glColor4f(0, 0, 0, 0);
 				Imports.glVertex3f(m_arSurfaceRain[i].X + fX, fTop, m_arSurfaceRain[i].Z + fY);
-				float fAlpha = 1;
-				Imports.glColor4f(m_oColorRain.R, m_oColorRain.G, m_oColorRain.B, fAlpha * fOpacity);
+				Imports.glColor4f(m_oColorRain.R, m_oColorRain.G, m_oColorRain.B, fOpacity);
 				Imports.glVertex3f(m_arSurfaceRain[i].X, fBottom, m_arSurfaceRain[i].Z);
 			}
 			Imports.glEnd();
