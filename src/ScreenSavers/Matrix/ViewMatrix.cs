@@ -581,16 +581,16 @@ namespace MELSALIO.ScreenSavers.Matrix
 		{
 			float fTextureSize = 281;
 			float fOne = 1 / fTextureSize;
-			float fMymberStep = fTextureSize / 8;
+			float fCellSize = fTextureSize / 8;
 
 			// The random value picks a cell in an 8 by 8 glyph grid. For example, 19 gives column
 			// 3 and row 2. Each cell is 281 / 8 ≈ 35.1 texels, inset by 2 texels on every side.
 			int nX = (nType) % 8;
 			int nY = (nType / 8) % 8;
-			float fTextureX1 = 2 * fOne + nX * fMymberStep * fOne;
-			float fTextureY1 = 2 * fOne + nY * fMymberStep * fOne;
-			float fTextureX2 = fTextureX1 + fMymberStep * fOne - 4 * fOne;
-			float fTextureY2 = fTextureY1 + fMymberStep * fOne - 4 * fOne;
+			float fTextureX1 = 2 * fOne + nX * fCellSize * fOne;
+			float fTextureY1 = 2 * fOne + nY * fCellSize * fOne;
+			float fTextureX2 = fTextureX1 + fCellSize * fOne - 4 * fOne;
+			float fTextureY2 = fTextureY1 + fCellSize * fOne - 4 * fOne;
 
 			// Brightness 3 marks the highlighted glyph and 2 marks the head or first item. Both
 			// use a fixed palette colour and a boosted alpha capped at 1.
