@@ -250,13 +250,13 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope
 			{
 				// Odd rows shift by one unit so their base corners fall on the apexes of the row
 				// below.
-				double dYOffsetAbs = (y % 2) - 50;
+				double dTranslateX = (y % 2) - 50;
 				for (int x = 0; x < 100; x++)
 				{
 
-					double dX1 = x + 0 + dYOffsetAbs;
-					double dX2 = x + 1 + dYOffsetAbs;
-					double dX3 = x + 2 + dYOffsetAbs;
+					double dX1 = x + 0 + dTranslateX;
+					double dX2 = x + 1 + dTranslateX;
+					double dX3 = x + 2 + dTranslateX;
 					double dY1 = dSqrt * y + 0 + dYOffset;
 					double dY2 = dSqrt * (y + 1) + dYOffset;
 

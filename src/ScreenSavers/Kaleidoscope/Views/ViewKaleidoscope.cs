@@ -214,7 +214,7 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope.Views
             // of side 2.
             double dSideSplit = Math.Sqrt(3.0);
 
-            int[] apTriangles = new int[3] { 0, 2, 1 };
+            int[] oOrients = new int[3] { 0, 2, 1 };
 
 
             Imports.glBegin(Imports.GL_TRIANGLES);
@@ -237,32 +237,32 @@ namespace MELSALIO.ScreenSavers.Kaleidoscope.Views
                     // Each x position always maps to the same texture corner, so neighbouring
                     // triangles share coordinates and mirror the picture. Adding 100 keeps the
                     // operand positive, because C# % of a negative number is negative.
-                    int VertexIndex = apTriangles[(100 + (Int32)dIndexX) % 3];
-                    int VertexIndexX = apTriangles[(100 + (Int32)dIndexXX) % 3];
-                    int VertexIndexXXX = apTriangles[(100 + (Int32)dIndexXXX) % 3];
+                    int nTex1 = oOrients[(100 + (Int32)dIndexX) % 3];
+                    int nTex2 = oOrients[(100 + (Int32)dIndexXX) % 3];
+                    int nTex3 = oOrients[(100 + (Int32)dIndexXXX) % 3];
                     // Even columns point up from row y; odd columns point down from row yy.
                     if (i % 2 == 0)
                     {
                         {
-                            Imports.glTexCoord2d(m_dTexturedCoordinates[VertexIndex, 0], m_dTexturedCoordinates[VertexIndex, 1]);
+                            Imports.glTexCoord2d(m_dTexturedCoordinates[nTex1, 0], m_dTexturedCoordinates[nTex1, 1]);
                             Imports.glVertex3d(dIndexX, dIndexY, 0);
 
-                            Imports.glTexCoord2d(m_dTexturedCoordinates[VertexIndexXXX, 0], m_dTexturedCoordinates[VertexIndexXXX, 1]);
+                            Imports.glTexCoord2d(m_dTexturedCoordinates[nTex3, 0], m_dTexturedCoordinates[nTex3, 1]);
                             Imports.glVertex3d(dIndexXXX, dIndexY, 0);
 
-                            Imports.glTexCoord2d(m_dTexturedCoordinates[VertexIndexX, 0], m_dTexturedCoordinates[VertexIndexX, 1]);
+                            Imports.glTexCoord2d(m_dTexturedCoordinates[nTex2, 0], m_dTexturedCoordinates[nTex2, 1]);
                             Imports.glVertex3d(dIndexXX, dIndexYY, 0);
                         }
                     }
                     else
                     {
-                        Imports.glTexCoord2d(m_dTexturedCoordinates[VertexIndexXXX, 0], m_dTexturedCoordinates[VertexIndexXXX, 1]);
+                        Imports.glTexCoord2d(m_dTexturedCoordinates[nTex3, 0], m_dTexturedCoordinates[nTex3, 1]);
                         Imports.glVertex3d(dIndexXXX, dIndexYY, 0);
 
-                        Imports.glTexCoord2d(m_dTexturedCoordinates[VertexIndex, 0], m_dTexturedCoordinates[VertexIndex, 1]);
+                        Imports.glTexCoord2d(m_dTexturedCoordinates[nTex1, 0], m_dTexturedCoordinates[nTex1, 1]);
                         Imports.glVertex3d(dIndexX, dIndexYY, 0);
 
-                        Imports.glTexCoord2d(m_dTexturedCoordinates[VertexIndexX, 0], m_dTexturedCoordinates[VertexIndexX, 1]);
+                        Imports.glTexCoord2d(m_dTexturedCoordinates[nTex2, 0], m_dTexturedCoordinates[nTex2, 1]);
                         Imports.glVertex3d(dIndexXX, dIndexY, 0);
                     }
                 }
