@@ -353,7 +353,6 @@ namespace MELSALIO.ScreenSavers.Matrix
 
 			if (m_ePreset == Presets.Surface)
 			{
-				double dAngle = Math.PI * (10 * m_fAnimation) / 180;
 				Camera.Center.Set(0, 0, 0);
 				Camera.Fov = 60;
 			}
@@ -401,8 +400,7 @@ namespace MELSALIO.ScreenSavers.Matrix
 
 		void UpdateRain()
 		{
-			float fZ = Camera.Eye.Z;
-			float fZLast = fZ;
+			float fZLast = Camera.Eye.Z;
 			int nStripsCountMissing = m_nStripsCount - m_arStrips.Count;
 			if (m_arStrips.Count > 0)
 				fZLast = m_arStrips[m_arStrips.Count - 1].Z;
@@ -414,7 +412,6 @@ namespace MELSALIO.ScreenSavers.Matrix
 
 			while (nStripsCountMissing > 0)
 			{
-				double dDummy = m_oRandom.NextDouble();
 				Strip oStrip = new Strip();
 				oStrip.ItemsVisible = (int)(m_nStripSizeMin + (m_nStripSizeMax - m_nStripSizeMin) * m_oRandom.NextDouble());
 				oStrip.ItemCurrent = 0;
@@ -445,8 +442,7 @@ namespace MELSALIO.ScreenSavers.Matrix
 
 		void UpdateSurface()
 		{
-			float fZ = Camera.Eye.Z;
-			float fZLast = fZ;
+			float fZLast = Camera.Eye.Z;
 			int nStripsCountMissing = m_nStripsCount - m_arStrips.Count;
 			if (m_arStrips.Count > 0)
 				fZLast = m_arStrips[m_arStrips.Count - 1].Z;
@@ -572,7 +568,7 @@ namespace MELSALIO.ScreenSavers.Matrix
 						if (nItem == (int)m_arStrips[nIndex].ItemHilight)
 							fBrightness = 3;
 
-						float fBrightnessOpacity = (float)nItem / (float)oStrip.Count;
+						float fBrightnessOpacity = (float)nItem / oStrip.Count;
 						RenderRainQuad(oStrip[nItem], fX, fY, oStrip.Z, fBrightness, fAlpha * fBrightnessOpacity);
 					}
 					fY -= m_fParticleSize;
@@ -585,16 +581,16 @@ namespace MELSALIO.ScreenSavers.Matrix
 		{
 			float fTextureSize = 281;
 			float fOne = 1 / fTextureSize;
-			float fMymberStep = fTextureSize / 8;
+			float fCellSize = fTextureSize / 8;
 
 			// The random value picks a cell in an 8 by 8 glyph grid. For example, 19 gives column
 			// 3 and row 2. Each cell is 281 / 8 ≈ 35.1 texels, inset by 2 texels on every side.
 			int nX = (nType) % 8;
 			int nY = (nType / 8) % 8;
-			float fTextureX1 = 2 * fOne + nX * fMymberStep * fOne;
-			float fTextureY1 = 2 * fOne + nY * fMymberStep * fOne;
-			float fTextureX2 = fTextureX1 + fMymberStep * fOne - 4 * fOne;
-			float fTextureY2 = fTextureY1 + fMymberStep * fOne - 4 * fOne;
+			float fTextureX1 = 2 * fOne + nX * fCellSize * fOne;
+			float fTextureY1 = 2 * fOne + nY * fCellSize * fOne;
+			float fTextureX2 = fTextureX1 + fCellSize * fOne - 4 * fOne;
+			float fTextureY2 = fTextureY1 + fCellSize * fOne - 4 * fOne;
 
 			// Brightness 3 marks the highlighted glyph and 2 marks the head or first item. Both
 			// use a fixed palette colour and a boosted alpha capped at 1.
@@ -621,11 +617,10 @@ namespace MELSALIO.ScreenSavers.Matrix
 			Imports.glFogf(GL.GL_FOG_END, 1000f);
 			Imports.glFogf(GL.GL_FOG_MODE, GL.GL_LINEAR);
 			float[] fogColor = new float[4];
-			int fog = GL.GL_FOG_COLOR;
 
 			// The fog colour is black with alpha 1; the other array entries stay 0.
 			fogColor[3] = 1;
-			Imports.glFogfv((uint)fog, fogColor);
+			Imports.glFogfv(GL.GL_FOG_COLOR, fogColor);
 			Imports.glEnable(GL.GL_FOG);
 
 			Imports.glColor4f(m_oColorSurface.R, m_oColorSurface.G, m_oColorSurface.B, m_oColorSurface.A);
@@ -684,8 +679,7 @@ namespace MELSALIO.ScreenSavers.Matrix
 				// Only the top is offset by the drift, which slants the streaks.
 				Imports.glColor4f(0, 0, 0, 0);
 				Imports.glVertex3f(m_arSurfaceRain[i].X + fX, fTop, m_arSurfaceRain[i].Z + fY);
-				float fAlpha = 1;
-				Imports.glColor4f(m_oColorRain.R, m_oColorRain.G, m_oColorRain.B, fAlpha * fOpacity);
+				Imports.glColor4f(m_oColorRain.R, m_oColorRain.G, m_oColorRain.B, fOpacity);
 				Imports.glVertex3f(m_arSurfaceRain[i].X, fBottom, m_arSurfaceRain[i].Z);
 			}
 			Imports.glEnd();
