@@ -15,8 +15,8 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
     public class ViewPuzzleFall : ViewPuzzleBackImage
 
     {
-        private const int c_nTilessX = 20;
-        private const int c_nTilessY = 16;
+        private const int c_nTilesX = 20;
+        private const int c_nTilesY = 16;
 
         private Random m_oRandom = new Random();
         private Timer m_oTimer = new Timer();
@@ -73,7 +73,7 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
             // The image is split only once, and later calls just reset the countdowns on the same
             // tiles.
             if (m_oTiles.TilesX * m_oTiles.TilesY < 1) {
-                m_oTiles.Create(m_oDesktopImage, c_nTilessX, c_nTilessY);
+                m_oTiles.Create(m_oDesktopImage, c_nTilesX, c_nTilesY);
             }
 
             m_arStates.Clear();

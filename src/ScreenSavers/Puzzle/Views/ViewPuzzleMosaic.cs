@@ -14,8 +14,8 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
 
 #region Private_variables
 
-        private const int c_nTilessX = 20;
-        private const int c_nTilessY = 16;
+        private const int c_nTilesX = 20;
+        private const int c_nTilesY = 16;
 
         private System.Random m_oRandom = new System.Random();
 
@@ -87,7 +87,7 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
             // countdowns.
             if (m_oTiles.TilesX * m_oTiles.TilesY < 1)
             {
-                m_oTiles.Create(m_oDesktopImage, c_nTilessX, c_nTilessY);
+                m_oTiles.Create(m_oDesktopImage, c_nTilesX, c_nTilesY);
             }
             m_arStates.Clear();
             for (var nX = 0; nX < m_oTiles.TilesX; nX++)
