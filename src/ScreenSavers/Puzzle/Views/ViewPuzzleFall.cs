@@ -156,7 +156,7 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
 
                     // Slow it down 2x: q = p*(2-p) instead of q=p
 
-                    double dFract = (double)oTile.State / (double)nDelta;
+                    double dFract = (double)oTile.State / nDelta;
                     // For example, State 20 of 40 gives 0.5, then 0.75, then 0.9375, so the tile
                     // stays nearly whole until late in its fall.
                     dFract *= (2 - dFract);

@@ -155,8 +155,8 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
                                 // The ratio is 1 when fading starts and falls toward 0. For
                                 // example, 30 ticks left of 60 gives 0.5, so the black overlay
                                 // alpha is 255 - 127.5, truncated to 127.
-                                double dOpacity = (double)oTile.State / (double)nState;
-                                RectangleF oRect = new RectangleF((float)oTile.Bounds.Left, (float)oTile.Bounds.Top, (float)oTile.Bounds.Width, (float)oTile.Bounds.Height);
+                                double dOpacity = (double)oTile.State / nState;
+                                RectangleF oRect = new RectangleF(oTile.Bounds.Left, oTile.Bounds.Top, oTile.Bounds.Width, oTile.Bounds.Height);
                                 int nOpacity = Math.Max(0, (int)(255 - (255 * dOpacity)));
                                 oGraphics.DrawImage(oTile.Image, oRect);
                                 using (SolidBrush oFadeBrush = new SolidBrush(Color.FromArgb(nOpacity, Color.Black)))
