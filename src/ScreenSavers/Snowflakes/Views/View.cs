@@ -28,7 +28,7 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 
 		private DateTime				m_oTextChangeTime = DateTime.Now;
 		private TextTypes				m_eTextType;
-		private ColorPalette			m_oPaletterBack = new ColorPalette();
+		private ColorPalette			m_oPaletteBack = new ColorPalette();
 
 		private ColorSettings			m_oPreset = new ColorSettings();
 
@@ -87,7 +87,7 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 		public View()
 		{
 			// --- setup palette
-			m_oPaletterBack.CreateDaylight();
+			m_oPaletteBack.CreateDaylight();
 			
 			// --- setup timer
 			m_oTimerRender.Interval = 25;
@@ -137,7 +137,7 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 				nLimitMS = 3600000;
 				nPosition = DateTime.Now.Millisecond + 1000 * (DateTime.Now.Second + 60 * DateTime.Now.Minute);
 
-				oColorRange = m_oPaletterBack.Get((double)nPosition / (double)nLimitMS);
+				oColorRange = m_oPaletteBack.Get((double)nPosition / (double)nLimitMS);
 
 				// Anything but exactly two colours falls back to plain black.
 				if(oColorRange == null || oColorRange.Colors.Count != 2)
