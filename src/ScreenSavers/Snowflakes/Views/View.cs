@@ -137,7 +137,7 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 				nLimitMS = 3600000;
 				nPosition = DateTime.Now.Millisecond + 1000 * (DateTime.Now.Second + 60 * DateTime.Now.Minute);
 
-				oColorRange = m_oPaletteBack.Get((double)nPosition / (double)nLimitMS);
+				oColorRange = m_oPaletteBack.Get((double)nPosition / nLimitMS);
 
 				// Anything but exactly two colours falls back to plain black.
 				if(oColorRange == null || oColorRange.Colors.Count != 2)
