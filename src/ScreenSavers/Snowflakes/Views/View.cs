@@ -123,8 +123,6 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 			oGraphics.SmoothingMode = SmoothingMode.AntiAlias;
 
 			// --- draw back
-			Color	oColor2 = Color.Black;
-
 			if(Preset.BackAutomatic == true)
 			{
 				int		nLimitMS;
@@ -146,7 +144,6 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 				}
 				else
 				{
-					oColor2 = oColorRange.Colors[1];
 					oBrush = new LinearGradientBrush(ClientRectangle, oColorRange.Colors[0], oColorRange.Colors[1], LinearGradientMode.Vertical);
 					oGraphics.FillRectangle(oBrush, ClientRectangle);
 					oBrush.Dispose();
@@ -154,7 +151,6 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Views
 			}
 			else
 			{
-				oColor2 = Preset.ColorBack2;
 				LinearGradientBrush oBrush = new LinearGradientBrush(ClientRectangle, Preset.ColorBack1, Preset.ColorBack2, Preset.BackMode);
 				oGraphics.FillRectangle(oBrush, ClientRectangle);
 				oBrush.Dispose();
