@@ -204,7 +204,7 @@ namespace MELSALIO.ScreenSavers.Trees
 				// Children spread evenly across the range around the offset. For example, three
 				// children with range 1.0 sit at -0.5, 0 and +0.5.
 				double dAngle = m_dAngle + dAngleOffset 
-					- dAngleRange * 0.5 + ((double) i) * dAngleRange / (nChildCount - 1);
+					- dAngleRange * 0.5 + i * dAngleRange / (nChildCount - 1);
 
 				dAngle = oGenerator.GetAngle(dAngle);
 				double dWidth = oGenerator.GetWidth(m_dWidth);
@@ -232,7 +232,7 @@ namespace MELSALIO.ScreenSavers.Trees
 			for (int i = 0; i < Twigs.Count; i++)
 			{
 				double dAngle = m_dAngle + dAngleOffset 
-					- dAngleRange * 0.5 + ((double) i) * dAngleRange / Math.Max(1, Twigs.Count - 1);
+					- dAngleRange * 0.5 + i * dAngleRange / Math.Max(1, Twigs.Count - 1);
 
 				dAngle = oGenerator.GetAngle(dAngle);
 				double dWidth = Twigs[i].Width;
