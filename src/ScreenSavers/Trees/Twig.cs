@@ -284,10 +284,8 @@ namespace MELSALIO.ScreenSavers.Trees
 		{
 			// Leaf sizes become 50 to 100 percent of the given values; children get the unscaled
 			// values. One generator for all twigs, so each draws its own sizes.
-			Random oRandom = m_oRandom;
-
-			m_dLeafsWidth  = dLeafsWidth  * (0.5 + 0.5 * oRandom.NextDouble());
-			m_dLeafsLength = dLeafsLength * (0.5 + 0.5 * oRandom.NextDouble());
+			m_dLeafsWidth  = dLeafsWidth  * (0.5 + 0.5 * m_oRandom.NextDouble());
+			m_dLeafsLength = dLeafsLength * (0.5 + 0.5 * m_oRandom.NextDouble());
 
 			m_oTwigsColorCurrent = m_oTwigsColor = oTwigsColor;
 			m_oLeafsColorCurrent = m_oLeafsColor = oLeafsColor;
