@@ -43,17 +43,17 @@ namespace MELSALIO.ScreenSavers.Puzzle
 			{
 				return false;
 			}
-			int result = 0;
+			int nStyle = 0;
 			// A missing key and unparsable text both end up as style 0.
-			if (!int.TryParse(oOptions.GetValue("Puzzle-Style", "0"), NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out result))
+			if (!int.TryParse(oOptions.GetValue("Puzzle-Style", "0"), NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out nStyle))
 			{
-				result = 0;
+				nStyle = 0;
 			}
 			// The item whose Style equals the stored value is selected. If none matches, the
 			// current selection stays.
 			for (int i = 0; i < this.comboBoxStyle.Items.Count; i++)
 			{
-				if ((this.comboBoxStyle.Items[i] as ConfigPuzzle.ComboBoxItem).Style == result)
+				if ((this.comboBoxStyle.Items[i] as ConfigPuzzle.ComboBoxItem).Style == nStyle)
 				{
 					this.comboBoxStyle.SelectedIndex = i;
 					break;
