@@ -42,11 +42,11 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Config
 				if (this.comboBoxPreset.SelectedItem != null)
 				{
 					// FromOptions and Snowflakes.FormMain read the same section.
-					Options options = oOptions.GetOptions("Snowflakes");
+					Options oSnowflakes = oOptions.GetOptions("Snowflakes");
 					ConfigSnowflakes.ComboBoxItem comboBoxItem = this.comboBoxPreset.SelectedItem as ConfigSnowflakes.ComboBoxItem;
 					// Writes whichever preset is selected, fixed or slot 0, into the stored
 					// section. Exceptions are swallowed, and true is still returned.
-					comboBoxItem.Preset.ToOptions(options);
+					comboBoxItem.Preset.ToOptions(oSnowflakes);
 				}
 			}
 			catch
@@ -63,11 +63,11 @@ namespace MELSALIO.ScreenSavers.Snowflakes.Config
 			}
 			try
 			{
-				Options options = oOptions.GetOptions("Snowflakes");
+				Options oSnowflakes = oOptions.GetOptions("Snowflakes");
 				// Saved values are loaded into slot 0, not matched against the named presets, so
 				// the list always reopens on "[Current settings]".
-				ColorSettings preset = ((ConfigSnowflakes.ComboBoxItem)this.comboBoxPreset.Items[0]).Preset;
-				preset.FromOptions(options);
+				ColorSettings oPreset = ((ConfigSnowflakes.ComboBoxItem)this.comboBoxPreset.Items[0]).Preset;
+				oPreset.FromOptions(oSnowflakes);
 				this.comboBoxPreset.SelectedIndex = 0;
 			}
 			catch
