@@ -201,11 +201,11 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
         private void RenderFadeOut(Graphics oGraphics)
         {
             // Goes from 0 at cycle start to 255 at 3000 ms, darkening the second tile.
-            int nBright = (255 * m_nCurrentTime / c_nTimeFadeOut);
+            int nAlpha = (255 * m_nCurrentTime / c_nTimeFadeOut);
 
             oGraphics.DrawImage(m_oTile1.Image, m_oTile1.Bounds);
             oGraphics.DrawImage(m_oTile2.Image, m_oTile2.Bounds);
-            oGraphics.FillRectangle(new SolidBrush(Color.FromArgb(nBright, 0, 0, 0)), m_oTile2.Bounds);
+            oGraphics.FillRectangle(new SolidBrush(Color.FromArgb(nAlpha, 0, 0, 0)), m_oTile2.Bounds);
         }
 
         private void RenderMove(Graphics oGraphics)
@@ -231,12 +231,12 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
         private void RenderFadeIn(Graphics oGraphics)
         {
             // Goes from 255 at 9000 ms down to 0 at 12000 ms.
-            int nBright = (255 - 255 * (m_nCurrentTime - c_nTimeMove) / c_nTimeFadeOut);
+            int nAlpha = (255 - 255 * (m_nCurrentTime - c_nTimeMove) / c_nTimeFadeOut);
 
             // Each tile's image is drawn at the other's position, which shows the swap.
             oGraphics.DrawImage(m_oTile2.Image, m_oTile1.Bounds);
             oGraphics.DrawImage(m_oTile1.Image, m_oTile2.Bounds);
-            oGraphics.FillRectangle(new SolidBrush(Color.FromArgb(nBright, 0, 0, 0)), m_oTile1.Bounds);
+            oGraphics.FillRectangle(new SolidBrush(Color.FromArgb(nAlpha, 0, 0, 0)), m_oTile1.Bounds);
         }
 
         private void RenderSleep(Graphics oGraphics)
