@@ -15,8 +15,8 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
     public class ViewPuzzleFall : ViewPuzzleBackImage
 
     {
-        private const int c_nTilessX = 20;
-        private const int c_nTilessY = 16;
+        private const int c_nTilesX = 20;
+        private const int c_nTilesY = 16;
 
         private Random m_oRandom = new Random();
         private Timer m_oTimer = new Timer();
@@ -73,7 +73,7 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
             // The image is split only once, and later calls just reset the countdowns on the same
             // tiles.
             if (m_oTiles.TilesX * m_oTiles.TilesY < 1) {
-                m_oTiles.Create(m_oDesktopImage, c_nTilessX, c_nTilessY);
+                m_oTiles.Create(m_oDesktopImage, c_nTilesX, c_nTilesY);
             }
 
             m_arStates.Clear();
@@ -156,7 +156,7 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
 
                     // Slow it down 2x: q = p*(2-p) instead of q=p
 
-                    double dFract = (double)oTile.State / (double)nDelta;
+                    double dFract = (double)oTile.State / nDelta;
                     // For example, State 20 of 40 gives 0.5, then 0.75, then 0.9375, so the tile
                     // stays nearly whole until late in its fall.
                     dFract *= (2 - dFract);

@@ -14,8 +14,8 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
 
 #region Private_variables
 
-        private const int c_nTilessX = 20;
-        private const int c_nTilessY = 16;
+        private const int c_nTilesX = 20;
+        private const int c_nTilesY = 16;
 
         private System.Random m_oRandom = new System.Random();
 
@@ -87,7 +87,7 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
             // countdowns.
             if (m_oTiles.TilesX * m_oTiles.TilesY < 1)
             {
-                m_oTiles.Create(m_oDesktopImage, c_nTilessX, c_nTilessY);
+                m_oTiles.Create(m_oDesktopImage, c_nTilesX, c_nTilesY);
             }
             m_arStates.Clear();
             for (var nX = 0; nX < m_oTiles.TilesX; nX++)
@@ -155,8 +155,8 @@ namespace MELSALIO.ScreenSavers.Puzzle.Views
                                 // The ratio is 1 when fading starts and falls toward 0. For
                                 // example, 30 ticks left of 60 gives 0.5, so the black overlay
                                 // alpha is 255 - 127.5, truncated to 127.
-                                double dOpacity = (double)oTile.State / (double)nState;
-                                RectangleF oRect = new RectangleF((float)oTile.Bounds.Left, (float)oTile.Bounds.Top, (float)oTile.Bounds.Width, (float)oTile.Bounds.Height);
+                                double dOpacity = (double)oTile.State / nState;
+                                RectangleF oRect = new RectangleF(oTile.Bounds.Left, oTile.Bounds.Top, oTile.Bounds.Width, oTile.Bounds.Height);
                                 int nOpacity = Math.Max(0, (int)(255 - (255 * dOpacity)));
                                 oGraphics.DrawImage(oTile.Image, oRect);
                                 using (SolidBrush oFadeBrush = new SolidBrush(Color.FromArgb(nOpacity, Color.Black)))
