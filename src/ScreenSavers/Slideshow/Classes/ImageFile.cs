@@ -181,7 +181,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 					// drawn into a new Bitmap.
 					if (oMaxImageSize.Width < 200 || oMaxImageSize.Height < 200)
 					{	// use thumbnail
-						oNewImage	= (Image) oImage.GetThumbnailImage(nWidth, nHeight, null, IntPtr.Zero);
+						oNewImage	= oImage.GetThumbnailImage(nWidth, nHeight, null, IntPtr.Zero);
 					}
 					else
 					{	// create a scaled image

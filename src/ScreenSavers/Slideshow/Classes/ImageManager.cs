@@ -103,7 +103,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 				{
 					return null;
 				}
-				return (ImageFile)m_arImages[nIndex];
+				return m_arImages[nIndex];
 			}
 		}
 
@@ -229,7 +229,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 		public string GetPathAt(int nIndex)
 		{
 			// The index is not checked, so an out-of-range index throws.
-			return (string)m_arPaths[nIndex];
+			return m_arPaths[nIndex];
 		}
 
 		private void LoadImage(string sPath)
@@ -264,7 +264,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 					if (m_arPaths.Count > 0 && m_arImages.Count < m_nMaxLoadedImages)
 					{
 						// Taken from the end, so the last added folder loads first.
-						sPath	= (string)m_arPaths[m_arPaths.Count-1];
+						sPath	= m_arPaths[m_arPaths.Count-1];
 						m_arPaths.RemoveAt(m_arPaths.Count-1);
 					}
 				}

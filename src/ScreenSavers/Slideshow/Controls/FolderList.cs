@@ -126,7 +126,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Controls
 			listViewFolders.BeginUpdate();
 			// The first selected index is kept so that the selection can stay in place after
 			// removal.
-			int iSelect = (int) listViewFolders.SelectedIndices[0];
+			int iSelect = listViewFolders.SelectedIndices[0];
 			while (listViewFolders.SelectedItems.Count > 0)
 				listViewFolders.SelectedItems[0].Remove();
 

@@ -168,13 +168,13 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 				{
 					// Index 0 is rightmost: client width 1024 with a 160 px thumb gives 849; a
 					// next 160 px thumb gets 849 - 160 - 30 = 659.
-					Images[nIndex].Tag = m_oClientSize.Width - (int)Images[nIndex].Thumb.Width - m_nThumbOffset;
+					Images[nIndex].Tag = m_oClientSize.Width - Images[nIndex].Thumb.Width - m_nThumbOffset;
 				}
 				else
 				{
 					// If the previous Tag is null the unboxing throws, the catch leaves this Tag
 					// null, and a later frame retries.
-					Images[nIndex].Tag = (int)Images[nIndex-1].Tag - (int)Images[nIndex].Thumb.Width - 2 * m_nThumbOffset;
+					Images[nIndex].Tag = (int)Images[nIndex-1].Tag - Images[nIndex].Thumb.Width - 2 * m_nThumbOffset;
 				}
 			}
 			catch
@@ -209,7 +209,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 						int nWidth	= m_oClientSize.Width     - 2 * m_nThumbOffset;
 						// Target box: 1024x748 gives 994 wide and 748 - 140 - 30 = 578 high; an
 						// 800x600 image scales by min(1.24, 0.963) to 770x578.
-						int nHeight	= m_oClientSize.Height - (2 * m_nThumbOffset + (int)Images.MaxThumbSize.Height) - 2 * m_nThumbOffset;
+						int nHeight	= m_oClientSize.Height - (2 * m_nThumbOffset + Images.MaxThumbSize.Height) - 2 * m_nThumbOffset;
 						double dup	= Math.Min((double)nWidth  / (double)m_oImageCurrent.Image.Width,
 											   (double)nHeight / (double)m_oImageCurrent.Image.Height);
 						m_oImageCurrentFinalSize.Width		= (int)(dup * m_oImageCurrent.Image.Width);
@@ -256,8 +256,8 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 					double dx1	= (int)m_oImageCurrent.Tag;
 					double dx2	= (m_oClientSize.Width - m_oImageCurrentFinalSize.Width)/2;
 				
-					double dy1	= (m_oClientSize.Height - m_nThumbOffset - m_oImageCurrent.Thumb.Height - 2 * m_nThumbOffset - (int)m_oImageCurrent.Thumb.Height);
-					double dy2	= (m_oClientSize.Height - 2 * m_nThumbOffset - (int)Images.MaxThumbSize.Height - m_oImageCurrentFinalSize.Height)/2;
+					double dy1	= (m_oClientSize.Height - m_nThumbOffset - m_oImageCurrent.Thumb.Height - 2 * m_nThumbOffset - m_oImageCurrent.Thumb.Height);
+					double dy2	= (m_oClientSize.Height - 2 * m_nThumbOffset - Images.MaxThumbSize.Height - m_oImageCurrentFinalSize.Height)/2;
 
 					double dp	= m_dStageAnimation / m_arStageLengths[m_nStageIndex];
 					// x and size follow dp squared, so they start slowly; y moves linearly.
@@ -289,7 +289,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 
 			// Walks from the leftmost thumbnail rightwards; a wider-than-normal gap stops the
 			// pass, so only thumbs left of it move until it closes.
-			for (int nIndex = (int)(Images.ImagesCount - 1); nIndex >= 0; --nIndex)
+			for (int nIndex = Images.ImagesCount - 1; nIndex >= 0; --nIndex)
 			{
 				ImageFile oImage = Images[nIndex];
 
