@@ -171,9 +171,9 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 				{	// create a new thumb size
 					// 1600x1200 into 800x600: factor 0.5 gives 800x600; into 160x110: min(0.1,
 					// 0.0917) gives 146x110.
-					double dup			= Math.Min((double)oMaxImageSize.Width / oImage.Width, (double)oMaxImageSize.Height / oImage.Height);
-					int nWidth			= Math.Max(1, (int)(oImage.Width  * dup));
-					int nHeight			= Math.Max(1, (int)(oImage.Height * dup));
+					double dScale		= Math.Min((double)oMaxImageSize.Width / oImage.Width, (double)oMaxImageSize.Height / oImage.Height);
+					int nWidth			= Math.Max(1, (int)(oImage.Width  * dScale));
+					int nHeight			= Math.Max(1, (int)(oImage.Height * dScale));
 
 					Image oNewImage		= null;
 

@@ -210,10 +210,10 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 						// Target box: 1024x748 gives 994 wide and 748 - 140 - 30 = 578 high; an
 						// 800x600 image scales by min(1.24, 0.963) to 770x578.
 						int nHeight	= m_oClientSize.Height - (2 * m_nThumbOffset + Images.MaxThumbSize.Height) - 2 * m_nThumbOffset;
-						double dup	= Math.Min((double)nWidth  / (double)m_oImageCurrent.Image.Width,
+						double dScale	= Math.Min((double)nWidth  / (double)m_oImageCurrent.Image.Width,
 											   (double)nHeight / (double)m_oImageCurrent.Image.Height);
-						m_oImageCurrentFinalSize.Width		= (int)(dup * m_oImageCurrent.Image.Width);
-						m_oImageCurrentFinalSize.Height		= (int)(dup * m_oImageCurrent.Image.Height);
+						m_oImageCurrentFinalSize.Width		= (int)(dScale * m_oImageCurrent.Image.Width);
+						m_oImageCurrentFinalSize.Height		= (int)(dScale * m_oImageCurrent.Image.Height);
 					}
 				}
 				else if (m_nStageIndex == c_nStageNone && m_oImageCurrent != null)
