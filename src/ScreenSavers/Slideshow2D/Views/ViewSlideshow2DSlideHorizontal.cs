@@ -83,7 +83,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 			{
 				DrawImage(oGraphics);
 				DrawThumbnails(oGraphics);
-				if(m_nStageIndex == 4)
+				if(m_nStageIndex == c_nStageDisappear)
 				{
 					// The fade covers everything above the thumbnail strip. Alpha rises from 0 to
 					// 255 across stage 4.
@@ -169,7 +169,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 				m_nStageIndex = (m_nStageIndex + 1) % m_arStageLengths.Length;
 				m_dStageAnimation = 0.0;
 
-				if(1 == m_nStageIndex)
+				if(c_nStageFlyOutNoSize == m_nStageIndex)
 				{
 					if(Images.ImagesCount > 0)
 					{
@@ -189,7 +189,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 						m_oImageCurrentFinalSize.Height = (int)(dScale * m_oImageCurrent.Image.Height);
 					}
 				}
-				else if((0 == m_nStageIndex) && (m_oImageCurrent != null))
+				else if((c_nStageNone == m_nStageIndex) && (m_oImageCurrent != null))
 				{
 					// At the start of a new cycle the shown image returns to the strip.
 					UpdateImageAddBack(m_oImageCurrent);
@@ -200,10 +200,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 			// Thumbnails move 1 px per render, except in stage 1. There they stop, so the lifted
 			// image's Tag still matches the strip.
 			m_nThumbSpeed = 1;
-			if(m_nStageIndex == 0)
+			if(m_nStageIndex == c_nStageNone)
 			{
 			}
-			else if(1 == m_nStageIndex)
+			else if(c_nStageFlyOutNoSize == m_nStageIndex)
 			{
 				m_nThumbSpeed = 0;
 				if(m_oImageCurrent != null && m_oImageCurrent.Tag != null)
@@ -217,7 +217,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 					m_oImageCurrentRect.Height = m_oImageCurrent.Thumb.Height;
 				}
 			}
-			else if(2 == m_nStageIndex)
+			else if(c_nStageFlyOutSize == m_nStageIndex)
 			{
 				if(m_oImageCurrent != null && m_oImageCurrent.Tag != null)
 				{
@@ -236,10 +236,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 					m_oImageCurrentRect.Height = (float)(m_oImageCurrent.Thumb.Height + (m_oImageCurrentFinalSize.Height - m_oImageCurrent.Thumb.Height) * dFadeN);
 				}
 			}
-			else if(3 == m_nStageIndex)
+			else if(c_nStageViewImage == m_nStageIndex)
 			{
 			}
-			else if(4 == m_nStageIndex)
+			else if(c_nStageDisappear == m_nStageIndex)
 			{
 			}
 		}//UpdateAnimation
@@ -297,7 +297,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 
 			// The thumbnail is drawn while the image is small, in stage 1 or under twice the
 			// maximum thumbnail size in both directions. Otherwise the full image is drawn.
-			if(1 == m_nStageIndex || (m_oImageCurrentRect.Width < 2 * Images.MaxThumbSize.Width) && ((m_oImageCurrentRect.Height < 2 * Images.MaxThumbSize.Height)))
+			if(c_nStageFlyOutNoSize == m_nStageIndex || (m_oImageCurrentRect.Width < 2 * Images.MaxThumbSize.Width) && ((m_oImageCurrentRect.Height < 2 * Images.MaxThumbSize.Height)))
 			{
 				oGraphics.DrawImage(m_oImageCurrent.Thumb, m_oImageCurrentRect);
 			}
