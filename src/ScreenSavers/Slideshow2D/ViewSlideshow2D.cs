@@ -364,8 +364,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 						// travels one thumb height plus two offsets.
 						m_oImageCurrentRect.Y = (int)(m_oClientSize.Height - m_nThumbOffset - m_oImageCurrent.Thumb.Height -
 							(2 * m_nThumbOffset + m_oImageCurrent.Thumb.Height) * m_dStageAnimation / m_arStageLengths[m_nStageIndex]);
-						m_oImageCurrentRect.Width = (int)m_oImageCurrent.Thumb.Width;
-						m_oImageCurrentRect.Height = (int)m_oImageCurrent.Thumb.Height;
+						m_oImageCurrentRect.Width = m_oImageCurrent.Thumb.Width;
+						m_oImageCurrentRect.Height = m_oImageCurrent.Thumb.Height;
 					}
 					break;
 				}

@@ -44,7 +44,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
 				oStringFormat.LineAlignment = StringAlignment.Center;
 				oGraphics.Clear(Color.Black);
 				oGraphics.DrawString(sText, new Font(Font.FontFamily, 32.0f, FontStyle.Regular, GraphicsUnit.Pixel),
-					Brushes.White, (RectangleF)ClientRectangle, oStringFormat);
+					Brushes.White, ClientRectangle, oStringFormat);
 			}
 			catch{}
 		}

@@ -44,7 +44,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 			sfNoImages.LineAlignment = StringAlignment.Center;
       
 			oGraphics.Clear(Color.Black);
-			oGraphics.DrawString((string)strText, fontNoImages, (Brush)Brushes.White, (RectangleF)this.ClientRectangle, sfNoImages);
+			oGraphics.DrawString(strText, fontNoImages, Brushes.White, this.ClientRectangle, sfNoImages);
 			}
 			catch
 			{

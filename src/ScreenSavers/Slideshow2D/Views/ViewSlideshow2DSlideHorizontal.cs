@@ -148,7 +148,7 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 			{
 				if(nIndex == 0)
 				{
-					Images[nIndex].Tag = (int)this.m_oClientSize.Width - Images[nIndex].Thumb.Width - m_nThumbOffset;
+					Images[nIndex].Tag = this.m_oClientSize.Width - Images[nIndex].Thumb.Width - m_nThumbOffset;
 				}
 				else
 				{
@@ -222,10 +222,10 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 				if(m_oImageCurrent != null && m_oImageCurrent.Tag != null)
 				{
 					double dXStart = (int)m_oImageCurrent.Tag;
-					double dXFinal = (int)((m_oClientSize.Width - m_oImageCurrentFinalSize.Width) / 2);
+					double dXFinal = (m_oClientSize.Width - m_oImageCurrentFinalSize.Width) / 2;
 					// This start point is where stage 1 ended.
 					double dYStart = m_oClientSize.Height - m_nThumbOffset - m_oImageCurrent.Thumb.Height - (2 * m_nThumbOffset + m_oImageCurrent.Thumb.Height);
-					double dYFinal = (int)((m_oClientSize.Height - 2 * m_nThumbOffset - Images.MaxThumbSize.Height - m_oImageCurrentFinalSize.Height) / 2);
+					double dYFinal = (m_oClientSize.Height - 2 * m_nThumbOffset - Images.MaxThumbSize.Height - m_oImageCurrentFinalSize.Height) / 2;
 					double dFade = (m_dStageAnimation / m_arStageLengths[m_nStageIndex]);
 					// X and size follow the square of the progress while Y moves linearly. The
 					// image rises first and grows mostly near the end.
