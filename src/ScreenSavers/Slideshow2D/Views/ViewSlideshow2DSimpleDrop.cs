@@ -47,8 +47,8 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 			// PathsCount is at least 1 here, because Render checks it first. The index wraps to 0
 			// after the last path.
 			m_nUpdateImageIndex = (m_nUpdateImageIndex + 1) % Images.PathsCount;
-			Image imageTest = Image.FromFile(Images.GetPathAt(m_nUpdateImageIndex));
-			if(imageTest == null)
+			Image oImage = Image.FromFile(Images.GetPathAt(m_nUpdateImageIndex));
+			if(oImage == null)
 			{
 				return;
 			}
@@ -56,20 +56,20 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 			// At 1920 px wide the photo is 548 px wide, and its height keeps the aspect ratio.
 			// Math.Max keeps a zero-width image from dividing by zero.
 			int nWidth = (int)(this.ClientSize.Width / 3.5f);
-			int nHeight = nWidth * imageTest.Height / Math.Max(1, imageTest.Width);
+			int nHeight = nWidth * oImage.Height / Math.Max(1, oImage.Width);
 			if(nWidth > 2 && nHeight > 2)
 			{
 				// The angle lies in [-30, 30) degrees. The centre lies in the middle 80 % of the
 				// width and 60 % of the height.
 				double dAngleDegree = -30.0 + 30.0 * 2.0 * m_oRandom.NextDouble();
-				double dAngleRadius = dAngleDegree * System.Math.PI / 180.0;
+				double dAngleRadian = dAngleDegree * System.Math.PI / 180.0;
 				double dX = (0.1 + 0.8 * m_oRandom.NextDouble()) * this.ClientSize.Width;
 				double dY = (0.2 + 0.6 * m_oRandom.NextDouble()) * this.ClientSize.Height;
 				// The centre is rotated by the negative angle because TranslateTransform prepends:
 				// the translation is applied before the rotation. The rotation then brings the
 				// photo's centre back to (dX, dY).
-				double dXNew = dX * System.Math.Cos(-dAngleRadius) - dY * System.Math.Sin(-dAngleRadius);
-				double dYNew = dX * System.Math.Sin(-dAngleRadius) + dY * System.Math.Cos(-dAngleRadius);
+				double dXNew = dX * System.Math.Cos(-dAngleRadian) - dY * System.Math.Sin(-dAngleRadian);
+				double dYNew = dX * System.Math.Sin(-dAngleRadian) + dY * System.Math.Cos(-dAngleRadian);
 
 				oGraphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 				oGraphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
@@ -102,13 +102,13 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 					oGraphics.DrawPath(penWhite, pathWhite);
 				}
 
-				oGraphics.DrawImage(imageTest, -nWidth / 2, -nHeight / 2, nWidth, nHeight);
+				oGraphics.DrawImage(oImage, -nWidth / 2, -nHeight / 2, nWidth, nHeight);
 
 				// Reset so the text line and the next clear are drawn unrotated.
 				oGraphics.ResetTransform();
 			}
-			imageTest.Dispose();
-			GC.SuppressFinalize (imageTest);
+			oImage.Dispose();
+			GC.SuppressFinalize (oImage);
 			GC.Collect();
 		}
 
