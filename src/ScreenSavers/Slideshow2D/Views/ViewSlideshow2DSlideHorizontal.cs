@@ -226,14 +226,14 @@ namespace MELSALIO.ScreenSavers.Slideshow2D.Views
 					// This start point is where stage 1 ended.
 					double dYStart = m_oClientSize.Height - m_nThumbOffset - m_oImageCurrent.Thumb.Height - (2 * m_nThumbOffset + m_oImageCurrent.Thumb.Height);
 					double dYFinal = (m_oClientSize.Height - 2 * m_nThumbOffset - Images.MaxThumbSize.Height - m_oImageCurrentFinalSize.Height) / 2;
-					double dFade = (m_dStageAnimation / m_arStageLengths[m_nStageIndex]);
+					double dProgress = (m_dStageAnimation / m_arStageLengths[m_nStageIndex]);
 					// X and size follow the square of the progress while Y moves linearly. The
 					// image rises first and grows mostly near the end.
-					double dFadeN = dFade * dFade;
-					m_oImageCurrentRect.X = (float)(dXStart + (dXFinal - dXStart) * dFadeN);
-					m_oImageCurrentRect.Y = (float)(dYStart + (dYFinal - dYStart) * dFade);
-					m_oImageCurrentRect.Width = (float)(m_oImageCurrent.Thumb.Width + (m_oImageCurrentFinalSize.Width - m_oImageCurrent.Thumb.Width) * dFadeN);
-					m_oImageCurrentRect.Height = (float)(m_oImageCurrent.Thumb.Height + (m_oImageCurrentFinalSize.Height - m_oImageCurrent.Thumb.Height) * dFadeN);
+					double dProgressSquared = dProgress * dProgress;
+					m_oImageCurrentRect.X = (float)(dXStart + (dXFinal - dXStart) * dProgressSquared);
+					m_oImageCurrentRect.Y = (float)(dYStart + (dYFinal - dYStart) * dProgress);
+					m_oImageCurrentRect.Width = (float)(m_oImageCurrent.Thumb.Width + (m_oImageCurrentFinalSize.Width - m_oImageCurrent.Thumb.Width) * dProgressSquared);
+					m_oImageCurrentRect.Height = (float)(m_oImageCurrent.Thumb.Height + (m_oImageCurrentFinalSize.Height - m_oImageCurrent.Thumb.Height) * dProgressSquared);
 				}
 			}
 			else if(c_nStageViewImage == m_nStageIndex)
