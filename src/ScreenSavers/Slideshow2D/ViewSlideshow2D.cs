@@ -373,19 +373,19 @@ namespace MELSALIO.ScreenSavers.Slideshow2D
 				{
 					if(m_oImageCurrent != null)
 					{
-						double nImageLeft = (int)m_oImageCurrent.Tag;
-						double nImageRight = (m_oClientSize.Width - m_oImageCurrentFinalSize.Width) / 2;
-						double nImageTop = m_oClientSize.Height - m_nThumbOffset - m_oImageCurrent.Thumb.Height -
+						double dXStart = (int)m_oImageCurrent.Tag;
+						double dXFinal = (m_oClientSize.Width - m_oImageCurrentFinalSize.Width) / 2;
+						double dYStart = m_oClientSize.Height - m_nThumbOffset - m_oImageCurrent.Thumb.Height -
 							(2 * m_nThumbOffset + m_oImageCurrent.Thumb.Height);
-						double nImageBottom = (m_oClientSize.Height -  2 * m_nThumbOffset - m_oImages.MaxThumbSize.Height - m_oImageCurrentFinalSize.Height) / 2;
+						double dYFinal = (m_oClientSize.Height -  2 * m_nThumbOffset - m_oImages.MaxThumbSize.Height - m_oImageCurrentFinalSize.Height) / 2;
 
 						// X and size ease in with d squared, while Y moves linearly. The image
 						// ends centred horizontally and vertically centred above the strip.
 						double d = m_dStageAnimation / m_arStageLengths[m_nStageIndex];
 						double dSquare = (d * d);
 
-						m_oImageCurrentRect.X = (float)(nImageLeft + ((nImageRight - nImageLeft) * dSquare));
-						m_oImageCurrentRect.Y = (float)(nImageTop + ((nImageBottom - nImageTop) * d));
+						m_oImageCurrentRect.X = (float)(dXStart + ((dXFinal - dXStart) * dSquare));
+						m_oImageCurrentRect.Y = (float)(dYStart + ((dYFinal - dYStart) * d));
 						m_oImageCurrentRect.Width = (float)(m_oImageCurrent.Thumb.Width + ((double)(m_oImageCurrentFinalSize.Width - m_oImageCurrent.Thumb.Width)) * dSquare);
 						m_oImageCurrentRect.Height = (float)(m_oImageCurrent.Thumb.Height + ((double)(m_oImageCurrentFinalSize.Height - m_oImageCurrent.Thumb.Height)) * dSquare);
 					}
