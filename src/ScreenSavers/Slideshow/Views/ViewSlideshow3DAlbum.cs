@@ -306,16 +306,16 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
             double dAngleKoef = dCurvatureKoef * 45 * (90.0 - dAngle) / 90.0;
 
             // Along X the sheet runs 92 units from the spine; along Y it spans 97.
-            double dXSize1 = m_dAlbumPagesSize - 5;
-            double dXSize2 = m_dAlbumPagesSize;
+            double dXSize = m_dAlbumPagesSize - 5;
+            double dYSize = m_dAlbumPagesSize;
             for (int i = 1; i <= nTilesX; i++ )
             {
                 double dX1 = (double) (i - 1) / (double) nTilesX;
                 double dX2 = (double) i / (double) nTilesX;
 
                 // Base points in the page plane.
-                double dBaseX1 = dXSize1 * dX1;
-                double dBaseX2 = dXSize1 * dX2;
+                double dBaseX1 = dXSize * dX1;
+                double dBaseX2 = dXSize * dX2;
 
                 // Each strip edge tilts by the bend times (x - 1)². The tilt is full at the spine
                 // (x = 0) and zero at the outer edge (x = 1), which always rests at dAngle.
@@ -331,8 +331,8 @@ namespace MELSALIO.ScreenSavers.Slideshow.Views
                 double dZ21 = dBaseX2 * Math.Sin(dBaseXAngle2) + dOffsetZ;
 
                 // Real points, include Y sizes.
-                double dY1 = -0.5 * dXSize2;
-                double dY2 = 0.5 * dXSize2;
+                double dY1 = -0.5 * dYSize;
+                double dY2 = 0.5 * dYSize;
 
                 // Texture.
                 if (bRenderTexture)
