@@ -171,9 +171,9 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 				{	// create a new thumb size
 					// 1600x1200 into 800x600: factor 0.5 gives 800x600; into 160x110: min(0.1,
 					// 0.0917) gives 146x110.
-					double dup			= Math.Min((double)oMaxImageSize.Width / oImage.Width, (double)oMaxImageSize.Height / oImage.Height);
-					int nWidth			= Math.Max(1, (int)(oImage.Width  * dup));
-					int nHeight			= Math.Max(1, (int)(oImage.Height * dup));
+					double dScale		= Math.Min((double)oMaxImageSize.Width / oImage.Width, (double)oMaxImageSize.Height / oImage.Height);
+					int nWidth			= Math.Max(1, (int)(oImage.Width  * dScale));
+					int nHeight			= Math.Max(1, (int)(oImage.Height * dScale));
 
 					Image oNewImage		= null;
 
@@ -181,7 +181,7 @@ namespace MELSALIO.ScreenSavers.Slideshow.Classes
 					// drawn into a new Bitmap.
 					if (oMaxImageSize.Width < 200 || oMaxImageSize.Height < 200)
 					{	// use thumbnail
-						oNewImage	= (Image) oImage.GetThumbnailImage(nWidth, nHeight, null, IntPtr.Zero);
+						oNewImage	= oImage.GetThumbnailImage(nWidth, nHeight, null, IntPtr.Zero);
 					}
 					else
 					{	// create a scaled image
