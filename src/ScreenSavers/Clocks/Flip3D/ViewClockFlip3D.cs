@@ -101,31 +101,31 @@ namespace MELSALIO.ScreenSavers.Clocks.Flip3D
 
             PrepareTextures();
 
-            int nValue1;    // hours
+            int nHours;
             int nHour1;
             int nHour2;
             int nRange1;
-            nValue1 = DateTime.Now.Hour;
-            nHour1 = nValue1 / 10;
-            nHour2 = nValue1 % 10;
+            nHours = DateTime.Now.Hour;
+            nHour1 = nHours / 10;
+            nHour2 = nHours % 10;
             // This is the count of values for the hour units digit, used to find the next digit.
             // It is 10 while the tens digit is 0 or 1 and 4 when it is 2, so 23 flips to 0 by (3 +
             // 1) % 4.
             nRange1 = (nHour1 < 2) ? 10 : 4;
 
-            int nValue2;    // minutes            
+            int nMinutes;
             int nMinute1;
             int nMinute2;
-            nValue2 = DateTime.Now.Minute;
-            nMinute1 = nValue2 / 10;
-            nMinute2 = nValue2 % 10;
+            nMinutes = DateTime.Now.Minute;
+            nMinute1 = nMinutes / 10;
+            nMinute2 = nMinutes % 10;
 
-            int nValue3;    // seconds
+            int nSeconds;
             int nSecond1;
             int nSecond2;
-            nValue3 = DateTime.Now.Second;
-            nSecond1 = nValue3 / 10;
-            nSecond2 = nValue3 % 10;
+            nSeconds = DateTime.Now.Second;
+            nSecond1 = nSeconds / 10;
+            nSecond2 = nSeconds % 10;
 
             // Set variables.
             double dDistance    = 1.34;
