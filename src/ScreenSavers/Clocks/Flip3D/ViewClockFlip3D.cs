@@ -128,11 +128,11 @@ namespace MELSALIO.ScreenSavers.Clocks.Flip3D
             nSecond2 = nSeconds % 10;
 
             // Set variables.
-            double dDistance    = 1.34;
-            // This is the tile width. dDistance is the tile height and goes to RenderQuad as its
+            double dHeight      = 1.34;
+            // dWidth is the tile width. dHeight is the tile height and goes to RenderQuad as its
             // dSize. dDistanceY is the gap inside a digit pair and dDistanceX sets the gap between
             // pairs.
-            double dSize        = 1.00;
+            double dWidth       = 1.00;
             double dDistanceX   = 0.10;
             double dDistanceY   = 0.02;
 
@@ -166,21 +166,21 @@ namespace MELSALIO.ScreenSavers.Clocks.Flip3D
                 Imports.glTranslated(0.0, 0.0, -5.0);
 
                 // Set distances of 4 digit's y-axes.
-                double dDistance1Left   = (-1.00 * dDistanceX - dDistanceY - 2.0 * dSize);
+                double dDistance1Left   = (-1.00 * dDistanceX - dDistanceY - 2.0 * dWidth);
                 // Four tiles centred on x = 0, with 0.02 between the digits of a pair and 0.2
                 // between hours and minutes. Left edges are -2.12, -1.1, 0.1 and 1.12, and the row
                 // ends at 2.12.
-                double dDistance2Left   = (-1.00 * dDistanceX - dSize);
+                double dDistance2Left   = (-1.00 * dDistanceX - dWidth);
                 double dDistance3Left   = (dDistanceX);
-                double dDistance4Left   = (dDistanceX + dDistanceY + dSize);
+                double dDistance4Left   = (dDistanceX + dDistanceY + dWidth);
 
                 // Render 4 digits.
-                this.RenderQuad(nHour1,   (nHour1 + 1)   % 3, dDistance1Left, dDistance1Left + dSize,   dDistance, oDateTimeDigit1);
+                this.RenderQuad(nHour1,   (nHour1 + 1)   % 3, dDistance1Left, dDistance1Left + dWidth,   dHeight, oDateTimeDigit1);
                 // The second argument is the digit shown after the flip; the modulus is how many
                 // values that position takes before it wraps to 0.
-                this.RenderQuad(nHour2,   (nHour2 + 1)   % nRange1, dDistance2Left, dDistance2Left + dSize,   dDistance, oDateTimeDigit2);
-                this.RenderQuad(nMinute1, (nMinute1 + 1) % 6, dDistance3Left, dDistance3Left + dSize,   dDistance, oDateTimeDigit3);
-                this.RenderQuad(nMinute2, (nMinute2 + 1) % 10, dDistance4Left, dDistance4Left + dSize,   dDistance, oDateTimeDigit4);
+                this.RenderQuad(nHour2,   (nHour2 + 1)   % nRange1, dDistance2Left, dDistance2Left + dWidth,   dHeight, oDateTimeDigit2);
+                this.RenderQuad(nMinute1, (nMinute1 + 1) % 6, dDistance3Left, dDistance3Left + dWidth,   dHeight, oDateTimeDigit3);
+                this.RenderQuad(nMinute2, (nMinute2 + 1) % 10, dDistance4Left, dDistance4Left + dWidth,   dHeight, oDateTimeDigit4);
             }
             else
             {
@@ -191,23 +191,23 @@ namespace MELSALIO.ScreenSavers.Clocks.Flip3D
                 Imports.glTranslated(0.0, 0.0, -7.0);
 
                 // Set distances of 6 digit's y-axes.
-                double dDistance1Left   = (-0.6 * dDistanceY - dSize - dDistanceX - dSize - dDistanceY - dSize);
+                double dDistance1Left   = (-0.6 * dDistanceY - dWidth - dDistanceX - dWidth - dDistanceY - dWidth);
                 // Six tiles drawn at z = -7, centred between the two minute digits. Left edges are
                 // -3.232, -2.212, -1.012, 0.012, 1.212 and 2.232, and the row ends at 3.232. The
                 // minute pair has a 0.024 gap, the other pairs 0.02.
-                double dDistance2Left   = (-0.6 * dDistanceY - dSize - dDistanceX - dSize);
-                double dDistance3Left   = (-0.6 * dDistanceY - dSize);
+                double dDistance2Left   = (-0.6 * dDistanceY - dWidth - dDistanceX - dWidth);
+                double dDistance3Left   = (-0.6 * dDistanceY - dWidth);
                 double dDistance4Left   = (0.6 * dDistanceY);
-                double dDistance5Left   = (0.6 * dDistanceY + dSize + dDistanceX);
-                double dDistance6Left   = (0.6 * dDistanceY + dSize + dDistanceX + dSize + dDistanceY);
+                double dDistance5Left   = (0.6 * dDistanceY + dWidth + dDistanceX);
+                double dDistance6Left   = (0.6 * dDistanceY + dWidth + dDistanceX + dWidth + dDistanceY);
 
                 // Render 6 digits.
-                this.RenderQuad(nHour1,   (nHour1 + 1)   % 3,    dDistance1Left, dDistance1Left + dSize,   dDistance, oDateTimeDigit1);
-                this.RenderQuad(nHour2,   (nHour2 + 1)   % nRange1, dDistance2Left, dDistance2Left + dSize,   dDistance, oDateTimeDigit2);
-                this.RenderQuad(nMinute1, (nMinute1 + 1) % 6,    dDistance3Left, dDistance3Left + dSize,   dDistance, oDateTimeDigit3);
-                this.RenderQuad(nMinute2, (nMinute2 + 1) % 10,   dDistance4Left, dDistance4Left + dSize,   dDistance, oDateTimeDigit4);
-                this.RenderQuad(nSecond1, (nSecond1 + 1) % 6,    dDistance5Left, dDistance5Left + dSize,   dDistance, oDateTimeDigit5);
-                this.RenderQuad(nSecond2, (nSecond2 + 1) % 10,   dDistance6Left, dDistance6Left + dSize,   dDistance, oDateTimeDigit6);
+                this.RenderQuad(nHour1,   (nHour1 + 1)   % 3,    dDistance1Left, dDistance1Left + dWidth,   dHeight, oDateTimeDigit1);
+                this.RenderQuad(nHour2,   (nHour2 + 1)   % nRange1, dDistance2Left, dDistance2Left + dWidth,   dHeight, oDateTimeDigit2);
+                this.RenderQuad(nMinute1, (nMinute1 + 1) % 6,    dDistance3Left, dDistance3Left + dWidth,   dHeight, oDateTimeDigit3);
+                this.RenderQuad(nMinute2, (nMinute2 + 1) % 10,   dDistance4Left, dDistance4Left + dWidth,   dHeight, oDateTimeDigit4);
+                this.RenderQuad(nSecond1, (nSecond1 + 1) % 6,    dDistance5Left, dDistance5Left + dWidth,   dHeight, oDateTimeDigit5);
+                this.RenderQuad(nSecond2, (nSecond2 + 1) % 10,   dDistance6Left, dDistance6Left + dWidth,   dHeight, oDateTimeDigit6);
             }
 
             return true;
