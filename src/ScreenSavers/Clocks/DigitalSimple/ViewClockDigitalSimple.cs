@@ -93,8 +93,8 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple
 			Rectangle rcMin = new Rectangle(nWidthText, nMarginBottom - 1000, 1000, 1000);
 			Rectangle rcDate = new Rectangle(0, nMarginBottom - nHeightText / 10, this.Width, 1000);
 			Rectangle rcDots = new Rectangle(0, 0, this.Width, nMarginBottom);
-			Font ho = new Font(this.Font.FontFamily, (float)nHeightText, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel); 
-			Font dt = new Font(this.Font.FontFamily, (float)nHeightTextSecs, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel); 
+			Font ho = new Font(this.Font.FontFamily, nHeightText, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel); 
+			Font dt = new Font(this.Font.FontFamily, nHeightTextSecs, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel); 
 
 			StringFormat sfHour = new StringFormat();
 			sfHour.Alignment = System.Drawing.StringAlignment.Far;
@@ -112,14 +112,14 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple
 			sfDots.Alignment = System.Drawing.StringAlignment.Center;
 			sfDots.LineAlignment = System.Drawing.StringAlignment.Far;
 
-			oGraphics.DrawString((string)strHour, ho, (Brush)br, (RectangleF)rcHour, sfHour);
-			oGraphics.DrawString((string)strMin, ho, (Brush)br, (RectangleF)rcMin, sfMin);
-			oGraphics.DrawString((string)strDate, dt, (Brush)br, (RectangleF)rcDate, sfDate);
+			oGraphics.DrawString(strHour, ho, br, rcHour, sfHour);
+			oGraphics.DrawString(strMin, ho, br, rcMin, sfMin);
+			oGraphics.DrawString(strDate, dt, br, rcDate, sfDate);
 
 			// The colon is drawn only on even seconds, so it blinks once per two seconds.
 			if(System.DateTime.Now.Second % 2 == 0)
 			{
-				oGraphics.DrawString(":", ho, (Brush)br, (RectangleF)rcDots, sfDots);
+				oGraphics.DrawString(":", ho, br, rcDots, sfDots);
 			}
 
 			br.Dispose();
