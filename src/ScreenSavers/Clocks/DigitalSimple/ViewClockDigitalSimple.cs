@@ -77,7 +77,7 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple
 			// Sizes scale with the control. At 600 px high the digits are 200 px, the date 28 px
 			// (200 / 7), and the digit bottoms sit at y = 400.
 			int nHeightText = this.Height / 3;
-			int nHeightTextSecs = nHeightText / 7;
+			int nHeightTextDate = nHeightText / 7;
 			int nWidthText = this.Width / 2;
 			int nMarginBottom = 2 * this.Height / 3;
 
@@ -93,8 +93,8 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple
 			Rectangle rcMin = new Rectangle(nWidthText, nMarginBottom - 1000, 1000, 1000);
 			Rectangle rcDate = new Rectangle(0, nMarginBottom - nHeightText / 10, this.Width, 1000);
 			Rectangle rcDots = new Rectangle(0, 0, this.Width, nMarginBottom);
-			Font ho = new Font(this.Font.FontFamily, nHeightText, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel); 
-			Font dt = new Font(this.Font.FontFamily, nHeightTextSecs, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel); 
+			Font oTimeFont = new Font(this.Font.FontFamily, nHeightText, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel); 
+			Font oDateFont = new Font(this.Font.FontFamily, nHeightTextDate, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel); 
 
 			StringFormat sfHour = new StringFormat();
 			sfHour.Alignment = System.Drawing.StringAlignment.Far;
@@ -112,19 +112,19 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple
 			sfDots.Alignment = System.Drawing.StringAlignment.Center;
 			sfDots.LineAlignment = System.Drawing.StringAlignment.Far;
 
-			oGraphics.DrawString(strHour, ho, br, rcHour, sfHour);
-			oGraphics.DrawString(strMin, ho, br, rcMin, sfMin);
-			oGraphics.DrawString(strDate, dt, br, rcDate, sfDate);
+			oGraphics.DrawString(strHour, oTimeFont, br, rcHour, sfHour);
+			oGraphics.DrawString(strMin, oTimeFont, br, rcMin, sfMin);
+			oGraphics.DrawString(strDate, oDateFont, br, rcDate, sfDate);
 
 			// The colon is drawn only on even seconds, so it blinks once per two seconds.
 			if(System.DateTime.Now.Second % 2 == 0)
 			{
-				oGraphics.DrawString(":", ho, br, rcDots, sfDots);
+				oGraphics.DrawString(":", oTimeFont, br, rcDots, sfDots);
 			}
 
 			br.Dispose();
-			ho.Dispose();
-			dt.Dispose();
+			oTimeFont.Dispose();
+			oDateFont.Dispose();
 			sfHour.Dispose();
 			sfMin.Dispose();
 			sfDate.Dispose();
