@@ -147,42 +147,42 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Views
             Rectangle rectHour = new Rectangle(nOffsetX + nCenterX - 1000, nOffsetY + nCenterY - 1000, 1000, 1000);
             Rectangle rectMinute = new Rectangle(nOffsetX + nCenterX, nOffsetY + nCenterY - 1000, 1000, 1000);
             Rectangle rectDate = new Rectangle(nOffsetX, nOffsetY + nCenterY - nTimeSize / 10, Width, 1000);
-            Rectangle rectSecond = new Rectangle(nOffsetX, nOffsetY, Width, nCenterY);
+            Rectangle rectDots = new Rectangle(nOffsetX, nOffsetY, Width, nCenterY);
 
             Font oTimeFont = MELSALIO.Classes.EmbeddedFonts.Main.GetFont(Preset.FontName, nTimeSize, FontStyle.Bold, GraphicsUnit.Pixel);
             Font oDateFont = MELSALIO.Classes.EmbeddedFonts.Main.GetFont(Preset.FontName, nDateSize, FontStyle.Regular, GraphicsUnit.Pixel);
 
-            StringFormat oFormatDateLeft = new StringFormat();
-            oFormatDateLeft.Alignment = StringAlignment.Far;
-            oFormatDateLeft.LineAlignment = StringAlignment.Far;
+            StringFormat oFormatHour = new StringFormat();
+            oFormatHour.Alignment = StringAlignment.Far;
+            oFormatHour.LineAlignment = StringAlignment.Far;
 
-            StringFormat oFormatHourRight = new StringFormat();
-            oFormatHourRight.Alignment = StringAlignment.Near;
-            oFormatHourRight.LineAlignment = StringAlignment.Far;
+            StringFormat oFormatMinute = new StringFormat();
+            oFormatMinute.Alignment = StringAlignment.Near;
+            oFormatMinute.LineAlignment = StringAlignment.Far;
 
             StringFormat oFormatDateCenter = new StringFormat();
             oFormatDateCenter.Alignment = StringAlignment.Center;
             oFormatDateCenter.LineAlignment = StringAlignment.Near;
 
-            StringFormat oFormatSecond = new StringFormat();
-            oFormatSecond.Alignment = StringAlignment.Center;
-            oFormatSecond.LineAlignment = StringAlignment.Far;
+            StringFormat oFormatDots = new StringFormat();
+            oFormatDots.Alignment = StringAlignment.Center;
+            oFormatDots.LineAlignment = StringAlignment.Far;
 
-            oGraphics.DrawString(strHour, oTimeFont, b, rectHour, oFormatDateLeft);
-            oGraphics.DrawString(strMinute, oTimeFont, b, rectMinute, oFormatHourRight);
+            oGraphics.DrawString(strHour, oTimeFont, b, rectHour, oFormatHour);
+            oGraphics.DrawString(strMinute, oTimeFont, b, rectMinute, oFormatMinute);
             oGraphics.DrawString(strDate, oDateFont, b, rectDate, oFormatDateCenter);
 
             // The colon shows on even seconds only, so it blinks with a 2-second period.
             if (oDateTime.Second % 2 == 0)
-                oGraphics.DrawString(":", oTimeFont, b, rectSecond, oFormatSecond);
+                oGraphics.DrawString(":", oTimeFont, b, rectDots, oFormatDots);
 
             b.Dispose();
             oTimeFont.Dispose();
             oDateFont.Dispose();
-            oFormatDateLeft.Dispose();
-            oFormatHourRight.Dispose();
+            oFormatHour.Dispose();
+            oFormatMinute.Dispose();
             oFormatDateCenter.Dispose();
-            oFormatSecond.Dispose();
+            oFormatDots.Dispose();
         }
 
         private void TakeBackImage()
