@@ -135,7 +135,6 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Views
 
             string strHour = oDateTime.Hour.ToString("00");
             string strMinute = oDateTime.Minute.ToString("00");
-            string strSecond = oDateTime.Second.ToString("00");
             // Month and weekday names follow the current culture.
             string strDate = oDateTime.ToString("d MMMM yyyy, dddd");
 
