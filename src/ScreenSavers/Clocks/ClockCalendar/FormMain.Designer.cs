@@ -43,8 +43,8 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
             try
             {
                 Options oClock = oOptions.GetOptions("Clock");
-                Options oCK = oClock.GetOptions("ClockCalendar");
-                view1.Preset.FromOptions(oCK);
+                Options oClockCalendar = oClock.GetOptions("ClockCalendar");
+                view1.Preset.FromOptions(oClockCalendar);
             }
             catch { }
 

@@ -57,12 +57,12 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Config
 				{
 					// The path is Clock, then ClockCalendar. FromOptions reads the same path, so
 					// the two must stay in sync.
-					Options options = oOptions.GetOptions("Clock");
-					Options options2 = options.GetOptions("ClockCalendar");
+					Options oClock = oOptions.GetOptions("Clock");
+					Options oClockCalendar = oClock.GetOptions("ClockCalendar");
 					ConfigClockCalendar.ComboBoxItem comboBoxItem = this.comboBoxPreset.SelectedItem as ConfigClockCalendar.ComboBoxItem;
 					// Writes whichever preset is selected, fixed or slot 0, into the stored
 					// section. Exceptions are swallowed, and true is still returned.
-					comboBoxItem.Preset.ToOptions(options2);
+					comboBoxItem.Preset.ToOptions(oClockCalendar);
 				}
 			}
 			catch
@@ -79,13 +79,13 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Config
 			}
 			try
 			{
-				Options options = oOptions.GetOptions("Clock");
-				Options options2 = options.GetOptions("ClockCalendar");
+				Options oClock = oOptions.GetOptions("Clock");
+				Options oClockCalendar = oClock.GetOptions("ClockCalendar");
 				// Saved values are loaded into slot 0, not matched against the named presets. The
 				// list therefore always reopens on "[Current settings]", even when the values
 				// equal a named preset.
 				ColorSettings preset = ((ConfigClockCalendar.ComboBoxItem)this.comboBoxPreset.Items[0]).Preset;
-				preset.FromOptions(options2);
+				preset.FromOptions(oClockCalendar);
 				this.comboBoxPreset.SelectedIndex = 0;
 			}
 			catch
