@@ -242,10 +242,8 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Config
 		/// <param name="eMode">Gradient mode to use.</param>
 		private void SetModeToCombo(ComboBox oCombo, LinearGradientMode eMode)
 		{
-			LinearGradientMode eServer = eMode;
-
 			// Any other value leaves the combo's selection unchanged.
-			switch (eServer)
+			switch (eMode)
 			{
 				case LinearGradientMode.Vertical: oCombo.SelectedIndex = 0; break;
 				case LinearGradientMode.Horizontal: oCombo.SelectedIndex = 1; break;
