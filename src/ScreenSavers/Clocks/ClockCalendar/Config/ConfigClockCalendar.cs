@@ -84,8 +84,8 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Config
 				// Saved values are loaded into slot 0, not matched against the named presets. The
 				// list therefore always reopens on "[Current settings]", even when the values
 				// equal a named preset.
-				ColorSettings preset = ((ConfigClockCalendar.ComboBoxItem)this.comboBoxPreset.Items[0]).Preset;
-				preset.FromOptions(oClockCalendar);
+				ColorSettings oPreset = ((ConfigClockCalendar.ComboBoxItem)this.comboBoxPreset.Items[0]).Preset;
+				oPreset.FromOptions(oClockCalendar);
 				this.comboBoxPreset.SelectedIndex = 0;
 			}
 			catch

@@ -186,10 +186,10 @@ namespace MELSALIO.ScreenSavers.Clocks.DigitalSimple.Config {
 				MELSALIO.Classes.Options oDigitalSimple = oClock.GetOptions("DigitalSimple");
 
 				// Set as current
-				ColorSettings o = ((ConfigClockDigitalSimple.ComboBoxItem)(this.comboBoxPreset.Items[0])).Preset;
+				ColorSettings oPreset = ((ConfigClockDigitalSimple.ComboBoxItem)(this.comboBoxPreset.Items[0])).Preset;
 				// Loaded values go into the preset object held by item 0. The other presets keep
 				// their built-in values.
-				o.FromOptions(oDigitalSimple);
+				oPreset.FromOptions(oDigitalSimple);
 
 				// Reset
 				this.comboBoxPreset.SelectedIndex = 0;
