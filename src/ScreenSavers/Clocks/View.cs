@@ -271,9 +271,9 @@ namespace MELSALIO.ScreenSavers.Clocks
       oStringFormatCenter.Dispose();
 
       // Calc days
-      float fLeft = 0;
+      float fTop = 0;
       float fColumnSize = oRectangle.Width / 7.0f;
-      float fTop = fRowSize;
+      float fCellHeight = fRowSize;
       DateTime oStart = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
       DateTime oNow = DateTime.Now;
       int nDay;
@@ -305,8 +305,8 @@ namespace MELSALIO.ScreenSavers.Clocks
         szDay = (new DateTime(1, 1, 1 + nI)).ToString("ddd");
 
         oRectangleCell = new Rectangle((int)(oRectangle.Left + nI * fColumnSize),
-          (int)(oRectangle.Top + fLeft),
-          (int)fColumnSize, (int)fTop);
+          (int)(oRectangle.Top + fTop),
+          (int)fColumnSize, (int)fCellHeight);
 
         // Check
         if(m_bShowLayout)
@@ -336,8 +336,8 @@ namespace MELSALIO.ScreenSavers.Clocks
 
           oRectangleCell = new Rectangle(
             (int)(oRectangle.Left + nJ * fColumnSize),
-            (int)(oRectangle.Top + fLeft + (nI + 1) * fTop),
-            (int)fColumnSize, (int)fTop);
+            (int)(oRectangle.Top + fTop + (nI + 1) * fCellHeight),
+            (int)fColumnSize, (int)fCellHeight);
 
           // Check
           if(m_bShowLayout)
