@@ -262,13 +262,13 @@ namespace MELSALIO.ScreenSavers.Clocks
 
       // Draw time
       string szTime = DateTime.Now.ToString("dddd\r\nd MMMM yyyy");
-      StringFormat oStringFormatCenter = new StringFormat();
+      StringFormat oStringFormatTime = new StringFormat();
       // The weekday and date are drawn as two lines anchored to the bottom-right corner.
-      oStringFormatCenter.Alignment = StringAlignment.Far;
-      oStringFormatCenter.LineAlignment = StringAlignment.Far;
+      oStringFormatTime.Alignment = StringAlignment.Far;
+      oStringFormatTime.LineAlignment = StringAlignment.Far;
       oGraphics.DrawString(szTime, oFontCalendar, m_oBrushCalendarTime,
-        oRectangle, oStringFormatCenter);
-      oStringFormatCenter.Dispose();
+        oRectangle, oStringFormatTime);
+      oStringFormatTime.Dispose();
 
       // Calc days
       float fTop = 0;
