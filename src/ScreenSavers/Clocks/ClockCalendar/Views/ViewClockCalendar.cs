@@ -353,7 +353,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
             oStringFormat.FormatFlags = StringFormatFlags.NoWrap;
             oGraphics.DrawString(sText, oFont, m_oBrushDateTime, oRectangle, oStringFormat);
 
-            float fLeft = 0;
+            float fTop = 0;
             float fWidth = (float)oRectangle.Width / 7.0f;
             float fHeight = fSizeY;
             DateTime dtNowStart = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
@@ -402,7 +402,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
                 // 0001-01-01 is a Monday, so nIndex 0 to 6 gives the culture's abbreviated names
                 // for Monday through Sunday.
                 string sDayOfWeek = new DateTime(1, 1, 1 + nIndex).ToString("ddd");
-                Rectangle oRectangleT = new Rectangle((int)(oRectangle.Left + nIndex * fWidth), (int)(oRectangle.Top + fLeft), (int)fWidth, (int)fHeight);
+                Rectangle oRectangleT = new Rectangle((int)(oRectangle.Left + nIndex * fWidth), (int)(oRectangle.Top + fTop), (int)fWidth, (int)fHeight);
 
                 if (m_bShowLayout == true)
                 {
@@ -433,7 +433,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
                     // Invariant formatting keeps the day numbers as Western digits whatever the
                     // culture.
                     string sText2 = (nStarted + 1).ToString(NumberFormatInfo.InvariantInfo);
-                    Rectangle oRectangleT = new Rectangle((int)(oRectangle.Left + x * fWidth), (int)(oRectangle.Top + fLeft + (y + 1) * fHeight), (int)fWidth, (int)fHeight);
+                    Rectangle oRectangleT = new Rectangle((int)(oRectangle.Left + x * fWidth), (int)(oRectangle.Top + fTop + (y + 1) * fHeight), (int)fWidth, (int)fHeight);
 
                     if (m_bShowLayout == true)
                     {
