@@ -334,8 +334,8 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
             // The row height is a tenth of the height: one header row plus up to six week rows,
             // with the rest left for the date text. Both sizes come from Height, so the font is
             // 75% of the row height.
-            float fSizeX = (float)oRectangle.Height / 10.0f;
-            float fSizeY = (float)oRectangle.Height / 10.0f;
+            float fSizeX = oRectangle.Height / 10.0f;
+            float fSizeY = oRectangle.Height / 10.0f;
             float fFontSize = 0.75f * fSizeX;
 
             Font oFont = new Font(m_oPreset.FontName, fFontSize, FontStyle.Regular, GraphicsUnit.Pixel);
@@ -354,7 +354,7 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar.Views
             oGraphics.DrawString(sText, oFont, m_oBrushDateTime, oRectangle, oStringFormat);
 
             float fTop = 0;
-            float fWidth = (float)oRectangle.Width / 7.0f;
+            float fWidth = oRectangle.Width / 7.0f;
             float fHeight = fSizeY;
             DateTime dtNowStart = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             DateTime dtNow = DateTime.Now;
