@@ -313,14 +313,14 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 			oStringFormatDay.Alignment = System.Drawing.StringAlignment.Far;
 			oStringFormatDay.LineAlignment = System.Drawing.StringAlignment.Center;
 
-			for (int y = 0; y < 7; y++)
+			for (int x = 0; x < 7; x++)
 			{
-				// 1 January of year 1 is a Monday, so y = 0..6 yields Monday to Sunday names in
+				// 1 January of year 1 is a Monday, so x = 0..6 yields Monday to Sunday names in
 				// the current culture, matching the columns.
-				System.DateTime oDate = new System.DateTime(1, 1, 1 + y);
+				System.DateTime oDate = new System.DateTime(1, 1, 1 + x);
 				string strDay = oDate.ToString("ddd");
 
-				Rectangle oDayRectangle = new Rectangle((int)(oRectangle.Left + y * fDayWidth), (int)(oRectangle.Top + fTop), (int)fDayWidth, (int)fDayHeight);
+				Rectangle oDayRectangle = new Rectangle((int)(oRectangle.Left + x * fDayWidth), (int)(oRectangle.Top + fTop), (int)fDayWidth, (int)fDayHeight);
 
 				if (m_bShowLayout)
 				{
@@ -330,15 +330,15 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 				oGraphics.DrawString(strDay, oFontDate, m_oBrushCalendarDays, oDayRectangle, oStringFormatDay);
 			}
 
-			for (int x = 0; x < 6; x++)
+			for (int y = 0; y < 6; y++)
 			{
-				for (int y = 0; y < 7; y++)
+				for (int x = 0; x < 7; x++)
 				{
 					if (nCurrentDay >= 0 && nCurrentDay < nDaysInMonth)
 					{
 						string strDay = (nCurrentDay + 1).ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
 
-						Rectangle oDayRectangle = new Rectangle((int)(oRectangle.Left + y * fDayWidth), (int)(oRectangle.Top + fTop + (1 + x) * fDayHeight), (int)fDayWidth, (int)fDayHeight);
+						Rectangle oDayRectangle = new Rectangle((int)(oRectangle.Left + x * fDayWidth), (int)(oRectangle.Top + fTop + (1 + y) * fDayHeight), (int)fDayWidth, (int)fDayHeight);
 
 						if (m_bShowLayout)
 						{
