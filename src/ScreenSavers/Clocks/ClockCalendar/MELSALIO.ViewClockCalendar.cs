@@ -191,10 +191,10 @@ namespace MELSALIO.ScreenSavers.Clocks.ClockCalendar
 					fPenWidth = fPenWidthSmall;
 				}
 
-				float fScale = (float)((2 * Math.PI) * i / 60);
+				float fAngle = (float)((2 * Math.PI) * i / 60);
 
-				float fx1 = fCenterX + fRadius * (float)Math.Cos(fRotate + fScale);
-				float fy1 = fCenterY + fRadius * (float)Math.Sin(fRotate + fScale);
+				float fx1 = fCenterX + fRadius * (float)Math.Cos(fRotate + fAngle);
+				float fy1 = fCenterY + fRadius * (float)Math.Sin(fRotate + fAngle);
 
 				oGraphics.FillEllipse(m_oBrushClock, fx1 - fPenWidth, fy1 - fPenWidth, 2 * fPenWidth, 2 * fPenWidth);
 			}
